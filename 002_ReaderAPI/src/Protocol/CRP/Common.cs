@@ -1,0 +1,52 @@
+namespace ReaderAPI.Protocol.CRP
+{
+	internal class Common
+	{
+		internal static uint GetMessageID(byte[] recvMsg)
+		{
+			uint result = 4294967295u;
+			if (recvMsg.Length >= 3)
+			{
+				result = ((uint)((uint)(recvMsg[1] & 31) << 8) + (uint)recvMsg[2]);
+			}
+			if (Common.IsRS485(recvMsg))
+			{
+				result = (result << 8) + (uint)recvMsg[3];
+			}
+			return result;
+		}
+		internal static bool IsRS485(byte[] recvMsg)
+		{
+			return recvMsg.Length >= 2 && (recvMsg[1] & 32) > 0;
+		}
+		internal static bool Validate(byte[] msgbuff)
+		{
+			int num = 0;
+			if (msgbuff.Length >= 1)
+			{
+				if (170 != (int)msgbuff[num])
+				{
+					return false;
+				}
+				num++;
+			}
+			if (msgbuff.Length >= 3)
+			{
+				if ((msgbuff[num] & 32) > 0)
+				{
+					num++;
+				}
+				num += 2;
+			}
+			if (msgbuff.Length >= num + 2 && ((int)msgbuff[num] << 8) + (int)msgbuff[num + 1] + num + 4 != msgbuff.Length)
+			{
+				return false;
+			}
+			if (!Checksum.CheckCRC(msgbuff))
+			{
+				return false;
+			}
+			return true;
+		}
+	}
+}

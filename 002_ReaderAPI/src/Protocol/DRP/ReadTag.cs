@@ -1,0 +1,25 @@
+using System;
+namespace ReaderAPI.Protocol.DRP
+{
+	internal class ReadTag : BaseMessage
+	{
+		public byte[] UserData
+		{
+			get
+			{
+				byte[] array = new byte[16];
+				Array.Copy(this.rxData, 4, array, 0, 16);
+				return array;
+			}
+		}
+        public ReadTag()
+		{
+		}
+		public ReadTag(int addr, int sum)
+		{
+			this.msgBody = new byte[2];
+			this.msgBody[0] = (byte)addr;
+			this.msgBody[1] = (byte)sum;
+		}
+	}
+}

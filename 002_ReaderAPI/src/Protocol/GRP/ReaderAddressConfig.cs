@@ -1,0 +1,78 @@
+using ReaderAPI.Core;
+using ReaderAPI.EntityClass;
+
+namespace ReaderAPI.Protocol.GRP
+{
+    /// <summary>
+    /// 配置读写器地址
+    /// </summary>
+    class ReaderAddressConfig : BaseMessage
+    {
+        /// <summary>
+        /// 配置读写器地址
+        /// </summary>
+        public ReaderAddressConfig(byte address)
+            : base()
+        {
+            msgBody = new byte[1] { address };
+        }
+
+        /// <summary>
+        /// 状态
+        /// </summary>
+        public override MsgStatusCode StatusCode
+        {
+            get
+            {
+                if (this.rxData == null)
+                    return MsgStatusCode.Timeout;
+                // 0x10 means success; any other value, including 0 from an empty payload, is
+                // Failed.
+                if (ReceivedMessage.ConfigResult == 0x10)
+                    statusCode = MsgStatusCode.Success;
+                else
+                    statusCode = MsgStatusCode.Failed;
+                return statusCode;
+            }
+            set { statusCode = value; }
+        }
+        /// <summary>
+        /// 封装后的返回类
+        /// </summary>
+        public ReceivedInfo ReceivedMessage
+        {
+            get
+            {
+                byte[] msg = Decode.getRxMessageData(this.rxData);
+                if (msg == null)
+                    return null;
+                return new ReceivedInfo(msg);
+            }
+        }
+
+        /// <summary>
+        /// 封装后的返回类
+        /// </summary>
+        public class ReceivedInfo : ReaderAPI.Core.ReceivedInfo
+        {
+            public ReceivedInfo(byte[] buff)
+                : base(buff) { }
+
+            /// <summary>
+            /// 配置状态
+            /// </summary>
+            public byte ConfigResult
+            {
+                get
+                {
+                    byte result = 0;
+                    if (buff.Length >= 1)
+                    {
+                        result = buff[0];
+                    }
+                    return result;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using ReaderAPI;
+using ReaderAPI.EntityClass;
+
+namespace ReaderAPI.Protocol.VALLEZO
+{
+    /// <summary>
+    /// Sets the inventory mode. Its code is 0x1307.
+    /// </summary>
+    class SetInventoryMode : BaseMessage
+    {
+        public SetInventoryMode()
+            : base()
+        { }
+
+        public SetInventoryMode(byte mode)
+            : base()
+        {
+            // The body is one byte holding the mode exactly as given.
+            msgBody = new byte[1] { mode };
+
+        }
+
+        /// <summary>
+        /// With no reply this returns Timeout. A zero first byte, or an empty body, gives Success.
+        /// </summary>
+        public override MsgStatusCode StatusCode
+        {
+            get
+            {
+
+                if (rxData == null)
+                {
+                    return MsgStatusCode.Timeout;
+                }
+
+                if (ReceivedMessage.ConfigResult == 0x00)
+                {
+                    statusCode = MsgStatusCode.Success;
+                }
+                else
+                {
+                    statusCode = MsgStatusCode.Failed;
+                }
+                return statusCode;
+            }
+            set
+            {
+                statusCode = value;
+            }
+        }
+        public ReceivedInfo ReceivedMessage
+        {
+            get
+            {
+                byte[] rxbody = Decode.getRxMessageData(rxData);
+                if (rxbody == null)
+                {
+                    return null;
+                }
+                return new ReceivedInfo(rxbody);
+            }
+        }
+        public class ReceivedInfo : ReaderAPI.Core.ReceivedInfo
+        {
+            public ReceivedInfo(byte[] buff)
+              : base(buff)
+            {
+            }
+            /// <summary>
+            /// The first reply byte. It is 0x00 when the body is empty.
+            /// </summary>
+            public byte ConfigResult
+            {
+                get
+                {
+                    byte v = 0x00;
+                    if (buff.Length >= 1)
+                    {
+                        v = buff[0];
+                    }
+                    return v;
+                }
+            }
+
+
+
+        }
+    }
+}
