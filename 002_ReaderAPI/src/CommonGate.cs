@@ -5,11 +5,8 @@ using ReaderAPI.Protocol.GRP;
 using ReaderAPI.Protocol.CRP;
 using ReaderAPI.Protocol.LRP;
 using ReaderAPI.Protocol.RRP;
-using ReaderAPI.Config;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
-using ReaderAPI.Port;
-using ReaderAPI.NetPort;
 
 namespace ReaderAPI
 {

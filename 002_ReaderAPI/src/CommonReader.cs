@@ -5,7 +5,6 @@ using ReaderAPI.Protocol.GRP;
 using ReaderAPI.Protocol.LLRP;
 using ReaderAPI.Core;
 using ReaderAPI;
-using ReaderAPI.Exceptions;
 using ReaderAPI.Protocol.GXP;
 
 namespace ReaderAPI

@@ -23,8 +23,9 @@ namespace ReaderAPI
             }
             else
             {
-                // Strips the 6-character "file:\" prefix; Windows CE paths have none.
-                str = dirPath.Substring(6);
+                // Strips the 6-character "file:\" prefix; Windows CE paths have none. On Unix the
+                // prefix is "file:" before the leading "/", which stays.
+                str = dirPath.Substring(Environment.OSVersion.Platform == PlatformID.Unix ? 5 : 6);
             }
             return str;
         }

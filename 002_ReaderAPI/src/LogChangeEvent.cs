@@ -33,3 +33,13 @@ namespace ReaderAPI
     /// </summary>
     public delegate void LogChangeDelegate(LogChangeEventArgs arg);
 }
+
+namespace ReaderAPI
+{
+    /// <summary>
+    /// The argument of LogChangeDelegate.
+    /// </summary>
+    public class LogChangeEventArgs : System.EventArgs
+    {
+    }
+}

@@ -48,6 +48,15 @@ namespace ReaderAPI
         /// <summary>
         /// Marks the end of the list and is not a protocol.
         /// </summary>
-        End = 10
+        End = 10,
+        /// <summary>
+        /// Protocol not set: each protocol is probed in turn.
+        /// </summary>
+        NULL = 11,
+        JRRFID = 12,
+        JRRFID_1 = 13,
+        Handle = 14,
+        Handle2 = 15,
+        GXRFID = 16
     }
 }

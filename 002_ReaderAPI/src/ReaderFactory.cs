@@ -1,6 +1,5 @@
 using System;
 using ReaderAPI.Core;
-using ReaderAPI.Exceptions;
 
 namespace ReaderAPI
 {

@@ -192,13 +192,13 @@ namespace ReaderAPI.Core
             {
                 switch (this.CommPort.Port)
                 {
-                    case Core.PortType.RS232:
+                    case PortType.RS232:
                         iComm = new Communication.RS232();
                         break;
-                    case Core.PortType.TcpClient:
+                    case PortType.TcpClient:
                         iComm = new Communication.TcpClient();
                         break;
-                    case Core.PortType.USBClient:
+                    case PortType.USBClient:
                         iComm = new Communication.USBClient();
                         break;
                 }

@@ -11,6 +11,8 @@ namespace ReaderAPI.EntityClass
         Session,
         Flag,
         Mode,
-        Repeat
+        Repeat,
+        DR,
+        TREXT
     }
 }

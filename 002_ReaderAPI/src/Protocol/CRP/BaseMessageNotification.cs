@@ -76,6 +76,11 @@ namespace ReaderAPI.Protocol.CRP
             return this.GetType().ToString();
         }
 
+        public string ToXml()
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// 克隆对象
         /// </summary>

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Timers;
 using ReaderAPI;
-using ReaderAPI.DataProccess;
 using ReaderAPI.EntityClass;
 using ReaderAPI.Core;
-using ReaderAPI.Log;
 
 namespace ReaderAPI.Protocol.CRP
 {

@@ -265,7 +265,7 @@ namespace ReaderAPI.Protocol.CRP
             return ret;
         }
 
-        public ReaderAPI.EntityClass.BaudRate GetComParameter(out string errStr)
+        public BaudRate GetComParameter(out string errStr)
         {
             errStr = "";
             // This default is returned when the query fails, so callers must check errStr to tell
@@ -446,7 +446,38 @@ namespace ReaderAPI.Protocol.CRP
             return ret;
         }
 
-        public bool SetComParameter(ReaderAPI.EntityClass.BaudRate baudRate, out string errStr)
+        public bool ScanUserData(uint antenna, bool isLoop, byte maxLenght, out string errStr)
+        {
+            bool ret = true;
+            errStr = "";
+            ScanTagParameter param = new ScanTagParameter();
+            param.Antenna = antenna;
+            param.IsLoop = isLoop;
+            // The user bank is read from word address 0 (two bytes), then the requested maximum length.
+            param.UserDataParameter = new byte[] { 0x00, 0x00, maxLenght };
+            MsgTagInventory msg;
+            if (antenna > (uint)0xFF)
+            {
+                ushort exant = (ushort)(antenna >> 8 & 0xFFFF);
+                msg = new MsgTagInventory(param, exant);
+            }
+            else
+            {
+                msg = new MsgTagInventory(param);
+            }
+            if (!Send(msg))
+            {
+                if (msg.ReceivedMessage != null)
+                {
+                    msg.getErrInfo(((int)msg.ReceivedMessage.ConfigResult).ToString("X2"));
+                }
+                errStr = msg.ErrInfo;
+                ret = false;
+            }
+            return ret;
+        }
+
+        public bool SetComParameter(BaudRate baudRate, out string errStr)
         {
             bool ret = true;
             errStr = "";
@@ -955,6 +986,23 @@ namespace ReaderAPI.Protocol.CRP
             return ret;
         }
 
+        public bool SetFrequencyBand(FrequencyParameter freqParam, out string errStr)
+        {
+            bool ret = true;
+            errStr = "";
+            MsgFrequencyBandConfig msg = new MsgFrequencyBandConfig(freqParam.FrequencyBand);
+            if (!Send(msg))
+            {
+                if (msg.ReceivedMessage != null)
+                {
+                    msg.getErrInfo(((int)msg.ReceivedMessage.ConfigResult).ToString("X2"));
+                }
+                errStr = msg.ErrInfo;
+                ret = false;
+            }
+            return ret;
+        }
+
         public bool FirmwareUpgrade(Gate_CtrbUpdataAppPackage package, out string errStr)
         {
 
@@ -1357,6 +1405,78 @@ namespace ReaderAPI.Protocol.CRP
                 
             }
             return ret;
+        }
+
+        public bool SetReaderPortNum(byte portnum, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetRotateParam(byte speed, int angle, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetPowerAjustParam(byte subfreq, byte power, byte offset, byte state, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public byte GetPowerAjustParam(byte subfreq, byte power, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return 0;
+        }
+
+        public RFSignalTest RFSignalTest(uint ant, byte freq, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool RFSignalAutoTest(uint ant, ushort startfreq, ushort endfreq, bool loop, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetRSSIAjustParam(ushort rssi, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public ushort GetRSSIAjustParam(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return 0;
+        }
+
+        public bool SetDeviceCode(string devicecode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public string GetDeviceCode(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return "";
+        }
+
+        public bool SetBuzzerMode(byte mode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetBuzzer(byte state, byte mode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
         }
 
         #endregion

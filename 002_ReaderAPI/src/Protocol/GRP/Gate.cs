@@ -8,8 +8,6 @@ using ReaderAPI.Protocol.CRP;
 using ReaderAPI.Protocol.GXP;
 using ReaderAPI.Protocol.LRP;
 using ReaderAPI.Protocol.RRP;
-using ReaderAPI.Protocol.Socket_RD;
-using ReaderAPI.UserPort.Socket;
 using System.Threading;
 
 namespace ReaderAPI.Protocol.GRP
@@ -752,6 +750,35 @@ namespace ReaderAPI.Protocol.GRP
         }
 
         /// <summary>
+        /// Set Ir Delay
+        /// </summary>
+        /// <param name="sec"></param>
+        /// <param name="errStr"></param>
+        /// <returns></returns>
+        public bool Gate_SetIrDelay(byte sec, out string errStr)
+        {
+            errStr = "";
+            // The config also carries the keep time, so the gate's current one is read first and
+            // sent back unchanged.
+            var querymsg = new Gate_IrDelayQuery();
+            if (!this.Send(querymsg))
+            {
+                errStr = querymsg.ErrInfo;
+                return false;
+            }
+
+            bool ret = true;
+            var sendmsg = new Gate_IrDelayConfig(sec, querymsg.ReceivedMessage.KeepTime);
+            if (!this.Send(sendmsg))
+            {
+                errStr = sendmsg.ErrInfo;
+                ret = false;
+            }
+
+            return ret;
+        }
+
+        /// <summary>
         /// Get Ir Delay
         /// </summary>
         /// <param name="errStr"></param>
@@ -1144,6 +1171,49 @@ namespace ReaderAPI.Protocol.GRP
                 {
                     errStr = sendmsg.ErrInfo;
                 }
+            }
+            return param;
+        }
+
+        /// <summary>
+        /// Set people count
+        /// </summary>
+        /// <param name="param"></param>
+        /// <param name="errStr"></param>
+        /// <returns></returns>
+        public bool Gate_SetPeopleCount(Gate_PeopleCountParameter param, out string errStr)
+        {
+            bool ret = true;
+            errStr = "";
+
+            var sendmsg = new Gate_PeopleCountConfig(param);
+            if (!this.Send(sendmsg))
+            {
+                errStr = sendmsg.ErrInfo;
+                ret = false;
+            }
+
+            return ret;
+        }
+
+        /// <summary>
+        /// Get people count
+        /// </summary>
+        /// <param name="errStr"></param>
+        /// <returns>Gate_PeopleCountParameter</returns>
+        public Gate_PeopleCountParameter Gate_GetPeopleCount(out string errStr)
+        {
+            errStr = "";
+            Gate_PeopleCountParameter param = null;
+
+            var sendmsg = new Gate_PeopleCountQuery();
+            if (this.Send(sendmsg))
+            {
+                param = sendmsg.ReceivedMessage.Gate_PeopleCountParam;
+            }
+            else
+            {
+                errStr = sendmsg.ErrInfo;
             }
             return param;
         }

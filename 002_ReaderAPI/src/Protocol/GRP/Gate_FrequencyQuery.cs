@@ -31,9 +31,9 @@ namespace ReaderAPI.Protocol.GRP
             {
                 if (rxData == null)
                 {
-                    return Core.MsgStatusCode.Timeout;
+                    return MsgStatusCode.Timeout;
                 }
-                statusCode = Core.MsgStatusCode.Success;
+                statusCode = MsgStatusCode.Success;
                 return statusCode;
             }
             set

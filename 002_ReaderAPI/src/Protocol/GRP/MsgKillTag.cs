@@ -49,23 +49,23 @@ namespace ReaderAPI.Protocol.GRP
      
         }
 
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {
                 if (rxData == null)
                 {
-                    return ReaderAPI.Core.MsgStatusCode.Timeout;
+                    return MsgStatusCode.Timeout;
                 }
 
                 // A result of 0 means success. Any other byte means failure.
                 if (this.ReceivedMessage.KillResult == 0)
                 {
-                    statusCode = ReaderAPI.Core.MsgStatusCode.Success;
+                    statusCode = MsgStatusCode.Success;
                 }
                 else
                 {
-                    statusCode = ReaderAPI.Core.MsgStatusCode.Failed;
+                    statusCode = MsgStatusCode.Failed;
                 }
                 return statusCode;
             }

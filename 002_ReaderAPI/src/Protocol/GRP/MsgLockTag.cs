@@ -59,24 +59,24 @@ namespace ReaderAPI.Protocol.GRP
             }
         }
 
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {
                 if (rxData == null)
                 {
-                    return ReaderAPI.Core.MsgStatusCode.Timeout;
+                    return MsgStatusCode.Timeout;
                 }
 
                 // This is not null-checked. Decoded data that is missing would throw here instead
                 // of reporting failure.
                 if (this.ReceivedMessage.LockResult == 0)
                 {
-                    statusCode = ReaderAPI.Core.MsgStatusCode.Success;
+                    statusCode = MsgStatusCode.Success;
                 }
                 else
                 {
-                    statusCode = ReaderAPI.Core.MsgStatusCode.Failed;
+                    statusCode = MsgStatusCode.Failed;
                 }
                 return statusCode;
             }

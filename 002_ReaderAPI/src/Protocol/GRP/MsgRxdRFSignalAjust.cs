@@ -79,7 +79,7 @@ namespace ReaderAPI.Protocol.GRP
                             RFSignalTest rf = new RFSignalTest();
                             rf.freq = (uint)(buff[i + 1] << 8 | buff[i + 2]);
                             // The power/RSSI byte is stored unsigned, in the range 0 to 255.
-                            rf.rssi = (uint)buff[i + 3];
+                            rf.rssi = buff[i + 3];
                             rfAdjustRslt.RFSignalTestList.Add( rf);
                         }
 

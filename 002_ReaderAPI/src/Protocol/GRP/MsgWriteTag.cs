@@ -186,24 +186,24 @@ namespace ReaderAPI.Protocol.GRP
             msgBody[index] = (byte)(exAnts & 0xFF);
         }
 
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {
                 if (rxData == null)
                 {
-                    return ReaderAPI.Core.MsgStatusCode.Timeout;
+                    return MsgStatusCode.Timeout;
                 }
                
                 // ReceivedMessage is not null-checked here. A reply that decodes to no data would
                 // throw in this getter.
                 if (this.ReceivedMessage.WriteResult == 0)
                 {
-                    statusCode =  ReaderAPI.Core.MsgStatusCode.Success;
+                    statusCode =  MsgStatusCode.Success;
                 }
                 else
                 {
-                    statusCode = ReaderAPI.Core.MsgStatusCode.Failed;
+                    statusCode = MsgStatusCode.Failed;
                 }
                 return statusCode;
             }

@@ -3201,6 +3201,18 @@ namespace ReaderAPI.Protocol.GRP
             return null;
         }
 
+        public bool SwitchModuleGroup(byte group, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public int GetModuleGroup(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return 0;
+        }
+
         /// <summary>
         /// 设置载波频点
         /// </summary>

@@ -87,7 +87,7 @@ namespace ReaderAPI.Protocol.GRP
                     {
                         RSSIVal &= 0x7F;
                     }
-                    return LRP.RSSIDictionary.List[RSSIVal];
+                    return VALLEZO.RSSIDictionary.List[RSSIVal];
                 }
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using ReaderAPI.SerialPort;
 using System.IO.Ports;
 
 namespace ReaderAPI.Protocol.GXP

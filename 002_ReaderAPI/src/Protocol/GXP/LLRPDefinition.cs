@@ -368,7 +368,7 @@ namespace ReaderAPI.Protocol.GXP
         /// The status is Timeout until a reply arrives. After that, a result byte of 0 means
         /// Success and any other value means Failed.
         /// </summary>
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {
@@ -436,7 +436,7 @@ namespace ReaderAPI.Protocol.GXP
             msgBody[3] = 2;//设置rssi
             msgBody[4] = (byte)(rssi);
         }
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {
@@ -657,7 +657,7 @@ namespace ReaderAPI.Protocol.GXP
         /// Unlike the other config messages, with no reply this returns whatever status was last
         /// set rather than Timeout.
         /// </summary>
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {
@@ -724,7 +724,7 @@ namespace ReaderAPI.Protocol.GXP
                 i++;
             }
         }
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {
@@ -844,7 +844,7 @@ namespace ReaderAPI.Protocol.GXP
                     break;
             }
         }
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {
@@ -982,7 +982,7 @@ namespace ReaderAPI.Protocol.GXP
                 }
             }
         }
-        public override ReaderAPI.Core.MsgStatusCode StatusCode
+        public override MsgStatusCode StatusCode
         {
             get
             {

@@ -494,6 +494,34 @@ namespace ReaderAPI.Protocol.GXP
         }
 
         /// <summary>
+        /// 扫描用户区数据
+        /// </summary>
+        /// <param name="antenna">天线号</param>
+        /// <param name="isLoop">是否为循环扫描， true为循环扫描， false为单次扫描</param>
+        /// <param name="maxLenght">用户区数据的最大长度</param>
+        public Boolean ScanUserData(UInt32 antenna, Boolean isLoop, Byte maxLenght, out String errStr)
+        {
+            Boolean retBool = true;
+            errStr = "";
+
+            ScanTagParameter param = new ScanTagParameter();
+            param.Antenna = antenna;
+            param.IsLoop = isLoop;
+            // Two start address bytes (word 0), then the maximum user data length.
+            param.UserDataParameter = new Byte[3] { 0x00, 0x00, maxLenght };
+
+            MsgTagInventory msgInventory = new MsgTagInventory(param);
+            if (!this.Send(msgInventory))
+            {
+                if (msgInventory.ReceivedMessage != null)
+                    msgInventory.getErrInfo(msgInventory.ReceivedMessage.ConfigResult.ToString("X2"));
+                errStr = msgInventory.ErrInfo;
+                retBool = false;
+            }
+            return retBool;
+        }
+
+        /// <summary>
         /// 设置串口号和波特率
         /// </summary>
         /// <param name="baudRate">设置的波特率</param>
@@ -1056,6 +1084,22 @@ namespace ReaderAPI.Protocol.GXP
             return retBool;
         }
 
+        public Boolean SetFrequencyBand(FrequencyParameter freqParam, out String errStr)
+        {
+            Boolean retBool = true;
+            errStr = "";
+            MsgFrequencyBandConfig tMsgFrequencyBandConfig = new MsgFrequencyBandConfig(freqParam.FrequencyBand);
+            tMsgFrequencyBandConfig.Timeout = 2000;
+            if (!this.Send(tMsgFrequencyBandConfig))
+            {
+                if (tMsgFrequencyBandConfig.ReceivedMessage != null)
+                    tMsgFrequencyBandConfig.getErrInfo(tMsgFrequencyBandConfig.ReceivedMessage.ConfigResult.ToString("X2"));
+                errStr = tMsgFrequencyBandConfig.ErrInfo;
+                retBool = false;
+            }
+            return retBool;
+        }
+
         public bool FirmwareUpgrade(Gate_CtrbUpdataAppPackage package, out string errStr)
         {
             Boolean retBool = true;
@@ -1282,7 +1326,7 @@ namespace ReaderAPI.Protocol.GXP
 
             if (this.Send(tMsgCarrierWave))
             {
-                if (tMsgCarrierWave.StatusCode == StatusCode.Success)
+                if (tMsgCarrierWave.StatusCode == MsgStatusCode.Success)
                 {
                     return tMsgCarrierWave.ReceivedMessage.Result == 0;
                 }
@@ -1306,7 +1350,7 @@ namespace ReaderAPI.Protocol.GXP
             MsgSWRQuery tMsgSWRQuery = new MsgSWRQuery();
             if (this.Send(tMsgSWRQuery))
             {
-                if (tMsgSWRQuery.StatusCode == StatusCode.Success)
+                if (tMsgSWRQuery.StatusCode == MsgStatusCode.Success)
                 {
                     param.Forward = tMsgSWRQuery.ReceivedMessage.Forward;
                     param.Backward = tMsgSWRQuery.ReceivedMessage.BackWord;
@@ -1354,7 +1398,7 @@ namespace ReaderAPI.Protocol.GXP
             MsgPowerAjustParamConfig tMsgPowerAjustParamConfig = new MsgPowerAjustParamConfig(subfreq, power, offset, state);
             if (this.Send(tMsgPowerAjustParamConfig))
             {
-                if (tMsgPowerAjustParamConfig.StatusCode == StatusCode.Success)
+                if (tMsgPowerAjustParamConfig.StatusCode == MsgStatusCode.Success)
                 {
                     retResult = true;
                 }
@@ -1461,7 +1505,7 @@ namespace ReaderAPI.Protocol.GXP
             MsgRSSIAjustParamQuery tMsgRSSIAjustParamQuery = new MsgRSSIAjustParamQuery();
             if (this.Send(tMsgRSSIAjustParamQuery))
             {
-                if (tMsgRSSIAjustParamQuery.StatusCode == StatusCode.Success)
+                if (tMsgRSSIAjustParamQuery.StatusCode == MsgStatusCode.Success)
                 {
                     // Returns 0 on any failure. Check errStr to tell that apart from a real
                     // reading of 0.
@@ -1505,7 +1549,7 @@ namespace ReaderAPI.Protocol.GXP
             MsgIdelModeQuery tMsgIdelModeQuery = new MsgIdelModeQuery();
             if (this.Send(tMsgIdelModeQuery))
             {
-                if (tMsgIdelModeQuery.StatusCode == StatusCode.Success)
+                if (tMsgIdelModeQuery.StatusCode == MsgStatusCode.Success)
                 {
                     // The result is null on any failure, including a non-success status after a
                     // successful send.
@@ -1548,7 +1592,7 @@ namespace ReaderAPI.Protocol.GXP
             MsgKeepTimeQuery tMsgKeepTimeQuery = new MsgKeepTimeQuery();
             if (this.Send(tMsgKeepTimeQuery))
             {
-                if (tMsgKeepTimeQuery.StatusCode == StatusCode.Success)
+                if (tMsgKeepTimeQuery.StatusCode == MsgStatusCode.Success)
                 {
                     return new KeepTimeParam { AntKeepTime = tMsgKeepTimeQuery.ReceivedMessage.KeepTime, FreqKeepTime = tMsgKeepTimeQuery.ReceivedMessage.FreqTime };
                 }
@@ -1568,7 +1612,7 @@ namespace ReaderAPI.Protocol.GXP
             MsgBuzzerMode tMsgKeepTimeConfig = new MsgBuzzerMode(mode);
             if (this.Send(tMsgKeepTimeConfig))
             {
-                if (tMsgKeepTimeConfig.StatusCode == StatusCode.Success)
+                if (tMsgKeepTimeConfig.StatusCode == MsgStatusCode.Success)
                 {
                     return true;
                 }
@@ -1579,6 +1623,62 @@ namespace ReaderAPI.Protocol.GXP
             {
                 errStr = tMsgKeepTimeConfig.ErrInfo;
             }
+            return false;
+        }
+
+        public bool SetBuzzer(byte state, byte mode, out string errStr)
+        {
+            errStr = "";
+            MsgSetBuzzer tMsgSetBuzzer = new MsgSetBuzzer(state, mode);
+            if (this.Send(tMsgSetBuzzer))
+            {
+                if (tMsgSetBuzzer.StatusCode == MsgStatusCode.Success)
+                {
+                    return true;
+                }
+                else
+                    errStr = tMsgSetBuzzer.ErrInfo;
+            }
+            else
+            {
+                errStr = tMsgSetBuzzer.ErrInfo;
+            }
+            return false;
+        }
+
+        public bool Gate_SetTriggerFrame(Gate_TriggerFrameParameter param, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public Gate_TriggerFrameParameter Gate_GetTriggerFrame(byte protocol, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool SetDeviceCode(string devicecode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public string GetDeviceCode(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return "";
+        }
+
+        public bool SetReaderPortNum(byte portnum, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetRotateParam(byte speed, int angle, out string errStr)
+        {
+            errStr = "不支持的指令";
             return false;
         }
 

@@ -3,8 +3,6 @@ using System.Threading;
 using System.Collections.Generic;
 using ReaderAPI.EntityClass;
 using ReaderAPI.Core;
-using ReaderAPI.Helper;
-using ReaderAPI.SerialPort;
 
 namespace ReaderAPI.Protocol.LLRP
 {

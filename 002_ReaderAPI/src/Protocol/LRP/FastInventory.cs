@@ -111,7 +111,7 @@ namespace ReaderAPI.Protocol.LRP
                     // The low seven bits of the last byte index the RSSI table, while its top bit
                     // is used by Antenna.
                     byte idx = (byte)(buff[buff.Length - 1] & 0x7F);
-                    return RSSIDictionary.List[idx];
+                    return VALLEZO.RSSIDictionary.List[idx];
                 }
             }
 

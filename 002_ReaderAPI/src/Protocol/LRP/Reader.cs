@@ -1501,6 +1501,12 @@ namespace ReaderAPI.Protocol.LRP
             return ret;
         }
 
+        public bool SetFrequencyBand(FrequencyParameter freqParam, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
         public bool FirmwareUpgrade(Gate_CtrbUpdataAppPackage package, out string errStr)
         {
             errStr = "不支持的指令";
@@ -1604,7 +1610,7 @@ namespace ReaderAPI.Protocol.LRP
             GroupConfig gc = new GroupConfig(group);
             // group follows the reader only when the reply status is OK. The method returns true
             // in both cases, so callers check group, not the result.
-            if (Send(gc) && gc.StatusCode == StatusCode.OK)
+            if (Send(gc) && gc.StatusCode == MsgStatusCode.Success)
             {
                 this.group = group;
                 return ret;
@@ -1688,6 +1694,12 @@ namespace ReaderAPI.Protocol.LRP
             return null;
         }
 
+        public bool SetRFCarrier(uint ant, byte freq, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
         public SWRParameter GetSWRParameter(uint ant, byte freq, out string errStr)
         {
             var ret = new SWRParameter();
@@ -1697,7 +1709,7 @@ namespace ReaderAPI.Protocol.LRP
             {
                 // Only the status is examined. The returned SWRParameter is always a new, unfilled
                 // instance, and ant and freq are not sent.
-                if (msgSWR.StatusCode != StatusCode.OK)
+                if (msgSWR.StatusCode != MsgStatusCode.Success)
                 {
                     errStr = msgSWR.ErrInfo;
                     return ret;
@@ -1728,6 +1740,38 @@ namespace ReaderAPI.Protocol.LRP
             return null;
         }
 
+        public bool Gate_SetTriggerFrame(Gate_TriggerFrameParameter param, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public Gate_TriggerFrameParameter Gate_GetTriggerFrame(byte protocol, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        /// <summary>
+        /// 设置读写器协议
+        /// </summary>
+        /// <param name="protocol"></param>
+        /// <param name="errStr"></param>
+        /// <returns></returns>
+        public bool SetProtocolType(ProtocolVersion protocol, out string errStr)
+        {
+            bool ret = true;
+            errStr = string.Empty;
+            var msg = new MsgProtocolTypeConfig(protocol);
+            if (!Send(msg))
+            {
+                errStr = msg.ErrInfo;
+                ret = false;
+            }
+
+            return ret;
+        }
+
         public ProtocolVersion GetProtocolType(out string errStr)
         {
             errStr = string.Empty;
@@ -1749,6 +1793,102 @@ namespace ReaderAPI.Protocol.LRP
             { }
 
             return ver;
+        }
+
+        public bool SetReaderPortNum(byte portnum, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetRotateParam(byte speed, int angle, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetPowerAjustParam(byte subfreq, byte power, byte offset, byte state, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public byte GetPowerAjustParam(byte subfreq, byte power, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return 0;
+        }
+
+        public RFSignalTest RFSignalTest(uint ant, byte freq, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool RFSignalAutoTest(uint ant, ushort startfreq, ushort endfreq, bool loop, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetRSSIAjustParam(ushort rssi, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public ushort GetRSSIAjustParam(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return 0;
+        }
+
+        public bool SetIdelModeParam(IdelModeParam param, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public IdelModeParam GetIdelModeParam(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool SetKeepTimeParam(KeepTimeParam param, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public KeepTimeParam GetKeepTimeParam(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool SetDeviceCode(string devicecode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public string GetDeviceCode(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return "";
+        }
+
+        public bool SetBuzzerMode(byte mode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetBuzzer(byte state, byte mode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
         }
         #endregion
 

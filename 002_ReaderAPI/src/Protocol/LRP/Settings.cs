@@ -1453,7 +1453,7 @@ namespace ReaderAPI.Protocol.LRP
                     // lookup; the result is within 0 to 127.
                     byte rssiValue = (byte)(buff[buff.Length - 1] & 0x7f);
 
-                    return RSSIDictionary.List[rssiValue];
+                    return VALLEZO.RSSIDictionary.List[rssiValue];
                 }
             }
 
@@ -1626,7 +1626,7 @@ namespace ReaderAPI.Protocol.LRP
                 {
                     byte rssiValue = (byte)(buff[buff.Length - 1] & 0x7f);
 
-                    return RSSIDictionary.List[rssiValue];
+                    return VALLEZO.RSSIDictionary.List[rssiValue];
                 }
             }
 
@@ -1778,7 +1778,7 @@ namespace ReaderAPI.Protocol.LRP
                     // must cover any value the reader sends.
                     byte rssiValue = buff[buff.Length - 1];
 
-                    return RSSIDictionary.List[rssiValue];
+                    return VALLEZO.RSSIDictionary.List[rssiValue];
                 }
             }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ReaderMsgQueue;
 using ReaderAPI.Core;
 using System.Reflection;
 

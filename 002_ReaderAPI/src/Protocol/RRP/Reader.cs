@@ -209,6 +209,17 @@ namespace ReaderAPI.Protocol.RRP
         ///测试信号
         ///</summary>
         public event RxdRFSignalTestHandle OnRFSignalAdjust;
+
+        event BrokenConnetHandle IReader.OnBrokenConnect
+        {
+            add
+            {
+            }
+            remove
+            {
+            }
+        }
+
         #region 公共接口指令
        
         /// <summary>
@@ -222,6 +233,28 @@ namespace ReaderAPI.Protocol.RRP
             // for null.
             errStr = "不支持！";
             return null;
+        }
+
+        /// <summary>
+        /// 读取读写器固件版本
+        /// </summary>
+        /// <param name="errStr"> 出错时返回错误信息</param>
+        /// <returns></returns>
+        public ReaderInfo FirmwareVersionQuery(out string errStr)
+        {
+            errStr = "";
+            ReaderInfo info = new ReaderInfo();
+            MsgFirmwareVersionQuery version = new MsgFirmwareVersionQuery();
+            if (Send(version))
+            {
+                info.Version = version.ReceivedMessage.Version;
+            }
+            else
+            {
+                errStr = version.ErrInfo;
+            }
+
+            return info;
         }
 
         /// <summary>
@@ -508,6 +541,12 @@ namespace ReaderAPI.Protocol.RRP
                 errStr = antMsg.ErrInfo;
             }
             return ret;
+        }
+
+        public bool ScanUserData(uint antenna, bool isLoop, byte maxLenght, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
         }
 
         /// <summary>
@@ -1081,6 +1120,26 @@ namespace ReaderAPI.Protocol.RRP
             }
         }
 
+        /// <summary>
+        /// 设置射频频段
+        /// <param name="freqParam">射频频率参数</param>
+        /// <param name="errStr"> 出错时返回错误信息</param>
+        /// <returns></returns>
+        public bool SetFrequencyBand(FrequencyParameter freqParam, out string errStr)
+        {
+            errStr = "";
+            MsgFreqAreaConfig faMsg = new MsgFreqAreaConfig(freqParam.FrequencyBand, true);
+            if (Send(faMsg))
+            {
+                return true;
+            }
+            else
+            {
+                errStr = faMsg.ErrInfo;
+                return false;
+            }
+        }
+
         #endregion  读写器参数指令接口2
 
         #region 特殊指令接口
@@ -1214,6 +1273,150 @@ namespace ReaderAPI.Protocol.RRP
             errStr = "";
             // Not supported. It returns null with an empty errStr.
             return null;
+        }
+
+        public bool Gate_SetTriggerFrame(Gate_TriggerFrameParameter param, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public Gate_TriggerFrameParameter Gate_GetTriggerFrame(byte protocol, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool SwitchModuleGroup(byte group, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public int GetModuleGroup(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return 0;
+        }
+
+        public bool SetRFCarrier(uint ant, byte freq, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public SWRParameter GetSWRParameter(uint ant, byte freq, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool SetReaderPortNum(byte portnum, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetRotateParam(byte speed, int angle, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetPowerAjustParam(byte subfreq, byte power, byte offset, byte state, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public byte GetPowerAjustParam(byte subfreq, byte power, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return 0;
+        }
+
+        public RFSignalTest RFSignalTest(uint ant, byte freq, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool RFSignalAutoTest(uint ant, ushort startfreq, ushort endfreq, bool loop, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetRSSIAjustParam(ushort rssi, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public ushort GetRSSIAjustParam(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return 0;
+        }
+
+        public bool SetIdelModeParam(IdelModeParam param, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public IdelModeParam GetIdelModeParam(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool SetKeepTimeParam(KeepTimeParam param, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public KeepTimeParam GetKeepTimeParam(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return null;
+        }
+
+        public bool SetDeviceCode(string devicecode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public string GetDeviceCode(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return "";
+        }
+
+        public bool SetBuzzerMode(byte mode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetBuzzer(byte state, byte mode, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public bool SetProtocolType(ProtocolVersion protocol, out string errStr)
+        {
+            errStr = "不支持的指令";
+            return false;
+        }
+
+        public ProtocolVersion GetProtocolType(out string errStr)
+        {
+            errStr = "不支持的指令";
+            return ProtocolVersion.Unknown;
         }
 
         #endregion 特殊指令接口

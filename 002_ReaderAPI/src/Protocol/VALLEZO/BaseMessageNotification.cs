@@ -101,6 +101,11 @@ namespace ReaderAPI.Protocol.VALLEZO
             return this.GetType().ToString();
         }
 
+        public string ToXml()
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Resets and returns the same instance for reuse.
         /// </summary>

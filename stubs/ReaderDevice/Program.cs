@@ -1,0 +1,38 @@
+// Stand-in for the RFID reader hardware: the command that starts it.
+using System;
+using System.IO;
+using System.Threading;
+
+namespace ReaderDevice
+{
+    static class Program
+    {
+        /// <summary>
+        /// ReaderDevice PROTOCOL listen PORT | dial HOST:PORT | serial DEVICE
+        /// </summary>
+        static int Main(string[] args)
+        {
+            if (args.Length < 3)
+            {
+                Console.Error.WriteLine("usage: ReaderDevice PROTOCOL listen PORT | dial HOST:PORT | serial DEVICE");
+                return 2;
+            }
+            Device device = new Device(args[0]);
+            switch (args[1])
+            {
+                case "listen":
+                    Console.WriteLine(args[0] + " reader listening on 127.0.0.1:" + device.Listen(int.Parse(args[2])));
+                    break;
+                case "dial":
+                    string[] hp = args[2].Split(':');
+                    device.DialIn(hp[0], int.Parse(hp[1]));
+                    break;
+                case "serial":
+                    device.Serve(new FileStream(args[2], FileMode.Open, FileAccess.ReadWrite));
+                    break;
+            }
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+    }
+}
