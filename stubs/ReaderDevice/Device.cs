@@ -23,7 +23,7 @@ namespace ReaderDevice
         public bool Locked;
     }
 
-    public class Device : IDisposable
+    public partial class Device : IDisposable
     {
         /// <summary>
         /// The protocol spoken: the name of a Session class, e.g. "GXP" for GXPSession.
@@ -117,6 +117,7 @@ namespace ReaderDevice
         public void Dispose()
         {
             if (listener != null) listener.Stop();
+            if (search != null) search.Close();
             Drop();
         }
     }

@@ -9,6 +9,7 @@ namespace ReaderDevice
     {
         /// <summary>
         /// ReaderDevice PROTOCOL listen PORT | dial HOST:PORT | serial DEVICE
+        /// ... search UDPPORT: also answers network searches on UDP 127.0.0.1:UDPPORT (Discovery.cs).
         /// </summary>
         static int Main(string[] args)
         {
@@ -31,6 +32,8 @@ namespace ReaderDevice
                     device.Serve(new FileStream(args[2], FileMode.Open, FileAccess.ReadWrite));
                     break;
             }
+            if (args.Length >= 5 && args[3] == "search")
+                Console.WriteLine("answering network searches on udp 127.0.0.1:" + device.AnswerSearch(int.Parse(args[4])));
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }
