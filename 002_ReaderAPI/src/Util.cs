@@ -16,10 +16,11 @@ namespace ReaderAPI
     {
         /// <summary>
         /// Where ScanReaderServer and SetReaderIpPort send over UDP: the local broadcast unless
-        /// pointed elsewhere (e.g. 127.0.0.1 for the stand-in reader).
+        /// pointed elsewhere by the environment variables READER_SEARCH_ADDRESS and
+        /// READER_SEARCH_PORT or by code (e.g. 127.0.0.1 for the stand-in reader).
         /// </summary>
-        public static string SearchAddress = "255.255.255.255";
-        public static int SearchPort = 9091;
+        public static string SearchAddress = Environment.GetEnvironmentVariable("READER_SEARCH_ADDRESS") ?? "255.255.255.255";
+        public static int SearchPort = int.Parse(Environment.GetEnvironmentVariable("READER_SEARCH_PORT") ?? "9091");
 
         /// <summary>
         /// Sends a search (one byte 01) and lists every reader that answers within 1 s of the last
