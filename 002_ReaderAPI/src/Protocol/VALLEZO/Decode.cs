@@ -79,7 +79,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                         msgAry.Add(msgBuff.ToArray());
                         msgBuff.Clear();
                     }
-                    else if (msgBuff.Count <= 1 || msgBuff[1] + 2 <= msgBuff.Count)
+                    else if (msgBuff.Count <= 2 || (msgBuff[1] << 8) + msgBuff[2] + 5 <= msgBuff.Count)
                     {
                         msgBuff.Clear();
                     }
