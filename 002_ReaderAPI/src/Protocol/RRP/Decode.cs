@@ -235,7 +235,7 @@ namespace ReaderAPI.Protocol.RRP
                 // Type.GetType throw if that name does not resolve.
                 msgNotification = (IMessageNotification)Activator.CreateInstance(
                     Type.GetType(MethodInfo.GetCurrentMethod().DeclaringType.Namespace + "."
-                    + MessageType.msgType[msgCode],
+                    + MessageType.msgType[msgCode].Name,
                     true));
                 msgNotification.ReceivedData = recvMsg;
             }

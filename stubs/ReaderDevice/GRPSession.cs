@@ -1,0 +1,178 @@
+// Stand-in for a GRP reader (frames EA | length | address | type | body | checksum making the byte
+// sum 0) with reader sub-modules: answers its own version queries (0x7F, 0xFE), keeps its antenna
+// powers (0x40/0x41), runs manual inventory (0x57) reporting the device's tags as 0xA3 until
+// stopped, and hands pass-through frames (0xA1) to a CRP or LRP sub-module, a CRPSession or
+// LRPSession on the same device, whose replies it wraps the same way.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace ReaderDevice
+{
+    public class GRPSession : Session
+    {
+        private readonly Dictionary<byte, SubLink> modules = new Dictionary<byte, SubLink>();
+        private int round;
+
+        public GRPSession(Device device, Stream stream) : base(device, stream) { }
+
+        protected override void Received()
+        {
+            while (true)
+            {
+                while (Buffer.Count > 0 && Buffer[0] != 0xEA) Buffer.RemoveAt(0);
+                if (Buffer.Count < 3 || Buffer.Count < (Buffer[1] << 8) + Buffer[2] + 3) return;
+                byte[] frame = Buffer.GetRange(0, (Buffer[1] << 8) + Buffer[2] + 3).ToArray();
+                Buffer.RemoveRange(0, frame.Length);
+                int sum = 0;
+                foreach (byte b in frame) sum += b;
+                if ((sum & 0xFF) != 0 || frame.Length < 6) continue;
+                byte[] body = new byte[frame.Length - 6];
+                Array.Copy(frame, 5, body, 0, body.Length);
+                Answer(frame[4], body);
+            }
+        }
+
+        private void Answer(byte type, byte[] body)
+        {
+            switch (type)
+            {
+                case 0x7F: // baseband version
+                    Reply(type, Concat(new byte[] { 0 }, Encoding.ASCII.GetBytes("1.2")));
+                    break;
+                case 0xFE: // controller version
+                    Reply(type, Concat(new byte[] { 0 }, Encoding.ASCII.GetBytes("V1.0")));
+                    break;
+                case 0x40: // power list: 01, count, powers
+                    Device.Settings["GRP power"] = Slice(body, 2, body[1]);
+                    Reply(type, new byte[] { 0 });
+                    break;
+                case 0x41:
+                    Reply(type, Concat(new byte[] { 0 }, Power()));
+                    break;
+                case 0x52: // work reader flags
+                    Reply(type, new byte[] { 0 });
+                    break;
+                case 0x57: // manual inventory: start, [antenna mask (4), loop]
+                    Reply(type, new byte[] { 0 });
+                    int mine = ++round;
+                    if (body[0] == 0) break;
+                    long mask = body.Length >= 6 ? ((long)body[1] << 24) + (body[2] << 16) + (body[3] << 8) + body[4] : 0xFFFFFFFF;
+                    bool loop = body.Length < 6 || body[5] == 1;
+                    Repeat(100, () =>
+                    {
+                        if (mine != round) return false;
+                        foreach (Tag t in Device.Tags)
+                            if (!t.Killed && (mask & (1L << (t.Antenna - 1))) != 0) Report(t);
+                        return loop;
+                    });
+                    break;
+                case 0xA1: // pass-through: protocol (01 CRP, 02 LRP), module address, 00 00, frame
+                    Module(body[0], body[1]).Feed(Slice(body, 4, body.Length - 4));
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Tag report 0xA3: EPC length, EPC, CRC (not kept), antenna, RSSI (1/10 dBm), state 0.
+        /// </summary>
+        private void Report(Tag t)
+        {
+            byte[] power = Power();
+            int rssi = ((t.Antenna <= power.Length ? power[t.Antenna - 1] : power[0]) - 80) * 10;
+            Reply(0xA3, Concat(new byte[] { 0, (byte)t.Epc.Length }, t.Epc,
+                new byte[] { 0, 0, t.Antenna, (byte)(rssi >> 8), (byte)rssi, 0 }));
+        }
+
+        private void Reply(byte type, byte[] body)
+        {
+            byte[] frame = Concat(new byte[] { 0xEA, (byte)((body.Length + 3) >> 8), (byte)(body.Length + 3), 0xFF, type }, body, new byte[1]);
+            int sum = 0;
+            foreach (byte b in frame) sum += b;
+            frame[frame.Length - 1] = (byte)-sum;
+            Write(frame);
+        }
+
+        private SubLink Module(byte protocol, byte address)
+        {
+            SubLink link;
+            lock (modules)
+            if (!modules.TryGetValue(protocol, out link))
+            {
+                link = new SubLink(frame => Reply(0xA1, Concat(new byte[] { protocol, address, 0, 0 }, frame)));
+                Session s = protocol == 1 ? (Session)new CRPSession(Device, link) : new LRPSession(Device, link);
+                modules[protocol] = link;
+                new System.Threading.Thread(s.Run) { IsBackground = true }.Start();
+            }
+            return link;
+        }
+
+        public override void Close()
+        {
+            base.Close();
+            lock (modules) foreach (SubLink link in modules.Values) link.Close();
+        }
+
+        private byte[] Power()
+        {
+            if (!Device.Settings.ContainsKey("GRP power")) Device.Settings["GRP power"] = new byte[] { 30, 30, 30, 30 };
+            return Device.Settings["GRP power"];
+        }
+
+        private static byte[] Slice(byte[] b, int start, int length)
+        {
+            byte[] r = new byte[length];
+            Array.Copy(b, start, r, 0, length);
+            return r;
+        }
+
+        private static byte[] Concat(params byte[][] parts)
+        {
+            List<byte> r = new List<byte>();
+            foreach (byte[] p in parts) r.AddRange(p);
+            return r.ToArray();
+        }
+
+        /// <summary>
+        /// The line between the reader and a sub-module: the module reads what Feed hands it, and
+        /// what it writes goes to send.
+        /// </summary>
+        private class SubLink : Stream
+        {
+            private readonly BlockingCollection<byte[]> incoming = new BlockingCollection<byte[]>();
+            private readonly Action<byte[]> send;
+            private byte[] pending = new byte[0];
+            private int offset;
+
+            public SubLink(Action<byte[]> send) { this.send = send; }
+
+            public void Feed(byte[] frame) { incoming.Add(frame); }
+
+            public override int Read(byte[] buffer, int index, int count)
+            {
+                if (offset == pending.Length)
+                {
+                    if (!incoming.TryTake(out pending, -1)) return 0;
+                    offset = 0;
+                }
+                int n = Math.Min(count, pending.Length - offset);
+                Array.Copy(pending, offset, buffer, index, n);
+                offset += n;
+                return n;
+            }
+
+            public override void Write(byte[] buffer, int index, int count) { send(Slice(buffer, index, count)); }
+            public override void Close() { incoming.CompleteAdding(); }
+            public override bool CanRead => true;
+            public override bool CanSeek => false;
+            public override bool CanWrite => true;
+            public override long Length => throw new NotSupportedException();
+            public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+            public override void Flush() { }
+            public override long Seek(long o, SeekOrigin origin) { throw new NotSupportedException(); }
+            public override void SetLength(long value) { throw new NotSupportedException(); }
+        }
+    }
+}
