@@ -211,11 +211,14 @@ namespace ReaderAPI
                 // found this way.
                 foreach (ProtocolVersion pv in Enum.GetValues(typeof(ProtocolVersion)))
                 {
-                    if (pv != ProtocolVersion.NULL)
+                    // Names without a Reader class (Unknown, YRP, End, …) are skipped.
+                    if (pv != ProtocolVersion.NULL && Type.GetType("ReaderAPI.Protocol." + pv + ".Reader") != null)
                     {
                         reader = ReaderFactory.CreateReader(pv.ToString(), readerName);
                         reader.ProtocolVer = pv;
-                        if (reader.Connect(out errStr))
+                        // Connecting only opens the port, so a protocol counts as found once the
+                        // reader answers that protocol's connect message.
+                        if (reader.Connect(out errStr) && ((BaseReader)reader).Send(((IProcess)Activator.CreateInstance(Type.GetType("ReaderAPI.Protocol." + pv + ".Decode"))).ConnectMessage))
                         {
                             isConnected = true;
                             // Records the protocol that answered so later calls such as

@@ -57,6 +57,7 @@ namespace ReaderAPI
         JRRFID_1 = 13,
         Handle = 14,
         Handle2 = 15,
-        GXRFID = 16
+        GXRFID = 16,
+        VALLEZO = 17
     }
 }

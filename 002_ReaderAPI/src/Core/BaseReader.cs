@@ -152,7 +152,7 @@ namespace ReaderAPI.Core
                 case ProtocolVersion.RRP:
                     iComm.iProcess = new ReaderAPI.Protocol.RRP.Decode();
                     break;
-                case ProtocolVersion.YRP:
+                case ProtocolVersion.VALLEZO:
                     iComm.iProcess = new Protocol.VALLEZO.Decode();
                     break;
             }

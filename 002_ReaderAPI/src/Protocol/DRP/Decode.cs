@@ -13,7 +13,7 @@ namespace ReaderAPI.Protocol.DRP
 		{
 			get
 			{
-				return null;
+				return new ReadTag(0, 4);
 			}
 		}
 		public IMessage DisconnectMessage

@@ -15,10 +15,10 @@ namespace ReaderAPI.Protocol.LLRP
 
         #region IProcess 成员
 
-        // LLRP has no probe or goodbye message that Reader uses.
+        // The probe is the capabilities query; LLRP has no goodbye message that Reader uses.
         public IMessage ConnectMessage
         {
-            get { return null; }
+            get { return new MsgGetReaderCapability(); }
         }
 
         public IMessage DisconnectMessage

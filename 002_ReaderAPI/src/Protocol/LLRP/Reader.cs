@@ -800,8 +800,8 @@ namespace ReaderAPI.Protocol.LLRP
 
         event Core.BrokenConnetHandle IReader.OnBrokenConnect
         {
-            add { throw new NotImplementedException(); }
-            remove { throw new NotImplementedException(); }
+            add { OnBrokenConnectReceived += value; }
+            remove { OnBrokenConnectReceived -= value; }
         }
         #endregion
 

@@ -107,6 +107,7 @@ namespace ReaderAPI.Protocol.PRP
         {
             get
             {
+                if (rxData != null) statusCode = MsgStatusCode.Success;
                 return statusCode;
             }
             set

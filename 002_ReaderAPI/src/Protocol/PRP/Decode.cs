@@ -141,7 +141,7 @@ namespace ReaderAPI.Protocol.PRP
 
         public IMessage ConnectMessage
         {
-            get { return null; }
+            get { return new RFControll(0x02); }
         }
 
         public IMessage DisconnectMessage

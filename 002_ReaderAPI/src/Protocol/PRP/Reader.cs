@@ -29,7 +29,7 @@ namespace ReaderAPI.Protocol.PRP
         /// 阅读器名称
         /// </summary>
         /// <param name="readerName"></param>
-        internal Reader(string readerName)
+        public Reader(string readerName)
             : base(readerName)
         {
             this.OnMessageNotificationReceived += new MessageNotificationReceivedHandle(Reader_OnMessageNotificationReceived);
@@ -192,9 +192,8 @@ namespace ReaderAPI.Protocol.PRP
         /// </summary>
         event BrokenConnetHandle IReader.OnBrokenConnect
         {
-            // Subscribing to OnBrokenConnect through IReader always throws.
-            add { throw new NotSupportedException(); }
-            remove { throw new NotSupportedException(); }
+            add { OnBrokenConnectReceived += value; }
+            remove { OnBrokenConnectReceived -= value; }
         }
 
         /// <summary>

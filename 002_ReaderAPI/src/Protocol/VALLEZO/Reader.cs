@@ -212,13 +212,10 @@ namespace ReaderAPI.Protocol.VALLEZO
             }
         }
 
-        /// <summary>
-        /// Subscribing to or unsubscribing from this event through IReader always throws.
-        /// </summary>
         event BrokenConnetHandle IReader.OnBrokenConnect
         {
-            add { throw new NotImplementedException(); }
-            remove { throw new NotImplementedException(); }
+            add { OnBrokenConnectReceived += value; }
+            remove { OnBrokenConnectReceived -= value; }
         }
 
         #region IReader 成员

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using ReaderAPI;
+using ReaderAPI.EntityClass;
+using ReaderDevice;
+using Xunit;
+
+namespace RFID.Tests
+{
+    /// <summary>
+    /// PRP, DRP, VALLEZO and LLRP readers, and the probe mode, through CommonReader configured by
+    /// ReaderConfigFile.xml against the stand-in reader.
+    /// </summary>
+    [Collection("ConfigFile")]
+    public class ProtocolReaderTests2 : IDisposable
+    {
+        public ProtocolReaderTests2() { TestFolder.Create(); }
+
+        public void Dispose() { TestFolder.Restore(); }
+
+        static CommonReader Configure(string protocol, int port)
+        {
+            new ConfigFile().AddReaderItem(new ConfigFileItem("R", "G", "TcpClient", protocol, protocol, 4, "127.0.0.1:" + port));
+            return new CommonReader("R");
+        }
+
+        [Theory]
+        [InlineData("PRP")]
+        [InlineData("DRP")]
+        [InlineData("VALLEZO")]
+        [InlineData("LLRP")]
+        public void ConnectQueryAndTagReport(string protocol)
+        {
+            using (Device device = new Device(protocol))
+            {
+                device.Tags[0].Epc = Device.Hex("E20055172211012345678901"); // 0x55 inside: VALLEZO's frame head
+                CommonReader reader = Configure(protocol, device.Listen(0));
+                var reports = new BlockingCollection<RxdTagData>();
+                reader.OnTagDataReceived += (name, tag) => reports.Add(tag);
+                Assert.True(reader.Connect(out string err), err);
+                Tag first = device.Tags[0];
+                switch (protocol)
+                {
+                    case "PRP": // reader info is not asked; the query it sends is the UID read
+                        Assert.Equal(first.Tid.Take(8), reader.ReadTag(new ReadTagParameter { MemoryBank = MemoryBank.TIDMemory }, out err).TID);
+                        break;
+                    case "DRP": // ReadTag reads 4 blocks of user memory of the tag in the field
+                        Assert.Equal(first.User.Concat(new byte[8]), reader.ReadTag(new ReadTagParameter(), out err).UserData);
+                        break;
+                    case "VALLEZO": // reader info is not asked; the query it sends is the power query
+                        Assert.True(reader.SetPowerList(new Dictionary<byte, byte> { { 2, 21 } }, out err), err);
+                        Assert.Equal(new byte[] { 30, 21, 30, 30 }, reader.GetPowerList(out err).Values);
+                        break;
+                    case "LLRP":
+                        Assert.NotNull(reader.ReaderInfoQuery(out err));
+                        Assert.Equal("", err);
+                        break;
+                }
+                // DRP reports tags unasked and answers inventory with its errStr.
+                Assert.Equal(protocol != "DRP", reader.TagInventory(new ScanTagParameter(), out err));
+                Assert.True(reports.TryTake(out RxdTagData report, 5000));
+                if (protocol == "DRP") Assert.Equal(first.Tid.Take(8), report.TID);
+                else
+                {
+                    Assert.Equal(first.Epc.Take(protocol == "PRP" ? 8 : 12), report.EPC);
+                    Assert.Equal(1, report.Antenna);
+                }
+                reader.Stop(out err);
+                reader.Disconnect(out err);
+            }
+        }
+
+        [Fact]
+        public void ProbeFindsTheProtocolTheReaderSpeaks()
+        {
+            using (Device device = new Device("PRP"))
+            {
+                CommonReader reader = Configure("NULL", device.Listen(0));
+                Assert.True(reader.Connect(out string err), err);
+                Assert.Equal(ProtocolVersion.PRP, reader.Protocol);
+                reader.Disconnect(out err);
+            }
+        }
+    }
+}
