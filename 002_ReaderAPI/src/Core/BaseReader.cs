@@ -251,7 +251,7 @@ namespace ReaderAPI.Core
                 iComm.OnBuffReceived -= new BuffReceivedHandle(iConn_OnBuffReceived);
                 iComm.OnBrokenConnect -= OnBrokenConnect;
             }
-            if (iComm != null && iComm.threadProcess != null && iComm.threadProcess.ThreadState != ThreadState.Stopped)
+            if (iComm != null && iComm.threadProcess != null && iComm.threadProcess != Thread.CurrentThread && iComm.threadProcess.ThreadState != ThreadState.Stopped)
             {
                 try
                 {

@@ -54,6 +54,7 @@ namespace ReaderAPI.Protocol.GXP
             if (msg is MsgRxdKeepAlive)
             {
                 MsgRxdKeepAlive keepalive = msg as MsgRxdKeepAlive;
+                keepalive.IsReturn = false;
                 base.Send(keepalive);
             }
 
@@ -187,10 +188,8 @@ namespace ReaderAPI.Protocol.GXP
 
         event BrokenConnetHandle IReader.OnBrokenConnect
         {
-            // Subscriptions to OnBrokenConnect are accepted and discarded, so this reader never
-            // raises it.
-            add  {    }
-            remove {   }
+            add  { OnBrokenConnectReceived += value; }
+            remove { OnBrokenConnectReceived -= value; }
         }
         /// <summary>
         /// Group stays 0, and the setter ignores assigned values.
