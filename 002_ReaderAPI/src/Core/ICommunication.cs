@@ -90,8 +90,10 @@ namespace ReaderAPI.Core
                         if (frames == null) continue;
                         foreach (byte[] frame in frames) Dispatch(frame, notifications);
                     }
+                    // Once the link is down, replies still awaited (Disconnect's last message)
+                    // are taken before the loop ends.
                     if (isConnected) wasConnected = true;
-                    else if (wasConnected) break;
+                    else if (wasConnected && PendingCount() == 0) break;
                 }
             }
             finally
@@ -99,6 +101,11 @@ namespace ReaderAPI.Core
                 notifications.CompleteAdding();
             }
             OnBrokenConnect?.Invoke(null);
+        }
+
+        private int PendingCount()
+        {
+            lock (pending) return pending.Count;
         }
 
         private byte[] NextChunk()
