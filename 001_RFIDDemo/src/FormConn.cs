@@ -1,5 +1,4 @@
 using ReaderAPI;
-using RFIDDemo.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -70,9 +69,9 @@ namespace RFIDDemo
             btnSearchIPList.Text = ResourceManagerProvider.ResourceManager.GetString("btnSearchIPList");
             btnStopSearch.Text = ResourceManagerProvider.ResourceManager.GetString("btnStopSearch");
             btnModifySelectedIP.Text = ResourceManagerProvider.ResourceManager.GetString("btnModifySelectedIP");
-            listViewIPList.Columns[0].Text = ResourceManagerProvider.ResourceManager.GetString("btnDisconn");
-            listViewIPList.Columns[1].Text = ResourceManagerProvider.ResourceManager.GetString("btnDisconn");
-            listViewIPList.Columns[2].Text = ResourceManagerProvider.ResourceManager.GetString("btnDisconn");
+            listViewIPList.Columns[0].Text = ResourceManagerProvider.ResourceManager.GetString("listViewIPList[0]");
+            listViewIPList.Columns[1].Text = ResourceManagerProvider.ResourceManager.GetString("listViewIPList[1]");
+            listViewIPList.Columns[2].Text = ResourceManagerProvider.ResourceManager.GetString("listViewIPList[2]");
             cmbWorkMode.Items[0] = ResourceManagerProvider.ResourceManager.GetString("cmbWorkMode.Items[0]");
             cmbWorkMode.Items[1] = ResourceManagerProvider.ResourceManager.GetString("cmbWorkMode.Items[1]");
         }
@@ -88,41 +87,48 @@ namespace RFIDDemo
             cbSubProtocol.Items.Clear();
             cmbUSBDevice.Items.Clear();
             string query = "SELECT * FROM Win32_PnPEntity WHERE PNPClass = 'HIDClass'";
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
-            ManagementObjectCollection devices = searcher.Get();
-            // Counts every HID-named device, not only the listed ones, so the number added to a
-            // listed name can skip values.
-            int deviceIndex = 1;
-            foreach (ManagementObject device in devices)
+            // Under Mono there is no WMI and the query throws: the HID list then stays empty.
+            try
             {
-                string deviceName = device["Name"] as string;
-                if (deviceName.ToUpper().Contains("HID"))
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
+                ManagementObjectCollection devices = searcher.Get();
+                // Counts every HID-named device, not only the listed ones, so the number added to a
+                // listed name can skip values.
+                int deviceIndex = 1;
+                foreach (ManagementObject device in devices)
                 {
-                    string deviceId = device["DeviceID"] as string;
-                    string vid = GetDeviceIdPart(deviceId, "VID");
-                    string pid = GetDeviceIdPart(deviceId, "PID");
-                    // Equals is an ordinal, case-sensitive match on the hex text from the device
-                    // ID.
-                    if (vid.Equals("03EB") && pid.Equals("2421"))
+                    string deviceName = device["Name"] as string;
+                    if (deviceName.ToUpper().Contains("HID"))
                     {
-                        Console.WriteLine(ResourceManagerProvider.ResourceManager.GetString("String4") + deviceName);
-                        Console.WriteLine("VID: " + vid);
-                        Console.WriteLine("PID: " + pid);
-                        // Inside this branch vid and pid hold known hex text, so the base-16
-                        // conversions do not meet an empty string.
-                        Console.WriteLine("VID" + ResourceManagerProvider.ResourceManager.GetString("String4") + Convert.ToString(Convert.ToInt64(vid, 16), 10));
-                        Console.WriteLine("PID" + ResourceManagerProvider.ResourceManager.GetString("String4") + Convert.ToString(Convert.ToInt64(pid, 16), 10));
-                        Console.WriteLine();
-                        if (!string.IsNullOrEmpty(vid) && !string.IsNullOrEmpty(pid))
+                        string deviceId = device["DeviceID"] as string;
+                        string vid = GetDeviceIdPart(deviceId, "VID");
+                        string pid = GetDeviceIdPart(deviceId, "PID");
+                        // Equals is an ordinal, case-sensitive match on the hex text from the device
+                        // ID.
+                        if (vid.Equals("03EB") && pid.Equals("2421"))
                         {
-                            // Stored as "VID,PID" in hex; cmbUSBDevice_SelectedIndexChanged splits
-                            // on the comma.
-                            USBDTO usb = new USBDTO() { name = deviceName + deviceIndex.ToString(), usbvidandpid = vid + "," + pid };
-                            cmbUSBDevice.Items.Add(usb);
+                            Console.WriteLine(ResourceManagerProvider.ResourceManager.GetString("String4") + deviceName);
+                            Console.WriteLine("VID: " + vid);
+                            Console.WriteLine("PID: " + pid);
+                            // Inside this branch vid and pid hold known hex text, so the base-16
+                            // conversions do not meet an empty string.
+                            Console.WriteLine("VID" + ResourceManagerProvider.ResourceManager.GetString("String4") + Convert.ToString(Convert.ToInt64(vid, 16), 10));
+                            Console.WriteLine("PID" + ResourceManagerProvider.ResourceManager.GetString("String4") + Convert.ToString(Convert.ToInt64(pid, 16), 10));
+                            Console.WriteLine();
+                            if (!string.IsNullOrEmpty(vid) && !string.IsNullOrEmpty(pid))
+                            {
+                                // Stored as "VID,PID" in hex; cmbUSBDevice_SelectedIndexChanged splits
+                                // on the comma.
+                                USBDTO usb = new USBDTO() { name = deviceName + deviceIndex.ToString(), usbvidandpid = vid + "," + pid };
+                                cmbUSBDevice.Items.Add(usb);
+                            }
                         }
+                        deviceIndex++;
                     }
-                    deviceIndex++;
                 }
+            }
+            catch (Exception)
+            {
             }
             cmbUSBDevice.DisplayMember = "name";
             cmbUSBDevice.ValueMember = "usbvidandpid";

@@ -106,7 +106,7 @@ namespace RFIDDemo
                 }
             }
             string errinfo = "";
-            FrequencyParameter freParam = Common.Reader.GetFrequency(ref errinfo);
+            FrequencyParameter freParam = Common.Reader.GetFrequency(out errinfo);
             if (freParam != null)
             {
                 if (freParam.FreqType == 1)
@@ -431,7 +431,7 @@ namespace RFIDDemo
                     freParam.FrequencyList = Arr.ToArray();
                 }
                 string errinfo = "";
-                if (Common.Reader.SetFrequency(freParam, ref errinfo))
+                if (Common.Reader.SetFrequency(freParam, out errinfo))
                 {
                     result += "工作频率设置成功";
                 }
@@ -660,7 +660,7 @@ namespace RFIDDemo
             {
                 return;
             }
-            if (Common.Reader.SetFrequency(freParam, ref errinfo))
+            if (Common.Reader.SetFrequency(freParam, out errinfo))
             {
                 result += "工作频率设置成功";
             }
