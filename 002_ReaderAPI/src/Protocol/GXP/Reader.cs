@@ -1042,6 +1042,7 @@ namespace ReaderAPI.Protocol.GXP
                 // The band from the first query is merged into the returned frequency parameters.
                 // The result is null when the frequency query fails.
                 freqParam.FrequencyBand = area;
+                freqParam.FreqType = (byte)ReaderAPI.Protocol.GRP.FrequencyConfigType.FreqArea;
             }
             else
             {
