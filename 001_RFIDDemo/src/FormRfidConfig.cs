@@ -106,7 +106,7 @@ namespace RFIDDemo
                 }
             }
             string errinfo = "";
-            FrequencyParameter freParam = Common.Reader.GetFrequency(ref errinfo);
+            FrequencyParameter freParam = Common.Reader.GetFrequency(out errinfo);
             if (freParam != null)
             {
                 if (freParam.FreqType == 1)
@@ -163,7 +163,7 @@ namespace RFIDDemo
                                 if ((Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.Handle && (this.cbFreq.SelectedIndex == 0 && freIndex < 53 || this.cbFreq.SelectedIndex == 1 && freIndex < 7 || this.cbFreq.SelectedIndex == 2 && freIndex < 11)) ||
                                     (Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.JRRFID && ((this.cbFreq.SelectedIndex == 0 || this.cbFreq.SelectedIndex == 1) && freIndex < 16 || this.cbFreq.SelectedIndex == 2 && freIndex < 32 || this.cbFreq.SelectedIndex == 3 && freIndex < 50 || this.cbFreq.SelectedIndex == 4 && freIndex < 4)) ||
                                     (Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.JRRFID_1 && ((this.cbFreq.SelectedIndex == 0 || this.cbFreq.SelectedIndex == 1) && freIndex < 16 || this.cbFreq.SelectedIndex == 2 && freIndex < 32 || this.cbFreq.SelectedIndex == 3 && freIndex < 50 || this.cbFreq.SelectedIndex == 4 && freIndex < 4)) ||
-                                    (Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.GXRFID && ((this.cbFreq.SelectedIndex == 0 || this.cbFreq.SelectedIndex == 1) && freIndex < 16 || this.cbFreq.SelectedIndex == 2 && freIndex < 32 || this.cbFreq.SelectedIndex == 3 && freIndex < 50 || this.cbFreq.SelectedIndex == 4 && freIndex < 4)) ||
+                                    ((Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.GXRFID || Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.GXP) && ((this.cbFreq.SelectedIndex == 0 || this.cbFreq.SelectedIndex == 1) && freIndex < 16 || this.cbFreq.SelectedIndex == 2 && freIndex < 32 || this.cbFreq.SelectedIndex == 3 && freIndex < 50 || this.cbFreq.SelectedIndex == 4 && freIndex < 4)) ||
                                     (this.cbFreq.SelectedIndex == 5 && freIndex < 197))
                                 {
                                     try { this.checkedListBox1.SetItemChecked(freIndex, true); } catch (Exception) { }
@@ -431,7 +431,7 @@ namespace RFIDDemo
                     freParam.FrequencyList = Arr.ToArray();
                 }
                 string errinfo = "";
-                if (Common.Reader.SetFrequency(freParam, ref errinfo))
+                if (Common.Reader.SetFrequency(freParam, out errinfo))
                 {
                     result += "工作频率设置成功";
                 }
@@ -660,7 +660,7 @@ namespace RFIDDemo
             {
                 return;
             }
-            if (Common.Reader.SetFrequency(freParam, ref errinfo))
+            if (Common.Reader.SetFrequency(freParam, out errinfo))
             {
                 result += "工作频率设置成功";
             }
