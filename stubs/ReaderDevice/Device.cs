@@ -103,6 +103,14 @@ namespace ReaderDevice
         }
 
         /// <summary>
+        /// The links open now.
+        /// </summary>
+        public Session[] Sessions
+        {
+            get { lock (sessions) return sessions.ToArray(); }
+        }
+
+        /// <summary>
         /// Drops every open link.
         /// </summary>
         public void Drop()

@@ -169,6 +169,7 @@ namespace ReaderAPI.Protocol.GRP
                 datamodel.Time = tmpMsg.ReceivedMessage.Time;
                 datamodel.InOutState = tmpMsg.ReceivedMessage.InOutState;
                 datamodel.TagNUM = tmpMsg.ReceivedMessage.TagNUM;
+                datamodel.TID = tmpMsg.ReceivedMessage.TID;
 
                 if (this.OnGateBuffTagDataReceived != null)
                 {

@@ -1,0 +1,250 @@
+// Stand-in for an access gate's controller speaking GRP (EA | len(2) = n-3 | addr | type | body |
+// sum, the two's complement of the byte sum). It keeps what each config command sets and returns it
+// to the matching query, keeps a tag whitelist, drives its GPOs, confirms the link, and reports tags
+// while inventorying, people walking through (IR beams, in/out counts, buffered records) and GPI
+// changes. Its reader modules speak LRP, passed through in 0xA1 frames. new Device("Gate").
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace ReaderDevice
+{
+    public class GateSession : Session
+    {
+        /// <summary>
+        /// Config type → query type. Settings hold each query's reply body after the result byte,
+        /// keyed by the query type in hex, with ":" and byte 0 for the keyed queries.
+        /// </summary>
+        static readonly Dictionary<byte, byte> Pairs = new Dictionary<byte, byte>
+        {
+            { 0xF4, 0xF5 }, { 0xF6, 0xF7 }, { 0xF9, 0xFA }, { 0x40, 0x41 }, { 0x50, 0x51 }, { 0x52, 0x53 }, { 0x55, 0x56 },
+            { 0x58, 0x59 }, { 0x5E, 0x5F }, { 0x61, 0x62 }, { 0x65, 0x66 }, { 0x68, 0x69 },
+        };
+        /// <summary>
+        /// Queries keyed by byte 0: inventory mode (address), GPI trigger (port), trigger frame (protocol).
+        /// </summary>
+        static readonly byte[] Keyed = { 0x59, 0x66, 0x69 };
+        const byte Ok = 0, Fail = 1;
+        private volatile bool inventory;
+        private uint antennas, link = 0x10000;
+        private int runs;
+        private ushort recordNo;
+        private readonly List<byte[]> records = new List<byte[]>();
+
+        public GateSession(Device device, Stream stream) : base(device, stream)
+        {
+            lock (device.Settings)
+            {
+                Default("FE", Encoding.ASCII.GetBytes("V1.0"));
+                Default("FA", 2);                                   // LRP modules
+                Default("53", 0, 1, 1, 0, 1, 2, 3, 0, 1, 2, 3);     // readers 1 and 2, antennas 0-3
+                Default("56", 2, 5);                                // IR delay 2 s, keep 5 s
+                Default("5D", new byte[13]);                        // people: all, in, out, display
+                Default("5F", 2, 0);                                // no buffering
+                Default("LRP97:1", 30, 30, 30, 30);
+                Default("LRP97:2", 30, 30, 30, 30);
+            }
+            Repeat(30000, () => { Send(0xF3, Be(link++, 4)); return true; });
+        }
+
+        private void Default(string key, params byte[] value)
+        {
+            if (!Device.Settings.ContainsKey(key)) Device.Settings[key] = value;
+        }
+
+        protected override void Received()
+        {
+            while (true)
+            {
+                int start = Buffer.IndexOf(0xEA);
+                Buffer.RemoveRange(0, start < 0 ? Buffer.Count : start);
+                if (Buffer.Count < 3 || Buffer.Count < (Buffer[1] << 8) + Buffer[2] + 3) return;
+                byte[] f = Buffer.GetRange(0, (Buffer[1] << 8) + Buffer[2] + 3).ToArray();
+                if (f.Length < 6 || Sum(f.Take(f.Length - 1)) != f[f.Length - 1]) { Buffer.RemoveAt(0); continue; }
+                Buffer.RemoveRange(0, f.Length);
+                byte[] reply = Answer(f[4], f.Skip(5).Take(f.Length - 6).ToArray());
+                if (reply != null) Send(f[4], reply, f[3]);
+            }
+        }
+
+        /// <summary>
+        /// The reply body to one command, or null for none.
+        /// </summary>
+        private byte[] Answer(byte type, byte[] b)
+        {
+            Dictionary<string, byte[]> s = Device.Settings;
+            lock (s)
+            {
+                byte[] v;
+                switch (type)
+                {
+                    case 0x57:  // manual inventory: start [ant(4) loop …] or stop
+                        inventory = b.Length > 0 && b[0] == 1;
+                        antennas = b.Length >= 5 ? (uint)((b[1] << 24) | (b[2] << 16) | (b[3] << 8) | b[4]) : 0xFFFFFFFF;
+                        int run = ++runs;
+                        if (inventory) Repeat(100, () => Report(run));
+                        return null;
+                    case 0xF0:  // restart
+                        inventory = false;
+                        return new[] { Ok };
+                    case 0xF3:  // the host's echo of our confirm, or its own to echo back
+                        if (b.Length == 4 && Be(b, 0, 4) == link - 1) { s["F3"] = b; return null; }
+                        return Cat(Ok, b);
+                    case 0xB0:  // tag add: len EPC uidLen UID status
+                        s["tag:" + Hex(b.Skip(1).Take(b[0]))] = new[] { b[b[0] + b[b[0] + 1] + 2] };
+                        return new[] { Ok };
+                    case 0xB1:  // tag update: flag len tag status (flag 0 exact, 1 prefix)
+                    case 0xB2:  // tag delete: flag len tag (flag 2 all)
+                    case 0xB3:  // tag clean
+                        string tag = type == 0xB3 || b[0] == 2 ? "tag:" : "tag:" + Hex(b.Skip(2).Take(b[1]));
+                        string[] hit = s.Keys.Where(k => k.StartsWith("tag:") && (type == 0xB3 || b[0] > 0 ? k.StartsWith(tag) : k == tag)).ToArray();
+                        foreach (string k in hit)
+                            if (type == 0xB1) s[k] = new[] { b[b[1] + 2] }; else s.Remove(k);
+                        return new[] { hit.Length > 0 || type == 0xB3 ? Ok : Fail };
+                    case 0x63:  // GPO: port level
+                        s["gpo:" + b[0]] = new[] { b[1] };
+                        return new[] { Ok };
+                    case 0x64:  // GPI level of a port
+                        return new[] { Ok, b[0], s.TryGetValue("gpi:" + b[0], out v) ? v[0] : (byte)0 };
+                    case 0x5C:  // people counts: flag value(4) ×3, flag display; flagged fields are set
+                        for (int i = 0; i < 4; i++)
+                            if (b[i * 5] == 1) Array.Copy(b, i * 5 + 1, s["5D"], i * 4, i < 3 ? 4 : 1);
+                        return new[] { Ok };
+                    case 0x5F:  // buffer mode and the records held
+                        return Cat(Ok, s["5F"][0], Be((uint)records.Count, 2));
+                    case 0x60:  // a buffered record acknowledged: drop it, upload the next
+                        records.RemoveAll(r => r[0] == b[1] && r[1] == b[2]);
+                        if (records.Count > 0) Send(0x60, records[0]);
+                        return null;
+                    case 0xA1:  // pass-through to LRP module b[1]: power set 0x76 / query 0x97
+                        byte[] sub = b.Skip(4).ToArray();
+                        string key = "LRP97:" + b[1];
+                        if (b[0] != 2 || sub.Length < 5) return null;
+                        if (sub[3] == 0x76) s[key] = sub.Skip(4).Take(sub.Length - 5).ToArray();
+                        else if (sub[3] != 0x97) return null;
+                        byte[] data = sub[3] == 0x76 ? new byte[] { 0x10 } : s[key];
+                        return Cat(b[0], b[1], 0, 0, Seal(Cat(0xA0, data.Length + 3, sub[2], sub[3], data)));
+                }
+                if (Pairs.ContainsKey(type))
+                {
+                    s[Key(Pairs[type], b)] = b;
+                    return new[] { Ok };
+                }
+                if (s.TryGetValue(Key(type, b), out v)) return Cat(Ok, v);
+                return Pairs.ContainsValue(type) ? new[] { Fail } : null;
+            }
+        }
+
+        private static string Key(byte query, byte[] b)
+        {
+            return query.ToString("X2") + (Keyed.Contains(query) && b.Length > 0 ? ":" + b[0] : "");
+        }
+
+        /// <summary>
+        /// One round of tag reports 0xA3 for the tags on the antennas inventoried.
+        /// </summary>
+        private bool Report(int run)
+        {
+            if (!inventory || run != runs) return false;
+            foreach (Tag t in Device.Tags.ToArray())
+                if ((antennas >> (t.Antenna - 1) & 1) == 1)
+                    Send(0xA3, Cat(Be((uint)t.Epc.Length, 2), t.Epc, Read(t)));
+            return true;
+        }
+
+        /// <summary>
+        /// What follows a tag's EPC in a report: PC, antenna, RSSI in tenths, state 0, TID block.
+        /// </summary>
+        private static byte[] Read(Tag t)
+        {
+            return Cat(Be((uint)t.Epc.Length << 10, 2), t.Antenna, Be((uint)(-500 - 50 * t.Antenna), 2), 0, 3, Be((uint)t.Tid.Length, 2), t.Tid);
+        }
+
+        /// <summary>
+        /// Someone carrying the tags in the field walks through: the IR beams report it, the people
+        /// counts go up and are reported, and with buffering on each tag is kept as a record 0x60
+        /// and uploaded one at a time, each after the last is acknowledged.
+        /// </summary>
+        public void Walk(bool inward)
+        {
+            byte[] counts;
+            bool idle;
+            lock (Device.Settings)
+            {
+                counts = Device.Settings["5D"];
+                foreach (int i in new[] { 0, inward ? 4 : 8 })
+                    Array.Copy(Be(Be(counts, i, 4) + 1, 4), 0, counts, i, 4);
+                idle = records.Count == 0;
+                if (Device.Settings["5F"][0] == 1)
+                    foreach (Tag t in Device.Tags)
+                        records.Add(Cat(Be(++recordNo, 2), Be((uint)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds, 4), 1, inward ? 1 : 2,
+                            Be((uint)t.Epc.Length, 2), t.Epc, Read(t)));
+                counts = Cat(counts.Take(12).ToArray(), inward ? 1 : 2);
+            }
+            Send(0x5A, inward ? new byte[] { 1, 0 } : new byte[] { 0, 1 });
+            Send(0x5B, counts);
+            Send(0x5A, new byte[] { 0, 0 });
+            lock (Device.Settings)
+                if (idle && records.Count > 0) Send(0x60, records[0]);
+        }
+
+        /// <summary>
+        /// A GPI port changes level; the state report says whether it meets the port's trigger start.
+        /// </summary>
+        public void Gpi(byte port, byte level)
+        {
+            byte[] trigger;
+            bool start;
+            lock (Device.Settings)
+            {
+                Device.Settings["gpi:" + port] = new[] { level };
+                start = Device.Settings.TryGetValue("66:" + port, out trigger) && trigger[1] == level;
+            }
+            TimeSpan t = DateTime.UtcNow - new DateTime(1970, 1, 1);
+            Send(0x67, Cat(port, start ? 1 : 0, level, Be((uint)t.TotalSeconds, 4), Be((uint)(t.Ticks % 10000000 / 10), 4)));
+        }
+
+        private void Send(byte type, byte[] body, byte addr = 0xFF)
+        {
+            Write(Seal(Cat(0xEA, Be((uint)body.Length + 3, 2), addr, type, body)));
+        }
+
+        private static byte[] Seal(byte[] f)
+        {
+            return Cat(f, Sum(f));
+        }
+
+        private static byte Sum(IEnumerable<byte> f)
+        {
+            return (byte)-f.Sum(x => x);
+        }
+
+        private static string Hex(IEnumerable<byte> b)
+        {
+            return BitConverter.ToString(b.ToArray()).Replace("-", "");
+        }
+
+        private static byte[] Be(uint v, int n)
+        {
+            return Enumerable.Range(0, n).Select(i => (byte)(v >> (8 * (n - 1 - i)))).ToArray();
+        }
+
+        private static uint Be(byte[] b, int at, int n)
+        {
+            return b.Skip(at).Take(n).Aggregate(0u, (v, x) => v << 8 | x);
+        }
+
+        /// <summary>
+        /// Bytes, numbers (one byte each) and byte arrays, joined.
+        /// </summary>
+        private static byte[] Cat(params object[] parts)
+        {
+            List<byte> f = new List<byte>();
+            foreach (object p in parts)
+                if (p is byte[]) f.AddRange((byte[])p); else f.Add(Convert.ToByte(p));
+            return f.ToArray();
+        }
+    }
+}
