@@ -202,23 +202,20 @@ namespace RFID.Tests
             Assert.Equal(0, gate.Gate_GetBufMode(out err).OffLineDataCount);
         }
 
-        /// <summary>
-        /// Common.InitGate's logic (the demo is not built here): one CommonGate per Client in the
-        /// settings file, each connecting to its own address.
-        /// </summary>
         [Fact]
-        public void GatesAreBuiltFromTheSettingsFile()
+        public void CommonInitGateBuildsTheGatesFromTheSettingsFile()
         {
             using (Device second = new Device("Gate"))
             {
                 new ConfigFile().AddReaderItem(new ConfigFileItem("Gate2", "G", "TcpClient", "GRP", "GRP", 4, "127.0.0.1:" + second.Listen(0)));
-                var doc = new System.Xml.XmlDocument();
-                doc.Load(System.IO.Path.Combine(dir, "ReaderConfigFile.xml"));
-                var gates = doc.SelectNodes("//Client").Cast<System.Xml.XmlNode>().Select(n => new CommonGate(n.Attributes["Name"].Value)).ToList();
-                Assert.Equal(new[] { "Gate1", "Gate2" }, gates.Select(g => g.GateName));
-                Assert.All(gates, g => Assert.True(g.Connect()));
+                RFIDDemo.Common.DemoConfig = new RFIDDemo.DemoConfigFile();
+                RFIDDemo.Common.Gates.Clear();
+                RFIDDemo.Common.InitGate();
+                Assert.Equal(new[] { "Gate1", "Gate2" }, RFIDDemo.Common.Gates.Keys);
+                CommonGate gate2 = RFIDDemo.Common.Gates["Gate2"];
+                Assert.True(gate2.Connect());
                 Assert.Single(second.Sessions);
-                gates.ForEach(g => g.Disconnect());
+                gate2.Disconnect();
             }
         }
 
