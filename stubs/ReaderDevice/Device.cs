@@ -176,7 +176,11 @@ namespace ReaderDevice
             if (Device.BadChecksum) frame[frame.Length - 1] ^= 0xFF;
             try
             {
-                lock (stream) stream.Write(frame, 0, frame.Length);
+                lock (stream)
+                {
+                    stream.Write(frame, 0, frame.Length);
+                    stream.Flush();
+                }
             }
             catch (Exception) { Close(); }
         }

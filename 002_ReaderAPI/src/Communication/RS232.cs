@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Threading;
 using ReaderAPI.Core;
@@ -12,13 +13,24 @@ namespace ReaderAPI.Communication
     internal class RS232 : ICommunication
     {
         private SerialPort port;
+        private Stream stream;
 
         public override bool Open(string connString)
         {
             string[] parts = connString.Split(',');
             port = new SerialPort(parts[0], int.Parse(parts[1]));
             port.ReadTimeout = 100;
-            port.Open();
+            try
+            {
+                port.Open();
+                stream = port.BaseStream;
+            }
+            catch (IOException) when (File.Exists(parts[0]))
+            {
+                // Mono's SerialPort cannot open a pseudo-terminal (setting DTR there fails after
+                // the line is already set up), so the device is then used as a plain file.
+                stream = new FileStream(parts[0], FileMode.Open, FileAccess.ReadWrite);
+            }
             isConnected = true;
             new Thread(Receive) { IsBackground = true }.Start();
             return true;
@@ -31,7 +43,7 @@ namespace ReaderAPI.Communication
             {
                 try
                 {
-                    int n = port.Read(buff, 0, buff.Length);
+                    int n = stream.Read(buff, 0, buff.Length);
                     byte[] chunk = new byte[n];
                     Array.Copy(buff, chunk, n);
                     BufferQueue = chunk;
@@ -49,13 +61,18 @@ namespace ReaderAPI.Communication
         {
             isConnected = false;
             if (port != null) port.Close();
+            if (stream != null) stream.Close();
         }
 
         public override int Send(byte[] data)
         {
             try
             {
-                lock (port) port.Write(data, 0, data.Length);
+                lock (port)
+                {
+                    stream.Write(data, 0, data.Length);
+                    stream.Flush();
+                }
                 return data.Length;
             }
             catch (Exception ex)

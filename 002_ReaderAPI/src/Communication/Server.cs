@@ -8,8 +8,8 @@ using System.Threading;
 namespace ReaderAPI.Communication
 {
     /// <summary>
-    /// Wraps an already accepted socket. The heartbeat thread starts in the constructor, but
-    /// reading starts only in Open.
+    /// Wraps an already accepted socket. Reading and the heartbeat start in Open, once iProcess
+    /// is set.
     /// </summary>
     internal class  Server : ICommunication
     {
@@ -23,8 +23,6 @@ namespace ReaderAPI.Communication
             BitConverter.GetBytes(((uint)1)).CopyTo(inOptionValues, 0);//是否启用Keep-Alive
             BitConverter.GetBytes(((uint)5000)).CopyTo(inOptionValues, System.Runtime.InteropServices.Marshal.SizeOf(dummy));//多长时间没数据
             BitConverter.GetBytes(((uint)1000)).CopyTo(inOptionValues, System.Runtime.InteropServices.Marshal.SizeOf(dummy) * 2);//每隔1 秒探测一次
-            timerThread = new Thread(TimerThread);
-            timerThread.Start();
         }
         /// <summary>
         /// Sends the connect message every 3 s. RunClient resets TestCount whenever data arrives,
@@ -92,6 +90,8 @@ namespace ReaderAPI.Communication
             {
                 threadRun = new Thread(RunClient);
                 threadRun.Start();
+                timerThread = new Thread(TimerThread);
+                timerThread.Start();
             }
             return socket.Connected;
         }

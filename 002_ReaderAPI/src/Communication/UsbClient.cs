@@ -61,7 +61,7 @@ namespace ReaderAPI.Communication
             if (devices == null || devices.Count == 0)
             {
                 isConnected = false;
-                return isConnected;
+                throw new Exception("USB:未找到设备 " + vid + ":" + pid);
             }
             // The first matching device that opens is used, and any that fail to open are closed
             // again.

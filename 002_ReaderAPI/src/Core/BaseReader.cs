@@ -103,6 +103,7 @@ namespace ReaderAPI.Core
                 switch (portType)
                 {
                     case PortType.TcpClient:
+                    case PortType.TcpServer:
                         CommPort = new TcpClientPort(reader.ConnStr);
                         break;
                     case PortType.RS232:
@@ -228,7 +229,7 @@ namespace ReaderAPI.Core
                 catch (Exception ex)
                 {
                     Log.Error(ProtocolVer.ToString() + ":" + ex.Message);
-                    return false;
+                    throw;
                 }
             }
             return false;

@@ -44,7 +44,7 @@ namespace ReaderAPI.Protocol.GXP
                 if (Common.Validate(value))
                 {
                     IsRS485 = Common.IsRS485(value);
-                    if (Common.GetMessageID(value) == msgType)
+                    if (Common.GetMessageID(value) >> (IsRS485 ? 8 : 0) == msgType)
                     {
                         if (IsRS485)
                         {

@@ -17,10 +17,10 @@ namespace ReaderAPI.Protocol.GXP
                 // low. Frames under 5 bytes give UInt32.MaxValue.
                 msgID = (UInt32)(((UInt32)(recvMsg[3] & 0x1F) << 8) + recvMsg[4]);
             }
-            // RS485 frames append the address byte at offset 6 as the low 8 bits.
+            // RS485 frames append the address byte at offset 5 as the low 8 bits.
             if (IsRS485(recvMsg))
             {
-                msgID = (msgID << 8) + recvMsg[6];
+                msgID = (msgID << 8) + recvMsg[5];
             }
 
             return msgID;

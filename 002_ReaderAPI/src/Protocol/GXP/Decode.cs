@@ -55,14 +55,15 @@ namespace ReaderAPI.Protocol.GXP
                     if (buffList.Count < MessageFrame.MsgMinLen) return;
                     if (this.buffList[0] == MessageFrame.MsgHeader)
                     {
-                        int lenIndex = 5;
+                        // An RS485 frame carries its address byte before the length.
+                        int lenIndex = (this.buffList[3] & 0x20) > 0 ? 6 : 5;
                         if (0 <= this.buffList.Count - MessageFrame.MsgMinLen)
                         {
                             #region
                             // A header match alone may be payload data, so the type code must also
                             // be a known message type before the byte is accepted as a frame
                             // start.
-                            uint id = GetMessageID(this.buffList.ToArray());
+                            uint id = GetMessageType(this.buffList.ToArray());
                             //判断第6位有没有报文类型码，有则不为报文头字节，没有则删除
                             if (!MessageType.msgType.ContainsKey((ushort)id))
                             {
@@ -82,12 +83,12 @@ namespace ReaderAPI.Protocol.GXP
                             }
                             // The frame is not complete yet. Keep the bytes and wait for more
                             // input instead of discarding them.
-                            if (len + MessageFrame.MsgMinLen > this.buffList.Count)
+                            if (len + MessageFrame.MsgMinLen + lenIndex - 5 > this.buffList.Count)
                             {
                                 return;
                             }
 
-                            recvbuff = new byte[len + MessageFrame.MsgMinLen];
+                            recvbuff = new byte[len + MessageFrame.MsgMinLen + lenIndex - 5];
                             Array.Copy(this.buffList.ToArray(), 0, recvbuff, 0, recvbuff.Length);
                             if (Checksum.CheckCRC(recvbuff))
                             {
