@@ -176,11 +176,7 @@ namespace ReaderDevice
             if (Device.BadChecksum) frame[frame.Length - 1] ^= 0xFF;
             try
             {
-                lock (stream)
-                {
-                    stream.Write(frame, 0, frame.Length);
-                    stream.Flush();
-                }
+                lock (stream) stream.Write(frame, 0, frame.Length);
             }
             catch (Exception) { Close(); }
         }

@@ -28,7 +28,8 @@ namespace ReaderDevice
                     device.DialIn(hp[0], int.Parse(hp[1]));
                     break;
                 case "serial":
-                    device.Serve(new FileStream(args[2], FileMode.Open, FileAccess.ReadWrite));
+                    // Unbuffered: Mono's buffered FileStream writes the bytes it has read back out.
+                    device.Serve(new FileStream(args[2], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1));
                     break;
             }
             Thread.Sleep(Timeout.Infinite);

@@ -28,8 +28,9 @@ namespace ReaderAPI.Communication
             catch (IOException) when (File.Exists(parts[0]))
             {
                 // Mono's SerialPort cannot open a pseudo-terminal (setting DTR there fails after
-                // the line is already set up), so the device is then used as a plain file.
-                stream = new FileStream(parts[0], FileMode.Open, FileAccess.ReadWrite);
+                // the line is already set up), so the device is then used as a plain file,
+                // unbuffered: Mono's buffered FileStream writes the bytes it has read back out.
+                stream = new FileStream(parts[0], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
             }
             isConnected = true;
             new Thread(Receive) { IsBackground = true }.Start();
@@ -68,11 +69,7 @@ namespace ReaderAPI.Communication
         {
             try
             {
-                lock (port)
-                {
-                    stream.Write(data, 0, data.Length);
-                    stream.Flush();
-                }
+                lock (port) stream.Write(data, 0, data.Length);
                 return data.Length;
             }
             catch (Exception ex)
