@@ -158,7 +158,11 @@ namespace ReaderAPI
             // only.
             gate = new Protocol.GRP.Gate(gateName);
             gate.ProtocolVer = ProtocolVersion.GRP;
-            if (gate.Connect())
+            // An open failure is thrown by the base reader; it leaves the gate unconnected.
+            bool opened = false;
+            try { opened = gate.Connect(); }
+            catch (Exception ex) { Log.Error("闸机连接失败：" + ex.Message); }
+            if (opened)
             {
                 isConnected = true;
                 gate.OnTagDataReceived += new TagDataReceivedHandle(Reader_OnMsgTagDataReceived);

@@ -219,6 +219,17 @@ namespace RFID.Tests
             }
         }
 
+        [Fact]
+        public void ConnectToNothingListeningFails()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            new ConfigFile().AddReaderItem(new ConfigFileItem("Gate3", "G", "TcpClient", "GRP", "GRP", 4, "127.0.0.1:" + port));
+            Assert.False(new CommonGate("Gate3").Connect());
+        }
+
         [Theory]
         [InlineData(false, "GRP01")]
         [InlineData(true, "GRP00")]
