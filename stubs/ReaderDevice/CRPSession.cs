@@ -25,7 +25,7 @@ namespace ReaderDevice
                 if (Buffer.Count < n) return;
                 byte[] frame = Buffer.GetRange(0, n).ToArray();
                 Buffer.RemoveRange(0, n);
-                if (Crc(frame, n - 2) != (frame[n - 2] << 8) + frame[n - 1]) continue;
+                if (GXPSession.Crc(frame, 1, n - 2) != (frame[n - 2] << 8) + frame[n - 1]) continue;
                 header = new byte[at];
                 Array.Copy(frame, header, at);
                 byte[] body = new byte[n - at - 4];
@@ -99,7 +99,7 @@ namespace ReaderDevice
             frame[at] = (byte)(body.Length >> 8);
             frame[at + 1] = (byte)body.Length;
             Array.Copy(body, 0, frame, at + 2, body.Length);
-            int crc = Crc(frame, frame.Length - 2);
+            int crc = GXPSession.Crc(frame, 1, frame.Length - 2);
             frame[frame.Length - 2] = (byte)(crc >> 8);
             frame[frame.Length - 1] = (byte)crc;
             Write(frame);
@@ -109,20 +109,6 @@ namespace ReaderDevice
         {
             if (!Device.Settings.ContainsKey("CRP power")) Device.Settings["CRP power"] = new byte[] { 30, 30, 30, 30 };
             return Device.Settings["CRP power"];
-        }
-
-        /// <summary>
-        /// CRC-16 XModem (poly 0x1021, init 0) over bytes 1..end-1, i.e. after the header byte.
-        /// </summary>
-        private static int Crc(byte[] data, int end)
-        {
-            int crc = 0;
-            for (int i = 1; i < end; i++)
-            {
-                crc ^= data[i] << 8;
-                for (int b = 0; b < 8; b++) crc = ((crc & 0x8000) != 0 ? (crc << 1) ^ 0x1021 : crc << 1) & 0xFFFF;
-            }
-            return crc;
         }
 
         /// <summary>

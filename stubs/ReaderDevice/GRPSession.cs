@@ -13,7 +13,7 @@ namespace ReaderDevice
 {
     public class GRPSession : Session
     {
-        private readonly Dictionary<byte, SubLink> modules = new Dictionary<byte, SubLink>();
+        private readonly Dictionary<int, SubLink> modules = new Dictionary<int, SubLink>();
         private int round;
 
         public GRPSession(Device device, Stream stream) : base(device, stream) { }
@@ -22,17 +22,24 @@ namespace ReaderDevice
         {
             while (true)
             {
-                while (Buffer.Count > 0 && Buffer[0] != 0xEA) Buffer.RemoveAt(0);
+                int start = Buffer.IndexOf(0xEA);
+                Buffer.RemoveRange(0, start < 0 ? Buffer.Count : start);
                 if (Buffer.Count < 3 || Buffer.Count < (Buffer[1] << 8) + Buffer[2] + 3) return;
                 byte[] frame = Buffer.GetRange(0, (Buffer[1] << 8) + Buffer[2] + 3).ToArray();
-                Buffer.RemoveRange(0, frame.Length);
                 int sum = 0;
                 foreach (byte b in frame) sum += b;
-                if ((sum & 0xFF) != 0 || frame.Length < 6) continue;
-                byte[] body = new byte[frame.Length - 6];
-                Array.Copy(frame, 5, body, 0, body.Length);
-                Answer(frame[4], body);
+                if ((sum & 0xFF) != 0 || frame.Length < 6) { Buffer.RemoveAt(0); continue; }
+                Buffer.RemoveRange(0, frame.Length);
+                Answer(frame);
             }
+        }
+
+        /// <summary>
+        /// Answers one whole frame with a good checksum.
+        /// </summary>
+        protected virtual void Answer(byte[] frame)
+        {
+            Answer(frame[4], Slice(frame, 5, frame.Length - 6));
         }
 
         private void Answer(byte type, byte[] body)
@@ -86,24 +93,27 @@ namespace ReaderDevice
                 new byte[] { 0, 0, t.Antenna, (byte)(rssi >> 8), (byte)rssi, 0 }));
         }
 
-        private void Reply(byte type, byte[] body)
+        protected void Reply(byte type, byte[] body, byte address = 0xFF)
         {
-            byte[] frame = Concat(new byte[] { 0xEA, (byte)((body.Length + 3) >> 8), (byte)(body.Length + 3), 0xFF, type }, body, new byte[1]);
+            byte[] frame = Concat(new byte[] { 0xEA, (byte)((body.Length + 3) >> 8), (byte)(body.Length + 3), address, type }, body, new byte[1]);
             int sum = 0;
             foreach (byte b in frame) sum += b;
             frame[frame.Length - 1] = (byte)-sum;
             Write(frame);
         }
 
-        private SubLink Module(byte protocol, byte address)
+        /// <summary>
+        /// The link to the sub-module of that protocol (01 CRP, 02 LRP) at that address.
+        /// </summary>
+        protected SubLink Module(byte protocol, byte address)
         {
             SubLink link;
             lock (modules)
-            if (!modules.TryGetValue(protocol, out link))
+            if (!modules.TryGetValue(protocol << 8 | address, out link))
             {
                 link = new SubLink(frame => Reply(0xA1, Concat(new byte[] { protocol, address, 0, 0 }, frame)));
                 Session s = protocol == 1 ? (Session)new CRPSession(Device, link) : new LRPSession(Device, link);
-                modules[protocol] = link;
+                modules[protocol << 8 | address] = link;
                 new System.Threading.Thread(s.Run) { IsBackground = true }.Start();
             }
             return link;
@@ -139,7 +149,7 @@ namespace ReaderDevice
         /// The line between the reader and a sub-module: the module reads what Feed hands it, and
         /// what it writes goes to send.
         /// </summary>
-        private class SubLink : Stream
+        protected class SubLink : Stream
         {
             private readonly BlockingCollection<byte[]> incoming = new BlockingCollection<byte[]>();
             private readonly Action<byte[]> send;

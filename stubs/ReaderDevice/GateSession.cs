@@ -2,7 +2,8 @@
 // sum, the two's complement of the byte sum). It keeps what each config command sets and returns it
 // to the matching query, keeps a tag whitelist, drives its GPOs, confirms the link, and reports tags
 // while inventorying, people walking through (IR beams, in/out counts, buffered records) and GPI
-// changes. Its reader modules speak LRP, passed through in 0xA1 frames. new Device("Gate").
+// changes. Its reader modules speak LRP, passed through in 0xA1 frames to an LRPSession as the GRP
+// reader does. new Device("Gate").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,7 @@ using System.Text;
 
 namespace ReaderDevice
 {
-    public class GateSession : Session
+    public class GateSession : GRPSession
     {
         /// <summary>
         /// Config type → query type. Settings hold each query's reply body after the result byte,
@@ -43,10 +44,8 @@ namespace ReaderDevice
                 Default("56", 2, 5);                                // IR delay 2 s, keep 5 s
                 Default("5D", new byte[13]);                        // people: all, in, out, display
                 Default("5F", 2, 0);                                // no buffering
-                Default("LRP97:1", 30, 30, 30, 30);
-                Default("LRP97:2", 30, 30, 30, 30);
             }
-            Repeat(30000, () => { Send(0xF3, Be(link++, 4)); return true; });
+            Repeat(30000, () => { Reply(0xF3, Be(link++, 4)); return true; });
         }
 
         private void Default(string key, params byte[] value)
@@ -54,19 +53,10 @@ namespace ReaderDevice
             if (!Device.Settings.ContainsKey(key)) Device.Settings[key] = value;
         }
 
-        protected override void Received()
+        protected override void Answer(byte[] f)
         {
-            while (true)
-            {
-                int start = Buffer.IndexOf(0xEA);
-                Buffer.RemoveRange(0, start < 0 ? Buffer.Count : start);
-                if (Buffer.Count < 3 || Buffer.Count < (Buffer[1] << 8) + Buffer[2] + 3) return;
-                byte[] f = Buffer.GetRange(0, (Buffer[1] << 8) + Buffer[2] + 3).ToArray();
-                if (f.Length < 6 || Sum(f.Take(f.Length - 1)) != f[f.Length - 1]) { Buffer.RemoveAt(0); continue; }
-                Buffer.RemoveRange(0, f.Length);
-                byte[] reply = Answer(f[4], f.Skip(5).Take(f.Length - 6).ToArray());
-                if (reply != null) Send(f[4], reply, f[3]);
-            }
+            byte[] reply = Answer(f[4], f.Skip(5).Take(f.Length - 6).ToArray());
+            if (reply != null) Reply(f[4], reply, f[3]);
         }
 
         /// <summary>
@@ -116,16 +106,11 @@ namespace ReaderDevice
                         return Cat(Ok, s["5F"][0], Be((uint)records.Count, 2));
                     case 0x60:  // a buffered record acknowledged: drop it, upload the next
                         records.RemoveAll(r => r[0] == b[1] && r[1] == b[2]);
-                        if (records.Count > 0) Send(0x60, records[0]);
+                        if (records.Count > 0) Reply(0x60, records[0]);
                         return null;
-                    case 0xA1:  // pass-through to LRP module b[1]: power set 0x76 / query 0x97
-                        byte[] sub = b.Skip(4).ToArray();
-                        string key = "LRP97:" + b[1];
-                        if (b[0] != 2 || sub.Length < 5) return null;
-                        if (sub[3] == 0x76) s[key] = sub.Skip(4).Take(sub.Length - 5).ToArray();
-                        else if (sub[3] != 0x97) return null;
-                        byte[] data = sub[3] == 0x76 ? new byte[] { 0x10 } : s[key];
-                        return Cat(b[0], b[1], 0, 0, Seal(Cat(0xA0, data.Length + 3, sub[2], sub[3], data)));
+                    case 0xA1:  // pass-through to the LRP module at address b[1]
+                        Module(b[0], b[1]).Feed(b.Skip(4).ToArray());
+                        return null;
                 }
                 if (Pairs.ContainsKey(type))
                 {
@@ -150,7 +135,7 @@ namespace ReaderDevice
             if (!inventory || run != runs) return false;
             foreach (Tag t in Device.Tags.ToArray())
                 if ((antennas >> (t.Antenna - 1) & 1) == 1)
-                    Send(0xA3, Cat(Be((uint)t.Epc.Length, 2), t.Epc, Read(t)));
+                    Reply(0xA3, Cat(Be((uint)t.Epc.Length, 2), t.Epc, Read(t)));
             return true;
         }
 
@@ -183,11 +168,11 @@ namespace ReaderDevice
                             Be((uint)t.Epc.Length, 2), t.Epc, Read(t)));
                 counts = Cat(counts.Take(12).ToArray(), inward ? 1 : 2);
             }
-            Send(0x5A, inward ? new byte[] { 1, 0 } : new byte[] { 0, 1 });
-            Send(0x5B, counts);
-            Send(0x5A, new byte[] { 0, 0 });
+            Reply(0x5A, inward ? new byte[] { 1, 0 } : new byte[] { 0, 1 });
+            Reply(0x5B, counts);
+            Reply(0x5A, new byte[] { 0, 0 });
             lock (Device.Settings)
-                if (idle && records.Count > 0) Send(0x60, records[0]);
+                if (idle && records.Count > 0) Reply(0x60, records[0]);
         }
 
         /// <summary>
@@ -203,22 +188,7 @@ namespace ReaderDevice
                 start = Device.Settings.TryGetValue("66:" + port, out trigger) && trigger[1] == level;
             }
             TimeSpan t = DateTime.UtcNow - new DateTime(1970, 1, 1);
-            Send(0x67, Cat(port, start ? 1 : 0, level, Be((uint)t.TotalSeconds, 4), Be((uint)(t.Ticks % 10000000 / 10), 4)));
-        }
-
-        private void Send(byte type, byte[] body, byte addr = 0xFF)
-        {
-            Write(Seal(Cat(0xEA, Be((uint)body.Length + 3, 2), addr, type, body)));
-        }
-
-        private static byte[] Seal(byte[] f)
-        {
-            return Cat(f, Sum(f));
-        }
-
-        private static byte Sum(IEnumerable<byte> f)
-        {
-            return (byte)-f.Sum(x => x);
+            Reply(0x67, Cat(port, start ? 1 : 0, level, Be((uint)t.TotalSeconds, 4), Be((uint)(t.Ticks % 10000000 / 10), 4)));
         }
 
         private static string Hex(IEnumerable<byte> b)

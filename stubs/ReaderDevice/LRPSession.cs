@@ -1,5 +1,5 @@
 // Stand-in for an LRP reader module (frames A0 | length | address | command | data | checksum
-// making the byte sum 0): answers the baseband version query, keeps its antenna powers and work
+// making the byte sum 0): answers the baseband version query, keeps its antenna powers (per module address) and work
 // antenna, and answers each inventory command with one round over the device's tags followed by
 // the end-of-round frame. The host repeats inventory commands for as long as it scans.
 using System;
@@ -49,7 +49,7 @@ namespace ReaderDevice
                     Reply(cmd, new byte[] { workAntenna });
                     break;
                 case 0x76: // powers, one per antenna
-                    Device.Settings["LRP power"] = data;
+                    Device.Settings["LRP power " + address] = data;
                     Reply(cmd, new byte[] { 0x10 });
                     break;
                 case 0x77:
@@ -111,8 +111,9 @@ namespace ReaderDevice
 
         private byte[] Power()
         {
-            if (!Device.Settings.ContainsKey("LRP power")) Device.Settings["LRP power"] = new byte[] { 30, 30, 30, 30 };
-            return Device.Settings["LRP power"];
+            string key = "LRP power " + address;
+            if (!Device.Settings.ContainsKey(key)) Device.Settings[key] = new byte[] { 30, 30, 30, 30 };
+            return Device.Settings[key];
         }
     }
 }
