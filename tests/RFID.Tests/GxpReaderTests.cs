@@ -27,7 +27,7 @@ namespace RFID.Tests
         public GxpReaderTests()
         {
             TestFolder.Create();
-            reader = Reader("GXP1", device.Listen(0));
+            reader = TestFolder.Reader("GXP1", "GXP", device.Listen(0));
             reader.OnTagDataReceived += (name, tag) => tags.Add(tag);
             Assert.True(reader.Connect(out err), err);
         }
@@ -37,12 +37,6 @@ namespace RFID.Tests
             reader.Disconnect(out err);
             device.Dispose();
             TestFolder.Restore();
-        }
-
-        private static CommonReader Reader(string name, int port)
-        {
-            new ConfigFile().AddReaderItem(new ConfigFileItem(name, "G", "TcpClient", "GXP", "GXP", 4, "127.0.0.1:" + port));
-            return new CommonReader(name);
         }
 
         /// <summary>
@@ -79,7 +73,7 @@ namespace RFID.Tests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            CommonReader other = Reader("GXP2", port);
+            CommonReader other = TestFolder.Reader("GXP2", "GXP", port);
             Assert.False(other.Connect(out err));
             Assert.False(other.IsConnected);
         }

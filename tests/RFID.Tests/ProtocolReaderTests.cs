@@ -31,9 +31,7 @@ namespace RFID.Tests
         {
             using (Device device = new Device(protocol))
             {
-                string endPoint = "127.0.0.1:" + device.Listen(0);
-                new ConfigFile().AddReaderItem(new ConfigFileItem("R1", "G", "TcpClient", protocol, subProtocol, 4, endPoint));
-                CommonReader reader = new CommonReader("R1");
+                CommonReader reader = TestFolder.Reader("R1", protocol, device.Listen(0), subProtocol);
                 var seen = new ConcurrentDictionary<string, byte>();
                 reader.OnTagDataReceived += (name, tag) => seen[BitConverter.ToString(tag.EPC)] = tag.Antenna;
                 string err;

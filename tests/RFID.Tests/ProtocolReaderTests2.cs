@@ -20,12 +20,6 @@ namespace RFID.Tests
 
         public void Dispose() { TestFolder.Restore(); }
 
-        static CommonReader Configure(string protocol, int port)
-        {
-            new ConfigFile().AddReaderItem(new ConfigFileItem("R", "G", "TcpClient", protocol, protocol, 4, "127.0.0.1:" + port));
-            return new CommonReader("R");
-        }
-
         [Theory]
         [InlineData("PRP")]
         [InlineData("DRP")]
@@ -36,7 +30,7 @@ namespace RFID.Tests
             using (Device device = new Device(protocol))
             {
                 device.Tags[0].Epc = Device.Hex("E20055172211012345678901"); // 0x55 inside: VALLEZO's frame head
-                CommonReader reader = Configure(protocol, device.Listen(0));
+                CommonReader reader = TestFolder.Reader("R", protocol, device.Listen(0));
                 var reports = new BlockingCollection<RxdTagData>();
                 reader.OnTagDataReceived += (name, tag) => reports.Add(tag);
                 Assert.True(reader.Connect(out string err), err);
@@ -77,7 +71,7 @@ namespace RFID.Tests
         {
             using (Device device = new Device("PRP"))
             {
-                CommonReader reader = Configure("NULL", device.Listen(0));
+                CommonReader reader = TestFolder.Reader("R", "NULL", device.Listen(0));
                 Assert.True(reader.Connect(out string err), err);
                 Assert.Equal(ProtocolVersion.PRP, reader.Protocol);
                 reader.Disconnect(out err);
