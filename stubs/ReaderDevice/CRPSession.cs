@@ -36,7 +36,7 @@ namespace ReaderDevice
 
         private void Answer(int type, byte[] body)
         {
-            byte[] power = Power();
+            byte[] power = Device.Power("CRP power");
             switch (type)
             {
                 case 0x0100: // reader info
@@ -83,7 +83,7 @@ namespace ReaderDevice
             body[t.Epc.Length + 2] = (byte)(t.Epc.Length << 2);
             body[t.Epc.Length + 4] = t.Antenna;
             body[t.Epc.Length + 5] = 1;
-            double x = Math.Pow(10, (Signal(t.Antenna) + 110) / 20.0);
+            double x = Math.Pow(10, (Device.Signal("CRP power", t.Antenna) + 110) / 20.0);
             int e = (int)Math.Log(x, 2);
             body[t.Epc.Length + 6] = (byte)((e << 3) + (int)((x / (1 << e) - 1) * 8));
             Reply(0x1200, body);
@@ -105,19 +105,5 @@ namespace ReaderDevice
             Write(frame);
         }
 
-        private byte[] Power()
-        {
-            if (!Device.Settings.ContainsKey("CRP power")) Device.Settings["CRP power"] = new byte[] { 30, 30, 30, 30 };
-            return Device.Settings["CRP power"];
-        }
-
-        /// <summary>
-        /// The signal a tag returns, in dBm: 80 dB below its antenna's power.
-        /// </summary>
-        private int Signal(byte antenna)
-        {
-            byte[] power = Power();
-            return (antenna <= power.Length ? power[antenna - 1] : power[0]) - 80;
-        }
     }
 }

@@ -63,6 +63,27 @@ namespace ReaderDevice
         }
 
         /// <summary>
+        /// The antenna powers kept under key: 30 dBm on four antennas until configured.
+        /// </summary>
+        public byte[] Power(string key)
+        {
+            lock (Settings)
+            {
+                if (!Settings.ContainsKey(key)) Settings[key] = new byte[] { 30, 30, 30, 30 };
+                return Settings[key];
+            }
+        }
+
+        /// <summary>
+        /// The signal a tag returns, in dBm: 80 dB below the power (kept under key) of its antenna.
+        /// </summary>
+        public int Signal(string key, byte antenna)
+        {
+            byte[] power = Power(key);
+            return (antenna <= power.Length ? power[antenna - 1] : power[0]) - 80;
+        }
+
+        /// <summary>
         /// Listens on 127.0.0.1 at port (0 picks a free one) and returns the port.
         /// </summary>
         public int Listen(int port)

@@ -57,7 +57,7 @@ namespace ReaderDevice
                     Reply(type, new byte[] { 0 });
                     break;
                 case 0x41:
-                    Reply(type, Concat(new byte[] { 0 }, Power()));
+                    Reply(type, Concat(new byte[] { 0 }, Device.Power("GRP power")));
                     break;
                 case 0x52: // work reader flags
                     Reply(type, new byte[] { 0 });
@@ -87,8 +87,7 @@ namespace ReaderDevice
         /// </summary>
         private void Report(Tag t)
         {
-            byte[] power = Power();
-            int rssi = ((t.Antenna <= power.Length ? power[t.Antenna - 1] : power[0]) - 80) * 10;
+            int rssi = Device.Signal("GRP power", t.Antenna) * 10;
             Reply(0xA3, Concat(new byte[] { 0, (byte)t.Epc.Length }, t.Epc,
                 new byte[] { 0, 0, t.Antenna, (byte)(rssi >> 8), (byte)rssi, 0 }));
         }
@@ -123,12 +122,6 @@ namespace ReaderDevice
         {
             base.Close();
             lock (modules) foreach (SubLink link in modules.Values) link.Close();
-        }
-
-        private byte[] Power()
-        {
-            if (!Device.Settings.ContainsKey("GRP power")) Device.Settings["GRP power"] = new byte[] { 30, 30, 30, 30 };
-            return Device.Settings["GRP power"];
         }
 
         private static byte[] Slice(byte[] b, int start, int length)

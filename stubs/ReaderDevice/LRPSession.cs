@@ -54,7 +54,7 @@ namespace ReaderDevice
                     break;
                 case 0x77:
                 case 0x97:
-                    Reply(cmd, Power());
+                    Reply(cmd, Device.Power("LRP power " + address));
                     break;
                 case 0x8A: // fast inventory: (antenna, enabled) pairs for antennas 0-7
                     List<int> ants = new List<int>();
@@ -82,17 +82,11 @@ namespace ReaderDevice
                 data[0] = (byte)((t.Antenna - 1) & 3);
                 data[1] = (byte)(t.Epc.Length << 2);
                 Array.Copy(t.Epc, 0, data, 3, t.Epc.Length);
-                data[data.Length - 1] = (byte)((t.Antenna > 4 ? 0x80 : 0) + Signal(t.Antenna) + 130);
+                data[data.Length - 1] = (byte)((t.Antenna > 4 ? 0x80 : 0) + Device.Signal("LRP power " + address, t.Antenna) + 130);
                 Reply(cmd, data);
                 count++;
             }
             Reply(cmd, new byte[] { 0, 0, (byte)count, 0, 0, 0, 50 });
-        }
-
-        private int Signal(byte antenna)
-        {
-            byte[] power = Power();
-            return (antenna <= power.Length ? power[antenna - 1] : power[0]) - 80;
         }
 
         private void Reply(byte cmd, byte[] data)
@@ -107,13 +101,6 @@ namespace ReaderDevice
             for (int i = 0; i < frame.Length - 1; i++) sum += frame[i];
             frame[frame.Length - 1] = (byte)-sum;
             Write(frame);
-        }
-
-        private byte[] Power()
-        {
-            string key = "LRP power " + address;
-            if (!Device.Settings.ContainsKey(key)) Device.Settings[key] = new byte[] { 30, 30, 30, 30 };
-            return Device.Settings[key];
         }
     }
 }

@@ -16,8 +16,7 @@ namespace ReaderDevice
 
         public VALLEZOSession(Device device, Stream stream) : base(device, stream)
         {
-            lock (Device.Settings)
-                if (!Device.Settings.ContainsKey("power")) Device.Settings["power"] = new byte[] { 30, 30, 30, 30 };
+            Device.Power("power"); // the powers start at 30 dBm on four antennas
         }
 
         protected override void Received()
