@@ -5,7 +5,7 @@ using System.Text;
 namespace RFIDDemo
 {
     /// <summary>
-    /// DES加解密，密文为Base64。密钥（及向量）取密钥字符串的前8个字符，不足8个补空格。
+    /// DES加解密，密文为Base64。密钥（及向量）取密钥字符串的前8个字符；不足8个字符的密钥被拒绝（抛出异常）。
     /// </summary>
     public class Encryption
     {
@@ -25,7 +25,7 @@ namespace RFIDDemo
 
         private static byte[] Key(string key)
         {
-            return Encoding.ASCII.GetBytes(key.PadRight(8).Substring(0, 8));
+            return Encoding.ASCII.GetBytes(key.Substring(0, 8));
         }
     }
 }

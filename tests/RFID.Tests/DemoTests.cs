@@ -185,16 +185,17 @@ namespace RFID.Tests
 
         /// <summary>
         /// The trial date is saved under the serial but read back with the serial ReadDeviceSerialNumber
-        /// gives, which is always empty.
+        /// gives, which is always empty: a key too short for DES, so the check refuses. An empty
+        /// serial is itself too short to save the date under.
         /// </summary>
         [Theory]
-        [InlineData("ABCD-EFGH-IJKL", false)]
-        [InlineData("", true)]
-        public void TrialCheckReadsTheSavedDate(string serial, bool inForce)
+        [InlineData("ABCD-EFGH-IJKL", true)]
+        [InlineData("", false)]
+        public void TrialCheckReadsTheSavedDate(string serial, bool saved)
         {
             Assert.False(DeviceCheck.ReadUseTime());
-            Assert.True(DeviceCheck.SaveDeviceSerialNumber(serial));
-            Assert.Equal(inForce, DeviceCheck.ReadUseTime());
+            Assert.Equal(saved, DeviceCheck.SaveDeviceSerialNumber(serial));
+            Assert.False(DeviceCheck.ReadUseTime());
         }
     }
 
