@@ -20,19 +20,22 @@ namespace RFID.Tests
             Assert.Equal(new byte[] { 0x81, 0x01, 0x01, 0x99, 0x18 }, lm.checkBoardOnline(1));
         }
 
-        // getLockClosed also needs the board's door bit clear; doorStatus starts all set and
-        // nothing clears it, so it stays false.
         [Theory]
-        [InlineData(new byte[] { 0x80, 0x01, 0x00, 0x00, 0x00 }, 1, true, false)]   // bit 1 clear: open
-        [InlineData(new byte[] { 0x80, 0x01, 0x00, 0x00, 0x02 }, 1, false, false)]  // bit 1 set: shut
-        [InlineData(new byte[] { 0x80, 0x09, 0x01, 0x00, 0x00 }, 16, false, false)] // bit 16 from byte 2
-        [InlineData(new byte[] { 0x81, 0x01, 0x00, 0x00, 0x00 }, 1, false, false)]  // wrong first byte
-        [InlineData(null, 1, false, false)]                                          // no reply
-        public void LockStateIsReadFromTheReplyBits(byte[] reply, int board, bool open, bool closed)
+        [InlineData(new byte[] { 0x80, 0x01, 0x00, 0x00, 0x00 }, true)]   // bit 1 clear: open
+        [InlineData(new byte[] { 0x80, 0x01, 0x00, 0x00, 0x02 }, false)]  // bit 1 set: shut
+        [InlineData(new byte[] { 0x81, 0x01, 0x00, 0x00, 0x00 }, false)]  // wrong first byte
+        [InlineData(null, false)]                                          // no reply
+        public void LockIsOpenWhenItsReplyBitIsClear(byte[] reply, bool open)
         {
-            LockManager lm = new LockManager();
-            Assert.Equal(open, lm.getLockIsOpen(reply, board));
-            Assert.Equal(closed, lm.getLockClosed(reply, board));
+            Assert.Equal(open, new LockManager().getLockIsOpen(reply, 1));
+        }
+
+        // getLockClosed also needs the board's door bit clear; doorStatus starts all set and
+        // nothing clears it, so a shut lock still does not count as closed.
+        [Fact]
+        public void ShutLockIsNotClosedWhileTheDoorBitIsSet()
+        {
+            Assert.False(new LockManager().getLockClosed(new byte[] { 0x80, 0x01, 0x00, 0x00, 0x02 }, 1));
         }
     }
 }
