@@ -53,5 +53,23 @@ namespace RFID.Tests
                     Assert.Equal(t.Antenna, seen[BitConverter.ToString(t.Epc)]);
             }
         }
+
+        [Theory]
+        [InlineData("CRP")]
+        [InlineData("LRP")]
+        [InlineData("RRP")]
+        [InlineData("DRP")]
+        public void LostLinkIsReported(string protocol)
+        {
+            using (Device device = new Device(protocol))
+            {
+                CommonReader reader = TestFolder.Reader("R1", protocol, device.Listen(0));
+                var broken = new ManualResetEventSlim();
+                reader.OnBrokenNetwork += (name, info) => broken.Set();
+                Assert.True(reader.Connect(out string err), err);
+                device.Drop();
+                Assert.True(broken.Wait(5000));
+            }
+        }
     }
 }

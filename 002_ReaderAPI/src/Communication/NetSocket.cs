@@ -39,7 +39,9 @@ namespace ReaderAPI.Communication
             }
             catch (Exception ex)
             {
-                Log.Debug(readerName + ":" + ex.Message);
+                // Not after Close: a program ending right after Disconnect would abort this thread
+                // inside the log's first load of the trace settings.
+                if (isConnected) Log.Debug(readerName + ":" + ex.Message);
             }
             isConnected = false;
         }

@@ -61,10 +61,12 @@ namespace ReaderAPI.Protocol.CRP
         {
             add
             {
+                OnBrokenConnectReceived += value;
             }
 
             remove
             {
+                OnBrokenConnectReceived -= value;
             }
         }
 

@@ -36,9 +36,11 @@ namespace ReaderAPI.Protocol.DRP
 		{
 			add
 			{
+				OnBrokenConnectReceived += value;
 			}
 			remove
 			{
+				OnBrokenConnectReceived -= value;
 			}
 		}
 

@@ -163,9 +163,11 @@ namespace ReaderAPI.Protocol.LRP
         {
             add
             {
+                OnBrokenConnectReceived += value;
             }
             remove
             {
+                OnBrokenConnectReceived -= value;
             }
         }
 
@@ -1503,8 +1505,7 @@ namespace ReaderAPI.Protocol.LRP
 
         public bool SetFrequencyBand(FrequencyParameter freqParam, out string errStr)
         {
-            errStr = "不支持的指令";
-            return false;
+            return SetFrequency(freqParam, out errStr);
         }
 
         public bool FirmwareUpgrade(Gate_CtrbUpdataAppPackage package, out string errStr)

@@ -214,9 +214,11 @@ namespace ReaderAPI.Protocol.RRP
         {
             add
             {
+                OnBrokenConnectReceived += value;
             }
             remove
             {
+                OnBrokenConnectReceived -= value;
             }
         }
 
