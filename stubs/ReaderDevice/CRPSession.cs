@@ -1,18 +1,49 @@
-// Stand-in for a CRP reader (frames AA | type | [RS485 address] | length | body | CRC-16 XModem):
-// answers the reader-info and baseband version queries, keeps the antenna powers it is given, and
-// runs inventory, reporting the tags of the device's list on the chosen antennas until stopped.
+// Stand-in for a CRP reader (the device, not rebuilt; also a GRP reader's CRP module), speaking CRP
+// as 002_ReaderAPI/src/Protocol/CRP defines it. Frame: AA | type(2; +0x20 and an address byte after
+// it on RS485) | length(2) | body | CRC-16 XModem (GXP's); frames with a bad CRC are dropped. Most
+// config and query bodies are GXP's, so settings are kept in Device.Settings by GXPSession's
+// Configs/Initial tables under the query type that reads them back ("0204", ...); antenna powers
+// under "CRP power". Inventory (0x0210, 6B 0x0240) reports the live tags of Device.Tags on the
+// chosen antennas until stopped; write, lock and kill act on a tag of the field; upgrade packages
+// are acknowledged; the carrier's antenna is kept and the SWR read on it.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace ReaderDevice
 {
     public class CRPSession : Session
     {
         private static readonly byte[] Version = { 1, 0, 0, 5 };
+
+        /// <summary>
+        /// GXP's config table, and the trigger frame: protocol, frame -> 00 protocol frame.
+        /// </summary>
+        static readonly Dictionary<int, Tuple<int, GXPSession.Store>> Configs = new Dictionary<int, Tuple<int, GXPSession.Store>>(GXPSession.Configs)
+        {
+            [0x0902] = Tuple.Create(0x0903, (GXPSession.Store)((s, c) => new byte[] { 0 }.Concat(c).ToArray())),
+        };
+
+        /// <summary>
+        /// Replies to queries never configured: GXP's, with CRP's keep-time layout and protocol type.
+        /// </summary>
+        static readonly Dictionary<int, byte[]> Initial = new Dictionary<int, byte[]>(GXPSession.Initial)
+        {
+            [0x02E1] = new byte[] { 3, 0, 1, 0, 0 },    // antenna keep time 0
+            [0x04FA] = new byte[] { 1 },                // CRP
+            [0x0903] = new byte[] { 0, 0 },             // no trigger frame
+        };
+
         private byte[] header;
         private int round;
 
-        public CRPSession(Device device, Stream stream) : base(device, stream) { }
+        public CRPSession(Device device, Stream stream) : base(device, stream)
+        {
+            lock (Device.Settings)
+                foreach (var i in Initial)
+                    if (!Device.Settings.ContainsKey(i.Key.ToString("X4"))) Device.Settings[i.Key.ToString("X4")] = i.Value;
+        }
 
         protected override void Received()
         {
@@ -53,40 +84,137 @@ namespace ReaderDevice
                         if (body[i] >= 1 && body[i] <= power.Length) power[body[i] - 1] = body[i + 1];
                     Reply(type, new byte[] { 0 });
                     break;
-                case 0x0210: // inventory: antenna mask, loop
-                    Reply(type, new byte[] { 0 });
-                    int mine = ++round;
-                    bool loop = body[1] == 1;
-                    Repeat(100, () =>
-                    {
-                        if (mine != round) return false;
-                        foreach (Tag t in Device.Tags)
-                            if (!t.Killed && (body[0] & (1 << (t.Antenna - 1))) != 0) Report(t);
-                        return loop;
-                    });
+                case 0x0112: // keep-alive: the serial comes back
+                    Reply(type, body);
+                    break;
+                case 0x0210:
+                case 0x0240:
+                    Inventory(type, body);
                     break;
                 case 0x02FF: // stop
                     round++;
                     Reply(type, new byte[] { 0 });
                     break;
+                case 0x0211:
+                case 0x0212:
+                case 0x0213:
+                    lock (Device.Tags) Reply(type, new[] { TagCommand(type, body) });
+                    break;
+                case 0x0400: // firmware and baseband upgrade package: serial(4), data -> serial, result 0
+                case 0x0401:
+                    Reply(type, body.Take(4).Concat(new byte[] { 0 }).ToArray());
+                    break;
+                case 0x0500: // carrier: antenna mask, channel -> 0, or 1 when no antenna of its own is in the mask
+                    bool own = body[0] != 0 && body[0] < 1 << power.Length;
+                    if (own) lock (Device.Settings) Device.Settings["0500"] = body;
+                    Reply(type, new[] { (byte)(own ? 0 : 1) });
+                    break;
+                case 0x0505: // SWR on the carrier's (first) antenna: forward = its power, reflected 0
+                    byte mask = (Get("0500") ?? new byte[] { 1 })[0];
+                    Reply(type, new[] { power[Enumerable.Range(0, power.Length).First(i => (mask >> i & 1) == 1)], (byte)0 });
+                    break;
+                default:
+                    Tuple<int, GXPSession.Store> config;
+                    byte[] kept = Get(type.ToString("X4"));
+                    if (Configs.TryGetValue(type, out config))
+                    {
+                        string key = config.Item1.ToString("X4");
+                        lock (Device.Settings) Device.Settings[key] = config.Item2(Get(key) ?? new byte[0], body);
+                        Reply(type, new byte[] { 0 });
+                    }
+                    else if (kept != null) Reply(type, kept);     // a query: what is kept
+                    break;
             }
         }
 
         /// <summary>
-        /// Tag report 0x1200: EPC length, EPC, PC, antenna, RSSI record (exponent, mantissa).
+        /// Inventory 0x0210: antenna mask, loop [01 LL LL select] [02 x words: TID] [03 ptr(2) words:
+        /// user]; 6B inventory 0x0240: antenna mask, loop. Answers 00, then reports each live tag on
+        /// those antennas that the select matches; again every 100 ms while loop = 1.
         /// </summary>
-        private void Report(Tag t)
+        private void Inventory(int type, byte[] b)
         {
-            byte[] body = new byte[t.Epc.Length + 7];
-            body[1] = (byte)t.Epc.Length;
-            Array.Copy(t.Epc, 0, body, 2, t.Epc.Length);
-            body[t.Epc.Length + 2] = (byte)(t.Epc.Length << 2);
-            body[t.Epc.Length + 4] = t.Antenna;
-            body[t.Epc.Length + 5] = 1;
+            byte[] select = type == 0x0210 ? GXPSession.Block(b, 2) : null;
+            int tid = -1, userPtr = 0, user = -1;
+            for (int p = select == null ? 2 : 5 + select.Length; type == 0x0210 && p + 2 < b.Length; p += b[p] == 2 ? 3 : 4)
+            {
+                if (b[p] == 2) tid = b[p + 2];
+                if (b[p] == 3) { userPtr = b[p + 1] << 8 | b[p + 2]; user = b[p + 3]; }
+            }
+            Reply(type, new byte[] { 0 });
+            int mine = ++round;
+            bool loop = b[1] == 1;
+            Repeat(100, () =>
+            {
+                foreach (Tag t in InField(b[0], select))
+                    if (mine == round) Reply(type == 0x0210 ? 0x1200 : 0x1220, type == 0x0210 ? Report(t, tid, userPtr, user) : Report6B(t));
+                return loop && mine == round;
+            });
+        }
+
+        /// <summary>
+        /// Tag report 0x1200: EPC length(2), EPC, PC(2), antenna, RSSI record (01, exponent and
+        /// mantissa), [03 LL LL TID] [04 LL LL user]; a word count of 0 gives the whole bank.
+        /// </summary>
+        private byte[] Report(Tag t, int tid, int userPtr, int user)
+        {
+            var r = new List<byte> { (byte)(t.Epc.Length >> 8), (byte)t.Epc.Length };
+            r.AddRange(t.Epc);
+            r.AddRange(new byte[] { (byte)(t.Epc.Length << 2), 0, t.Antenna, 1, Rssi(t) });
+            if (tid >= 0) GXPSession.Tlv(r, 3, t.Tid.Take(tid == 0 ? t.Tid.Length : tid * 2));
+            if (user >= 0) GXPSession.Tlv(r, 4, t.User.Skip(userPtr * 2).Take(user == 0 ? t.User.Length : user * 2));
+            return r.ToArray();
+        }
+
+        /// <summary>
+        /// 6B tag report 0x1220: UID (the first 8 TID bytes), antenna, RSSI record.
+        /// </summary>
+        private byte[] Report6B(Tag t)
+        {
+            return t.Tid.Take(8).Concat(new byte[] { t.Antenna, 1, Rssi(t) }).ToArray();
+        }
+
+        /// <summary>
+        /// The tag's signal as exponent (5 bits) and mantissa (3 bits) of 10^((dBm + 110) / 20).
+        /// </summary>
+        private byte Rssi(Tag t)
+        {
             double x = Math.Pow(10, (Device.Signal("CRP power", t.Antenna) + 110) / 20.0);
             int e = (int)Math.Log(x, 2);
-            body[t.Epc.Length + 6] = (byte)((e << 3) + (int)((x / (1 << e) - 1) * 8));
-            Reply(0x1200, body);
+            return (byte)((e << 3) + (int)((x / (1 << e) - 1) * 8));
+        }
+
+        /// <summary>
+        /// Write 0x0211: antenna mask, bank, word ptr(2), len(2), data [01 select] [02 password] 03
+        /// block; lock 0x0212: antenna mask, memory, type [01 select] [02 password]; kill 0x0213:
+        /// antenna mask, password(4) [01 select]. Acts on the first live tag in the field that the
+        /// select matches; result 0, 1 no such tag, 2 memory locked, 3 bank not writable.
+        /// </summary>
+        private byte TagCommand(int type, byte[] b)
+        {
+            int fixedLen = type == 0x0211 ? 6 + (b[4] << 8 | b[5]) : type == 0x0212 ? 3 : 5;
+            Tag t = InField(b[0], GXPSession.Block(b, fixedLen)).FirstOrDefault();
+            if (t == null) return 1;
+            if (type == 0x0213) t.Killed = true;
+            else if (type == 0x0212 && b[1] >= 2) t.Locked = b[2] == 1 || b[2] == 3;   // EPC/TID/user: lock or permanent lock
+            else if (type == 0x0211) return GXPSession.WriteMemory(t, b[1], b[2] << 8 | b[3], b.Skip(6).Take(b[4] << 8 | b[5]).ToArray());
+            return 0;
+        }
+
+        /// <summary>
+        /// Live tags on the antennas of the mask (bit 0 = antenna 1) that the select (bank, bit
+        /// pointer(2), bit length, mask) matches.
+        /// </summary>
+        private List<Tag> InField(int ants, byte[] s)
+        {
+            lock (Device.Tags)
+                return Device.Tags.Where(t => !t.Killed && (ants >> (t.Antenna - 1) & 1) == 1 && (s == null ||
+                    GXPSession.Bank(t, s[0]).Skip((s[1] << 8 | s[2]) / 8).Take(s[3] / 8).SequenceEqual(s.Skip(4).Take(s[3] / 8)))).ToList();
+        }
+
+        private byte[] Get(string key)
+        {
+            lock (Device.Settings) return Device.Settings.TryGetValue(key, out byte[] v) ? v : null;
         }
 
         private void Reply(int type, byte[] body)
