@@ -1584,7 +1584,7 @@ namespace ReaderAPI.Protocol.GRP
                     // an empty errStr.
                     if (writeTag.ReceivedMessage.SubMessage is ReaderAPI.Protocol.CRP.MsgWriteTag)
                     {
-                        if (((ReaderAPI.Protocol.CRP.MsgWriteTag)writeTag.ReceivedMessage.SubMessage).ReceivedMessage.WriteResult != 0x10)
+                        if (((ReaderAPI.Protocol.CRP.MsgWriteTag)writeTag.ReceivedMessage.SubMessage).ReceivedMessage.WriteResult != 0x00)
                         {
                             errStr = ((ReaderAPI.Protocol.CRP.MsgWriteTag)writeTag.ReceivedMessage.SubMessage).ErrInfo;
                             returnValue = false;
@@ -3225,17 +3225,17 @@ namespace ReaderAPI.Protocol.GRP
 
             bool result = false;
             errStr = "";
-            // The CRP/GXP branches never set result to true, so the method returns false for them,
-            // with errStr holding the reply's error text.
+            // The GXP branch never sets result to true, so the method returns false for it, with
+            // errStr holding the reply's error text.
             if (subprotocolver == ProtocolVersion.CRP)
             {
                 ReaderAPI.Protocol.CRP.MsgCarrierWave msg = new ReaderAPI.Protocol.CRP.MsgCarrierWave(ant, freq);
                 Gate_PassingMessages rf = new Gate_PassingMessages(ProtocolVersion.CRP, 1, msg);
                 if (Send(rf))
                 {
-                    if (rf.ReceivedMessage.SubMessage is ReaderAPI.Protocol.CRP.MsgFrequencyBandConfig)
+                    if (rf.ReceivedMessage.SubMessage is ReaderAPI.Protocol.CRP.MsgCarrierWave && ((ReaderAPI.Protocol.CRP.MsgCarrierWave)rf.ReceivedMessage.SubMessage).ReceivedMessage.Result == 0x00)
                     {
-                        errStr = rf.ReceivedMessage.SubMessage.ErrInfo;
+                        result = true;
                     }
                     else
                     {
