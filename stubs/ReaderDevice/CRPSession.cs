@@ -18,10 +18,22 @@ namespace ReaderDevice
         private static readonly byte[] Version = { 1, 0, 0, 5 };
 
         /// <summary>
-        /// GXP's config table, and the trigger frame: protocol, frame -> 00 protocol frame.
+        /// GXP's config table, with EPC baseband ids past the four its query reads (DR 7, TREXT 8,
+        /// which CRP's SetEpcBasebandParameter sends) kept after them, and the trigger frame:
+        /// protocol, frame -> 00 protocol frame.
         /// </summary>
         static readonly Dictionary<int, Tuple<int, GXPSession.Store>> Configs = new Dictionary<int, Tuple<int, GXPSession.Store>>(GXPSession.Configs)
         {
+            [0x020B] = Tuple.Create(0x020C, (GXPSession.Store)((s, c) =>
+            {
+                byte[] r = (byte[])s.Clone();
+                for (int i = 0; i + 1 < c.Length; i += 2)
+                {
+                    if (r.Length < c[i]) Array.Resize(ref r, c[i]);
+                    r[c[i] - 1] = c[i + 1];
+                }
+                return r;
+            })),
             [0x0902] = Tuple.Create(0x0903, (GXPSession.Store)((s, c) => new byte[] { 0 }.Concat(c).ToArray())),
         };
 

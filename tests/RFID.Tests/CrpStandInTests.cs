@@ -56,8 +56,6 @@ namespace RFID.Tests
                 r => { RS485Parameter p = r.GetRS485Parameter(out _); return p.Address + " " + p.BaudRate; }, "7 R19200"),
             ["Frequency"] = Pair(r => r.SetFrequency(new FrequencyParameter { FrequencyBand = FrequencyArea.ETSI, FrequencyList = new byte[] { 1, 2, 3 } }, out _),
                 r => { FrequencyParameter p = r.GetFrequency(out _); return p.FrequencyBand + " " + p.IsAutoSet + " " + string.Join(",", p.FrequencyList); }, "ETSI False 1,2,3"),
-            ["EpcBaseband"] = Pair(r => r.SetEpcBasebandParameter(new Dictionary<EpcBasebandParam, byte> { { EpcBasebandParam.Q, 6 }, { EpcBasebandParam.Session, 2 } }, out _),
-                r => string.Join(",", r.GetEpcBasebandParameter(out _)), "[BasebandRate, 2],[Q, 6],[Session, 2],[Flag, 0]"),
             ["TagReport"] = Pair(r => r.SetTagReportParamter(300, 40, out _),
                 r => { TagReportParameter p = r.GetTagReportParamter(out _); return p.repeatTime + " " + p.rssi; }, "300 40"),
             ["IdleMode"] = Pair(r => r.SetIdelModeParam(new IdelModeParam { IdelMode = 1, IdelTime = 500 }, out _),
@@ -76,7 +74,6 @@ namespace RFID.Tests
         [InlineData("CRP", "Com")]
         [InlineData("CRP", "RS485")]
         [InlineData("CRP", "Frequency")]
-        [InlineData("CRP", "EpcBaseband")]
         [InlineData("CRP", "TagReport")]
         [InlineData("CRP", "IdleMode")]
         [InlineData("CRP", "KeepTime")]

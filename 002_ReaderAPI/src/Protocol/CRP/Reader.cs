@@ -517,12 +517,11 @@ namespace ReaderAPI.Protocol.CRP
             bool ret = true;
             errStr = "";
             Dictionary<EpcBasebandParam, byte> t_param = new Dictionary<EpcBasebandParam, byte>();
-            // Only keys from BasebandRate through Flag, inclusive by enum order (the four that
-            // MsgEpcBasebandParameterQuery reads back), are passed on. Any other key is dropped
-            // silently.
+            // Only keys from DR through TREXT, inclusive by enum order, are passed on. Any other
+            // key is dropped silently.
             foreach (EpcBasebandParam item in paramList.Keys)
             {
-                if (item >= EpcBasebandParam.BasebandRate && item <= EpcBasebandParam.Flag)
+                if (item >= EpcBasebandParam.DR && item <= EpcBasebandParam.TREXT)
                     t_param.Add(item, paramList[item]);
             }
             MsgEpcBasebandParameterConfig msg = new MsgEpcBasebandParameterConfig(t_param);
