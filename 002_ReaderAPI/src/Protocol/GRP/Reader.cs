@@ -1626,7 +1626,7 @@ namespace ReaderAPI.Protocol.GRP
                 {
                     if (writeTag.ReceivedMessage.SubMessage is ReaderAPI.Protocol.GXP.MsgWriteTag)
                     {
-                        if (((ReaderAPI.Protocol.GXP.MsgWriteTag)writeTag.ReceivedMessage.SubMessage).ReceivedMessage.WriteResult != 0x10)
+                        if (((ReaderAPI.Protocol.GXP.MsgWriteTag)writeTag.ReceivedMessage.SubMessage).ReceivedMessage.WriteResult != 0x00)
                         {
                             errStr = ((ReaderAPI.Protocol.GXP.MsgWriteTag)writeTag.ReceivedMessage.SubMessage).ErrInfo;
                             returnValue = false;
