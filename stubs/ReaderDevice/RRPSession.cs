@@ -1,9 +1,13 @@
 // Stand-in for an RRP reader (frames A5 5A | length of the whole frame | type | body | XOR | 0D 0A;
 // a reply carries the request's type + 1): answers the firmware version query, keeps read and
-// write power per antenna and the antenna mask, and runs inventory, reporting the tags of the
-// device's list on the chosen antennas until stopped.
+// write power per antenna and the antenna mask, keeps the configs it is sent (Device.Settings
+// "RRP " + config type) and answers their queries from them, runs inventory (single, or reporting
+// the tags of the device's list on the chosen antennas until stopped), reads, writes, locks and
+// kills the tags (GXPSession's memory banks), and drops the link after acknowledging a reset.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace ReaderDevice
 {
@@ -14,7 +18,25 @@ namespace ReaderDevice
         private bool withTid;
         private int round;
 
-        public RRPSession(Device device, Stream stream) : base(device, stream) { }
+        /// <summary>
+        /// Configs before any is sent: no frequency list; Gen2 auto Q starting at 4 (0-15), session 1;
+        /// area FCC; baseband rate 2; GPIO levels all low.
+        /// </summary>
+        static readonly Dictionary<byte, byte[]> Initial = new Dictionary<byte, byte[]>
+        {
+            { 0x14, new byte[] { 0 } },
+            { 0x20, new byte[] { 0x01, 0x40, 0xF0, 0x10, 0, 0, 0, 0 } },
+            { 0x2C, new byte[] { 0, 0x08 } },
+            { 0x52, new byte[] { 0, 0, 2 } },
+            { 0x46, new byte[] { 0 } },
+        };
+
+        public RRPSession(Device device, Stream stream) : base(device, stream)
+        {
+            lock (Device.Settings)
+                foreach (var i in Initial)
+                    if (!Device.Settings.ContainsKey("RRP " + i.Key.ToString("X2"))) Device.Settings["RRP " + i.Key.ToString("X2")] = i.Value;
+        }
 
         protected override void Received()
         {
@@ -69,8 +91,7 @@ namespace ReaderDevice
                     Repeat(100, () =>
                     {
                         if (mine != round) return false;
-                        foreach (Tag t in Device.Tags)
-                            if (!t.Killed && (antennas & (1 << (t.Antenna - 1))) != 0) Report(reply, t);
+                        foreach (Tag t in InField()) Report(reply, t);
                         return --rounds != 0;
                     });
                     break;
@@ -78,7 +99,88 @@ namespace ReaderDevice
                     round++;
                     Reply(reply, new byte[] { 1 });
                     break;
+                case 0x80: // single inventory: the first tag in the field, or 00 when there is none
+                    Tag first = InField().FirstOrDefault();
+                    if (first != null) Report(reply, first);
+                    else Reply(reply, new byte[] { 0 });
+                    break;
+                case 0x14: // frequency list: count, 3 bytes (kHz) each
+                case 0x20: // Gen2 parameters, 8 bytes
+                case 0x2C: // frequency area: save flag, area code
+                case 0x52: // baseband rate: save flag, 0, rate
+                case 0x58: // IP: remote and own address and port, gateway, mode (no query)
+                case 0x66: // serial baud code (no query)
+                    Keep(type, body);
+                    Reply(reply, new byte[] { 1 });
+                    break;
+                case 0x16: // frequency list and Gen2 parameters as configured
+                case 0x22:
+                    Reply(reply, Kept(type - 2));
+                    break;
+                case 0x2E: // area, baseband rate: 01, then the config without its save flag
+                case 0x54:
+                    Reply(reply, new byte[] { 1 }.Concat(Kept(type - 2).Skip(1)).ToArray());
+                    break;
+                case 0x46: // GPIO: port mask, levels of those ports (kept: the levels of ports 1-8)
+                    Keep(type, new[] { (byte)(Kept(type)[0] & ~body[0] | body[1] & body[0]) });
+                    Reply(reply, new byte[] { 1 });
+                    break;
+                case 0x48: // GPIO query: port mask -> 01, mask, levels; outputs 1-4 are wired to inputs 5-8
+                    byte io = Kept(0x46)[0];
+                    Reply(reply, new byte[] { 1, body[0], (byte)((io | io << 4) & body[0]) });
+                    break;
+                case 0x84:
+                case 0x86:
+                case 0x88:
+                case 0x8A:
+                    lock (Device.Tags) Reply(reply, TagCommand(type, body));
+                    break;
+                case 0x68: // reset: acknowledged, then the reader restarts and the link drops
+                    Reply(reply, new byte[] { 1 });
+                    Close();
+                    break;
             }
+        }
+
+        /// <summary>
+        /// Acts on the first live tag in the field that the select after the 4-byte password matches:
+        /// bank, bit pointer(2), bit length(2), mask (bit length 0: any tag). Then read 0x84: bank,
+        /// word pointer(2), word count(2) -> 01 00 count(2) data; write 0x86: bank, word pointer(2),
+        /// word count(2), data -> 01 00; lock 0x88: a 2-bit mask and action per bank (3 bytes; EPC,
+        /// TID and user: action 2 or 3 locks writes); kill 0x8A. Failure: 00, then 1 no such tag,
+        /// 2 memory locked, 3 bank not writable.
+        /// </summary>
+        private byte[] TagCommand(byte type, byte[] b)
+        {
+            int bytes = (b[7] << 8 | b[8]) / 8, p = 9 + bytes;
+            Tag t = InField().FirstOrDefault(x => GXPSession.Bank(x, b[4]).Skip((b[5] << 8 | b[6]) / 8).Take(bytes).SequenceEqual(b.Skip(9).Take(bytes)));
+            if (t == null) return new byte[] { 0, 1 };
+            byte result = 0;
+            if (type == 0x84)
+                return new byte[] { 1, 0, b[p + 3], b[p + 4] }.Concat(GXPSession.Bank(t, b[p]).Skip((b[p + 1] << 8 | b[p + 2]) * 2).Take((b[p + 3] << 8 | b[p + 4]) * 2)).ToArray();
+            if (type == 0x86)
+                result = GXPSession.WriteMemory(t, b[p], b[p + 1] << 8 | b[p + 2], b.Skip(p + 5).Take((b[p + 3] << 8 | b[p + 4]) * 2).ToArray());
+            if (type == 0x88 && (b[p + 1] & 0xFC) != 0) t.Locked = (b[p + 2] & 0x2A) != 0;
+            if (type == 0x8A) t.Killed = true;
+            return result == 0 ? new byte[] { 1, 0 } : new byte[] { 0, result };
+        }
+
+        /// <summary>
+        /// Live tags on the antennas of the mask (0x28).
+        /// </summary>
+        private IEnumerable<Tag> InField()
+        {
+            return Device.Tags.Where(t => !t.Killed && (antennas & (1 << (t.Antenna - 1))) != 0);
+        }
+
+        private byte[] Kept(int type)
+        {
+            lock (Device.Settings) return Device.Settings["RRP " + type.ToString("X2")];
+        }
+
+        private void Keep(int type, byte[] value)
+        {
+            lock (Device.Settings) Device.Settings["RRP " + type.ToString("X2")] = value;
         }
 
         /// <summary>

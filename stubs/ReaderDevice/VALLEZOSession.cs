@@ -3,7 +3,9 @@
 // every reply body starts with a status byte, 0 = done. It answers the port count 0x1208, power get 0x1204
 // (port, FF = all) and set 0x1304 (port, power; kept in Settings["power"], ports from 1), StopRead 0x1101, and
 // inventory GeneralRead 0x2003 (TID and user length in words, user address in words): one report per tag
-// every 200 ms (status, antenna from 0, EPC, TID, user data, each after its length) until StopRead.
+// every 200 ms (status, antenna from 0, EPC, TID, user data, each after its length) until StopRead. Lock
+// 0x2107 and kill 0x2108 act on the first live tag (status 1 without one; a kill done is status 0x10, as
+// KillTag reads it); ReStart 0x1107 is acknowledged, then the link drops.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -73,6 +75,23 @@ namespace ReaderDevice
                     }
                     return true;
                 });
+            }
+            else if (type == 0x2107 && body.Length >= 2) // password, memory (1 user, 2 TID, 3 EPC, 4-5 passwords), type
+            {
+                Tag t = Device.Tags.FirstOrDefault(x => !x.Killed);
+                if (t != null && body[body.Length - 2] <= 3) t.Locked = body[body.Length - 1] % 2 == 1; // 1 lock, 3 permanent lock
+                Reply(type, (byte)(t == null ? 1 : 0));
+            }
+            else if (type == 0x2108) // kill password
+            {
+                Tag t = Device.Tags.FirstOrDefault(x => !x.Killed);
+                if (t != null) t.Killed = true;
+                Reply(type, (byte)(t == null ? 1 : 0x10));
+            }
+            else if (type == 0x1107)
+            {
+                Reply(type, 0x00);
+                Close();
             }
         }
 
