@@ -1,22 +1,118 @@
 // Stand-in for a GRP reader (frames EA | length | address | type | body | checksum making the byte
-// sum 0) with reader sub-modules: answers its own version queries (0x7F, 0xFE), keeps its antenna
-// powers (0x40/0x41), runs manual inventory (0x57) reporting the device's tags as 0xA3 until
-// stopped, and hands pass-through frames (0xA1) to a CRP or LRP sub-module, a CRPSession or
-// LRPSession on the same device, whose replies it wraps the same way.
+// sum 0) with reader sub-modules. It answers the native GRP commands as 002_ReaderAPI/src/Protocol/GRP
+// reads them, for the reader and for the gate (GateSession) alike: each config is kept in
+// Device.Settings and returned by its query (Configs; Initial until configured); the antenna powers
+// (0x40/0x41); manual inventory (0x57) reporting the device's tags as 0xA3 until stopped; write,
+// lock and kill (0x45-0x47) acting on the held tags as GXPSession does; GPO and GPI levels, and a
+// GPI trigger held for a port that starts and stops reading (Gpi, reported 0x67 and 0x6A); SWR and
+// RF signal tests from the antenna powers; a clock set and read (0xF1/0xF2) that moves on with
+// time; default parameters (0xF8) putting back what it started with; an upgrade package
+// acknowledged (0xFB); a restart (0xF0) that drops the link, the next one being taken as before.
+// Pass-through frames (0xA1) go to a CRP or LRP sub-module, a CRPSession or LRPSession on the same
+// device, whose replies it wraps the same way. Unknown types stay unanswered.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace ReaderDevice
 {
     public class GRPSession : Session
     {
+        protected const byte Ok = 0, Fail = 1;
+        static readonly Func<byte[], byte[]> Same = b => b, Rest = b => b.Skip(1).ToArray();
+
+        /// <summary>
+        /// Frequency 0x43: addr region auto 00 count list -> 01 (by region) region auto 00 count
+        /// list; addr band 00 00 then start end (by index) or spacing count start(3) (custom band
+        /// 04; TEST band FF by region) -> 02 band start end | 02 04 … | 01 FF ….
+        /// </summary>
+        static readonly Func<byte[], byte[]> Frequency = b => b[1] != 0xFF && b[4] == b.Length - 5
+            ? Cat(1, b.Skip(1)) : Cat(b[1] == 0xFF ? 1 : 2, b[1], b.Skip(4));
+
+        /// <summary>
+        /// Config type → the query type whose reply it sets, and how the config body becomes that
+        /// reply after its result byte. Config-only commands keep their body under their own type.
+        /// Settings hold them under the query type in hex, with ":" and the key bytes for Keyed.
+        /// </summary>
+        static readonly Dictionary<int, Tuple<int, Func<byte[], byte[]>>> Configs = new Dictionary<int, Tuple<int, Func<byte[], byte[]>>>
+        {
+            { 0xF4, Tuple.Create(0xF5, Same) },     // MAC
+            { 0xF6, Tuple.Create(0xF7, Same) },     // IP, mask, gateway (4 bytes each), port (2)
+            { 0xF9, Tuple.Create(0xFA, Same) },     // module type
+            { 0x80, Tuple.Create(0x81, Same) },     // reader address
+            { 0x4A, Tuple.Create(0x4B, Same) },     // Wiegand: enable format content 01 width(2) 02 interval(2)
+            { 0x4C, Tuple.Create(0x4D, (Func<byte[], byte[]>)(b => new[] { b[1], b[3], b[4] })) },  // idle: 01 mode 01 time(2)
+            { 0x4E, Tuple.Create(0x4F, Rest) },     // keep times: address, 01 time(2) [02 time(2)]
+            { 0xB8, Tuple.Create(0xB9, Same) },     // device code: length, ASCII
+            { 0xBA, Tuple.Create(0xBB, Same) },     // EPC filter: mode length rssi text interval(2)
+            { 0x10, Tuple.Create(0x11, Rest) },     // power adjust: subband power offset state
+            { 0x14, Tuple.Create(0x15, (Func<byte[], byte[]>)(b => new[] { b[1] })) },  // RSSI adjust(2): read from the result byte on
+            { 0x43, Tuple.Create(0x44, Frequency) },
+            { 0x50, Tuple.Create(0x51, Same) },     // EAS
+            { 0x52, Tuple.Create(0x53, Same) },     // work reader flags
+            { 0x55, Tuple.Create(0x56, Same) },     // IR delay, keep
+            { 0x58, Tuple.Create(0x59, Same) },     // inventory mode: address mode session target repeat Q rate
+            { 0x5E, Tuple.Create(0x5F, Same) },     // buffer mode
+            { 0x61, Tuple.Create(0x62, Same) },     // reader client
+            { 0x65, Tuple.Create(0x66, Same) },     // GPI trigger: port start stop delay(2) keep(2) autostop
+            { 0x68, Tuple.Create(0x69, Same) },     // trigger frame: protocol, frame
+            { 0x3F, Tuple.Create(0x3F, Same) },     // port count
+            { 0x18, Tuple.Create(0x18, Same) },     // rotation: speed angle(2)
+            { 0x48, Tuple.Create(0x48, Same) },     // carrier: 01 antennas(4) channel
+        };
+
+        /// <summary>
+        /// Queries keyed by their first bytes: power adjust (subband, power), inventory mode
+        /// (address), GPI trigger (port), trigger frame (protocol).
+        /// </summary>
+        static readonly Dictionary<int, int> Keyed = new Dictionary<int, int> { { 0x11, 2 }, { 0x59, 1 }, { 0x66, 1 }, { 0x69, 1 } };
+
+        /// <summary>
+        /// What the queries answer after their result byte until configured.
+        /// </summary>
+        protected static readonly Dictionary<string, byte[]> Initial = new Dictionary<string, byte[]>
+        {
+            { "7F", Encoding.ASCII.GetBytes("1.2") },                         // baseband version
+            { "FE", Encoding.ASCII.GetBytes("V1.0") },                        // controller version
+            { "F7", new byte[] { 127, 0, 0, 1, 255, 0, 0, 0, 127, 0, 0, 1, 0x23, 0x82 } },   // port 9090
+            { "FA", new byte[] { 6 } },                                       // GRP
+            { "81", new byte[] { 1 } },
+            { "4B", new byte[] { 0, 0, 0, 1, 0, 0, 2, 0, 0 } },
+            { "4D", new byte[] { 0, 0, 0 } },
+            { "4F", new byte[] { 1, 0, 0 } },
+            { "B9", Cat(4, Encoding.ASCII.GetBytes("0001")) },
+            { "BB", new byte[5] },
+            { "15", new byte[] { 0 } },
+            { "44", new byte[] { 1, 3, 0, 0, 4, 0, 1, 2, 3 } },               // FCC, channels 0-3
+            { "59:1", new byte[] { 1, 0, 1, 0, 1, 4, 2 } },
+        };
+
+        static readonly DateTime Epoch = new DateTime(1970, 1, 1);
         private readonly Dictionary<int, SubLink> modules = new Dictionary<int, SubLink>();
         private int round;
 
-        public GRPSession(Device device, Stream stream) : base(device, stream) { }
+        public GRPSession(Device device, Stream stream) : base(device, stream)
+        {
+            Default(false);
+        }
+
+        /// <summary>
+        /// The settings this device starts with.
+        /// </summary>
+        protected virtual Dictionary<string, byte[]> Defaults { get { return Initial; } }
+
+        /// <summary>
+        /// Puts the defaults into Settings: all of them, or those not kept yet.
+        /// </summary>
+        private void Default(bool all)
+        {
+            lock (Device.Settings)
+                foreach (var d in Defaults)
+                    if (all || !Device.Settings.ContainsKey(d.Key)) Device.Settings[d.Key] = (byte[])d.Value.Clone();
+        }
 
         protected override void Received()
         {
@@ -35,37 +131,32 @@ namespace ReaderDevice
         }
 
         /// <summary>
-        /// Answers one whole frame with a good checksum.
+        /// Answers one whole frame with a good checksum, to the address it came with.
         /// </summary>
         protected virtual void Answer(byte[] frame)
         {
-            Answer(frame[4], Slice(frame, 5, frame.Length - 6));
+            byte[] reply = Answer(frame[4], Slice(frame, 5, frame.Length - 6));
+            if (reply != null) Reply(frame[4], reply, frame[3]);
+            if (frame[4] == 0xF0) Close();      // restarting: the link drops
         }
 
-        private void Answer(byte type, byte[] body)
+        /// <summary>
+        /// The reply body to one command, or null for none.
+        /// </summary>
+        protected virtual byte[] Answer(byte type, byte[] body)
         {
+            Dictionary<string, byte[]> s = Device.Settings;
+            byte[] v;
             switch (type)
             {
-                case 0x7F: // baseband version
-                    Reply(type, Concat(new byte[] { 0 }, Encoding.ASCII.GetBytes("1.2")));
-                    break;
-                case 0xFE: // controller version
-                    Reply(type, Concat(new byte[] { 0 }, Encoding.ASCII.GetBytes("V1.0")));
-                    break;
                 case 0x40: // power list: 01, count, powers
-                    Device.Settings["GRP power"] = Slice(body, 2, body[1]);
-                    Reply(type, new byte[] { 0 });
-                    break;
+                    lock (s) s["GRP power"] = Slice(body, 2, body[1]);
+                    return new[] { Ok };
                 case 0x41:
-                    Reply(type, Concat(new byte[] { 0 }, Device.Power("GRP power")));
-                    break;
-                case 0x52: // work reader flags
-                    Reply(type, new byte[] { 0 });
-                    break;
+                    return Cat(Ok, Device.Power("GRP power"));
                 case 0x57: // manual inventory: start, [antenna mask (4), loop]
-                    Reply(type, new byte[] { 0 });
                     int mine = ++round;
-                    if (body[0] == 0) break;
+                    if (body[0] == 0) return new[] { Ok };
                     long mask = body.Length >= 6 ? ((long)body[1] << 24) + (body[2] << 16) + (body[3] << 8) + body[4] : 0xFFFFFFFF;
                     bool loop = body.Length < 6 || body[5] == 1;
                     Repeat(100, () =>
@@ -75,11 +166,117 @@ namespace ReaderDevice
                             if (!t.Killed && (mask & (1L << (t.Antenna - 1))) != 0) Report(t);
                         return loop;
                     });
-                    break;
+                    return new[] { Ok };
+                case 0x45: // write, lock, kill: 01, then the body of GXP's 0x0211-0x0213
+                case 0x46:
+                case 0x47:
+                    lock (Device.Tags) return new[] { TagCommand(type, Slice(body, 1, body.Length - 1)) };
+                case 0x49: // SWR: 01 antennas(4) channel -> forward (the antenna's power), backward (none), calculation 1
+                    byte[] power = Device.Power("GRP power");
+                    return new byte[] { Ok, power[Math.Min(Antenna(body, 1), power.Length) - 1], 0, 1 };
+                case 0x12: // RF signal: antennas(4) channel -> frequency (kHz, channels 500 kHz apart from 902.75 MHz), its tags' signal (dBm)
+                    return Cat(Ok, Be((uint)(902750 + 500 * body[4]), 4), (byte)Device.Signal("GRP power", Antenna(body, 0)));
+                case 0x13: // RF signal sweep started
+                    return new[] { Ok };
+                case 0x63: // GPO: port level
+                    lock (s) s["gpo:" + body[0]] = new[] { body[1] };
+                    return new[] { Ok };
+                case 0x64: // GPI level of a port
+                    lock (s) return new[] { Ok, body[0], s.TryGetValue("gpi:" + body[0], out v) ? v[0] : (byte)0 };
+                case 0xF0: // restart
+                    return new[] { Ok };
+                case 0xF1: // clock set: seconds since 1970 (4), microseconds (4); kept as its lead on the host's clock
+                    lock (s) s["clock"] = BitConverter.GetBytes((Epoch.AddSeconds(Be(body, 0, 4)).AddTicks(Be(body, 4, 4) * 10L) - DateTime.UtcNow).Ticks);
+                    return new[] { Ok };
+                case 0xF2:
+                    return Cat(Ok, Clock());
+                case 0xF8: // default parameters: what was configured gives way to what it started with
+                    lock (s)
+                        foreach (string k in s.Keys.ToArray())
+                            if (k == "GRP power" || Configs.Values.Any(c => k.Split(':')[0] == c.Item1.ToString("X2"))) s.Remove(k);
+                    Default(true);
+                    return new[] { Ok };
+                case 0xFB: // upgrade package: serial(4), data -> serial, accepted
+                    return Cat(Ok, body.Take(4), Ok);
                 case 0xA1: // pass-through: protocol (01 CRP, 02 LRP), module address, 00 00, frame
                     Module(body[0], body[1]).Feed(Slice(body, 4, body.Length - 4));
-                    break;
+                    return null;
             }
+            lock (s)
+            {
+                Tuple<int, Func<byte[], byte[]>> config;
+                if (Configs.TryGetValue(type, out config))
+                {
+                    s[Key(config.Item1, body)] = config.Item2(body);
+                    return new[] { type == 0x80 ? (byte)0x10 : Ok };  // the address config reads 0x10 as done
+                }
+                if (s.TryGetValue(Key(type, body), out v)) return Cat(Ok, v);
+                return Configs.Values.Any(c => c.Item1 == type) ? new[] { Fail } : null;
+            }
+        }
+
+        private static string Key(int query, byte[] b)
+        {
+            int n;
+            Keyed.TryGetValue(query, out n);
+            return query.ToString("X2") + string.Concat(b.Take(n).Select(x => ":" + x));
+        }
+
+        /// <summary>
+        /// The highest antenna of the mask at that offset.
+        /// </summary>
+        private static byte Antenna(byte[] b, int at)
+        {
+            return (byte)Convert.ToString(GXPSession.Int(b, at), 2).Length;
+        }
+
+        /// <summary>
+        /// Write 0x45: ant(4) bank ptr(2) len(2) data [01 select] [02 password]; lock 0x46: ant(4)
+        /// memory type [01 select] [02 password]; kill 0x47: ant(4) password(4) [01 select]. As
+        /// GXPSession.TagCommand: acts on the first live tag on those antennas that the select
+        /// matches; result 0, 1 no such tag, 2 memory locked, 3 bank not writable.
+        /// </summary>
+        private byte TagCommand(byte type, byte[] b)
+        {
+            byte[] s = GXPSession.Block(b, type == 0x45 ? 9 + (b[7] << 8 | b[8]) : type == 0x46 ? 6 : 8);
+            Tag t = Device.Tags.FirstOrDefault(x => !x.Killed && (GXPSession.Int(b, 0) >> (x.Antenna - 1) & 1) == 1 && (s == null ||
+                GXPSession.Bank(x, s[0]).Skip((s[1] << 8 | s[2]) / 8).Take(s[3] / 8).SequenceEqual(s.Skip(4).Take(s[3] / 8))));
+            if (t == null) return 1;
+            if (type == 0x47) t.Killed = true;
+            else if (type == 0x46 && b[4] >= 2) t.Locked = b[5] == 1 || b[5] == 3;   // EPC/TID/user: lock or permanent lock
+            else if (type == 0x45) return GXPSession.WriteMemory(t, b[4], b[5] << 8 | b[6], b.Skip(9).Take(b[7] << 8 | b[8]).ToArray());
+            return 0;
+        }
+
+        /// <summary>
+        /// The device's clock: seconds since 1970 (4) and microseconds (4), moved by the last set.
+        /// </summary>
+        protected byte[] Clock()
+        {
+            byte[] lead;
+            lock (Device.Settings) Device.Settings.TryGetValue("clock", out lead);
+            TimeSpan t = DateTime.UtcNow.AddTicks(lead == null ? 0 : BitConverter.ToInt64(lead, 0)) - Epoch;
+            return Cat(Be((uint)t.TotalSeconds, 4), Be((uint)(t.Ticks % 10000000 / 10), 4));
+        }
+
+        /// <summary>
+        /// A GPI port changes level: the state report 0x67 says whether it meets the port's trigger
+        /// start; at the trigger's start level reading starts, at its stop level it stops, each
+        /// told by 0x6A (port, 0 start / 1 stop).
+        /// </summary>
+        public void Gpi(byte port, byte level)
+        {
+            byte[] trigger;
+            lock (Device.Settings)
+            {
+                Device.Settings["gpi:" + port] = new[] { level };
+                Device.Settings.TryGetValue("66:" + port, out trigger);
+            }
+            bool start = trigger != null && trigger[1] == level;
+            Reply(0x67, Cat(port, start ? 1 : 0, level, Clock()));
+            if (!start && (trigger == null || trigger[2] != level)) return;
+            Reply(0x6A, new[] { port, (byte)(start ? 0 : 1) });
+            Answer(0x57, start ? new byte[] { 1, 0xFF, 0xFF, 0xFF, 0xFF, 1 } : new byte[] { 0 });
         }
 
         /// <summary>
@@ -136,6 +333,27 @@ namespace ReaderDevice
             List<byte> r = new List<byte>();
             foreach (byte[] p in parts) r.AddRange(p);
             return r.ToArray();
+        }
+
+        protected static byte[] Be(uint v, int n)
+        {
+            return Enumerable.Range(0, n).Select(i => (byte)(v >> (8 * (n - 1 - i)))).ToArray();
+        }
+
+        protected static uint Be(byte[] b, int at, int n)
+        {
+            return b.Skip(at).Take(n).Aggregate(0u, (v, x) => v << 8 | x);
+        }
+
+        /// <summary>
+        /// Bytes, numbers (one byte each) and byte sequences, joined.
+        /// </summary>
+        protected static byte[] Cat(params object[] parts)
+        {
+            List<byte> f = new List<byte>();
+            foreach (object p in parts)
+                if (p is IEnumerable<byte>) f.AddRange((IEnumerable<byte>)p); else f.Add(Convert.ToByte(p));
+            return f.ToArray();
         }
 
         /// <summary>

@@ -1,33 +1,30 @@
 // Stand-in for an access gate's controller speaking GRP (EA | len(2) = n-3 | addr | type | body |
-// sum, the two's complement of the byte sum). It keeps what each config command sets and returns it
-// to the matching query, keeps a tag whitelist, drives its GPOs, confirms the link, and reports tags
-// while inventorying, people walking through (IR beams, in/out counts, buffered records) and GPI
-// changes. Its reader modules speak LRP, passed through in 0xA1 frames to an LRPSession as the GRP
-// reader does. new Device("Gate").
+// sum, the two's complement of the byte sum). What the GRP reader answers it answers the same way
+// (GRPSession: configs kept and returned by their queries, clock, defaults, upgrade, restart, GPO/GPI
+// and GPI triggers); besides, it keeps a tag whitelist, confirms the link, and reports tags while
+// inventorying, and people walking through (IR beams, in/out counts, buffered records). Its reader
+// modules speak LRP, passed through in 0xA1 frames to an LRPSession as the GRP reader does.
+// new Device("Gate").
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace ReaderDevice
 {
     public class GateSession : GRPSession
     {
         /// <summary>
-        /// Config type → query type. Settings hold each query's reply body after the result byte,
-        /// keyed by the query type in hex, with ":" and byte 0 for the keyed queries.
+        /// The reader's defaults, and the gate's own.
         /// </summary>
-        static readonly Dictionary<byte, byte> Pairs = new Dictionary<byte, byte>
+        static readonly Dictionary<string, byte[]> GateDefaults = new Dictionary<string, byte[]>(Initial)
         {
-            { 0xF4, 0xF5 }, { 0xF6, 0xF7 }, { 0xF9, 0xFA }, { 0x40, 0x41 }, { 0x50, 0x51 }, { 0x52, 0x53 }, { 0x55, 0x56 },
-            { 0x58, 0x59 }, { 0x5E, 0x5F }, { 0x61, 0x62 }, { 0x65, 0x66 }, { 0x68, 0x69 },
+            ["FA"] = new byte[] { 2 },                                   // LRP modules
+            ["53"] = new byte[] { 0, 1, 1, 0, 1, 2, 3, 0, 1, 2, 3 },     // readers 1 and 2, antennas 0-3
+            ["56"] = new byte[] { 2, 5 },                                // IR delay 2 s, keep 5 s
+            ["5D"] = new byte[13],                                       // people: all, in, out, display
+            ["5F"] = new byte[] { 2, 0 },                                // no buffering
         };
-        /// <summary>
-        /// Queries keyed by byte 0: inventory mode (address), GPI trigger (port), trigger frame (protocol).
-        /// </summary>
-        static readonly byte[] Keyed = { 0x59, 0x66, 0x69 };
-        const byte Ok = 0, Fail = 1;
         private volatile bool inventory;
         private uint antennas, link = 0x10000;
         private int runs;
@@ -36,38 +33,19 @@ namespace ReaderDevice
 
         public GateSession(Device device, Stream stream) : base(device, stream)
         {
-            lock (device.Settings)
-            {
-                Default("FE", Encoding.ASCII.GetBytes("V1.0"));
-                Default("FA", 2);                                   // LRP modules
-                Default("53", 0, 1, 1, 0, 1, 2, 3, 0, 1, 2, 3);     // readers 1 and 2, antennas 0-3
-                Default("56", 2, 5);                                // IR delay 2 s, keep 5 s
-                Default("5D", new byte[13]);                        // people: all, in, out, display
-                Default("5F", 2, 0);                                // no buffering
-            }
             Repeat(30000, () => { Reply(0xF3, Be(link++, 4)); return true; });
         }
 
-        private void Default(string key, params byte[] value)
-        {
-            if (!Device.Settings.ContainsKey(key)) Device.Settings[key] = value;
-        }
-
-        protected override void Answer(byte[] f)
-        {
-            byte[] reply = Answer(f[4], f.Skip(5).Take(f.Length - 6).ToArray());
-            if (reply != null) Reply(f[4], reply, f[3]);
-        }
+        protected override Dictionary<string, byte[]> Defaults { get { return GateDefaults; } }
 
         /// <summary>
-        /// The reply body to one command, or null for none.
+        /// The reply body to one command, or null for none; what the reader answers as it does.
         /// </summary>
-        private byte[] Answer(byte type, byte[] b)
+        protected override byte[] Answer(byte type, byte[] b)
         {
             Dictionary<string, byte[]> s = Device.Settings;
             lock (s)
             {
-                byte[] v;
                 switch (type)
                 {
                     case 0x57:  // manual inventory: start [ant(4) loop …] or stop
@@ -76,9 +54,6 @@ namespace ReaderDevice
                         int run = ++runs;
                         if (inventory) Repeat(100, () => Report(run));
                         return null;
-                    case 0xF0:  // restart
-                        inventory = false;
-                        return new[] { Ok };
                     case 0xF3:  // the host's echo of our confirm, or its own to echo back
                         if (b.Length == 4 && Be(b, 0, 4) == link - 1) { s["F3"] = b; return null; }
                         return Cat(Ok, b);
@@ -93,11 +68,6 @@ namespace ReaderDevice
                         foreach (string k in hit)
                             if (type == 0xB1) s[k] = new[] { b[b[1] + 2] }; else s.Remove(k);
                         return new[] { hit.Length > 0 || type == 0xB3 ? Ok : Fail };
-                    case 0x63:  // GPO: port level
-                        s["gpo:" + b[0]] = new[] { b[1] };
-                        return new[] { Ok };
-                    case 0x64:  // GPI level of a port
-                        return new[] { Ok, b[0], s.TryGetValue("gpi:" + b[0], out v) ? v[0] : (byte)0 };
                     case 0x5C:  // people counts: flag value(4) ×3, flag display; flagged fields are set
                         for (int i = 0; i < 4; i++)
                             if (b[i * 5] == 1) Array.Copy(b, i * 5 + 1, s["5D"], i * 4, i < 3 ? 4 : 1);
@@ -112,19 +82,8 @@ namespace ReaderDevice
                         Module(b[0], b[1]).Feed(b.Skip(4).ToArray());
                         return null;
                 }
-                if (Pairs.ContainsKey(type))
-                {
-                    s[Key(Pairs[type], b)] = b;
-                    return new[] { Ok };
-                }
-                if (s.TryGetValue(Key(type, b), out v)) return Cat(Ok, v);
-                return Pairs.ContainsValue(type) ? new[] { Fail } : null;
             }
-        }
-
-        private static string Key(byte query, byte[] b)
-        {
-            return query.ToString("X2") + (Keyed.Contains(query) && b.Length > 0 ? ":" + b[0] : "");
+            return base.Answer(type, b);
         }
 
         /// <summary>
@@ -164,7 +123,7 @@ namespace ReaderDevice
                 idle = records.Count == 0;
                 if (Device.Settings["5F"][0] == 1)
                     foreach (Tag t in Device.Tags)
-                        records.Add(Cat(Be(++recordNo, 2), Be((uint)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds, 4), 1, inward ? 1 : 2,
+                        records.Add(Cat(Be(++recordNo, 2), Clock().Take(4), 1, inward ? 1 : 2,
                             Be((uint)t.Epc.Length, 2), t.Epc, Read(t)));
                 counts = Cat(counts.Take(12).ToArray(), inward ? 1 : 2);
             }
@@ -175,46 +134,9 @@ namespace ReaderDevice
                 if (idle && records.Count > 0) Reply(0x60, records[0]);
         }
 
-        /// <summary>
-        /// A GPI port changes level; the state report says whether it meets the port's trigger start.
-        /// </summary>
-        public void Gpi(byte port, byte level)
-        {
-            byte[] trigger;
-            bool start;
-            lock (Device.Settings)
-            {
-                Device.Settings["gpi:" + port] = new[] { level };
-                start = Device.Settings.TryGetValue("66:" + port, out trigger) && trigger[1] == level;
-            }
-            TimeSpan t = DateTime.UtcNow - new DateTime(1970, 1, 1);
-            Reply(0x67, Cat(port, start ? 1 : 0, level, Be((uint)t.TotalSeconds, 4), Be((uint)(t.Ticks % 10000000 / 10), 4)));
-        }
-
         private static string Hex(IEnumerable<byte> b)
         {
             return BitConverter.ToString(b.ToArray()).Replace("-", "");
-        }
-
-        private static byte[] Be(uint v, int n)
-        {
-            return Enumerable.Range(0, n).Select(i => (byte)(v >> (8 * (n - 1 - i)))).ToArray();
-        }
-
-        private static uint Be(byte[] b, int at, int n)
-        {
-            return b.Skip(at).Take(n).Aggregate(0u, (v, x) => v << 8 | x);
-        }
-
-        /// <summary>
-        /// Bytes, numbers (one byte each) and byte arrays, joined.
-        /// </summary>
-        private static byte[] Cat(params object[] parts)
-        {
-            List<byte> f = new List<byte>();
-            foreach (object p in parts)
-                if (p is byte[]) f.AddRange((byte[])p); else f.Add(Convert.ToByte(p));
-            return f.ToArray();
         }
     }
 }

@@ -64,6 +64,7 @@ namespace RFID.Tests
         {
             Assert.Equal("V1.0", gate.Gate_Ctrb_VersionQuery(out err));
             Assert.True(gate.Gate_Ctrb_Restart(out err));
+            Assert.True(gate.Connect());    // the restart dropped the link
             Assert.True(gate.Gate_Ctrb_LinkConfirm(out err));
             // the gate's own confirm, sent on connect, is echoed
             for (int i = 0; i < 50 && Setting("F3") == null; i++) Thread.Sleep(100);
