@@ -861,9 +861,9 @@ namespace ReaderAPI
                         pr2 = 6;
                     tParam.Protocol = pr2;
                     Protocol.RRP.MsgAntennaConfig antMsg = new Protocol.RRP.MsgAntennaConfig((byte)param.ScanParam.Antenna, false);
-                    // RRP settings are sent right away to the reader addressed by pr2; the stored
-                    // frame holds only the inventory command.
-                    ret = gate.Gate_PassingMessages(ProtocolVersion.RRP, pr2, antMsg, out errStr);
+                    // RRP settings are sent right away to reader pr2 - 4 (1 or 2), where
+                    // Gate_GetTriggerFrame reads them; the stored frame holds only the inventory command.
+                    ret = gate.Gate_PassingMessages(ProtocolVersion.RRP, (byte)(pr2 - 4), antMsg, out errStr);
                     if (!ret)
                     {
                         return false;
@@ -874,7 +874,7 @@ namespace ReaderAPI
                         hasTid = true;
                     }
                     MsgEpcTidInventoryConfig msgConfig = new MsgEpcTidInventoryConfig(hasTid, false);
-                    ret = gate.Gate_PassingMessages(ProtocolVersion.RRP, pr2, msgConfig, out errStr);
+                    ret = gate.Gate_PassingMessages(ProtocolVersion.RRP, (byte)(pr2 - 4), msgConfig, out errStr);
                     if (!ret)
                     {
                         return false;

@@ -1,8 +1,8 @@
 // Stand-in for a GRP reader (frames EA | length | address | type | body | checksum making the byte
 // sum 0) with reader sub-modules: answers its own version queries (0x7F, 0xFE), keeps its antenna
 // powers (0x40/0x41), runs manual inventory (0x57) reporting the device's tags as 0xA3 until
-// stopped, and hands pass-through frames (0xA1) to a CRP or LRP sub-module, a CRPSession or
-// LRPSession on the same device, whose replies it wraps the same way.
+// stopped, and hands pass-through frames (0xA1) to a CRP, LRP or RRP sub-module, a CRPSession,
+// LRPSession or RRPSession on the same device, whose replies it wraps the same way.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -76,7 +76,7 @@ namespace ReaderDevice
                         return loop;
                     });
                     break;
-                case 0xA1: // pass-through: protocol (01 CRP, 02 LRP), module address, 00 00, frame
+                case 0xA1: // pass-through: protocol (01 CRP, 02 LRP, 03 RRP), module address, 00 00, frame
                     Module(body[0], body[1]).Feed(Slice(body, 4, body.Length - 4));
                     break;
             }
@@ -102,7 +102,7 @@ namespace ReaderDevice
         }
 
         /// <summary>
-        /// The link to the sub-module of that protocol (01 CRP, 02 LRP) at that address.
+        /// The link to the sub-module of that protocol (01 CRP, 02 LRP, 03 RRP) at that address.
         /// </summary>
         protected SubLink Module(byte protocol, byte address)
         {
@@ -111,7 +111,7 @@ namespace ReaderDevice
             if (!modules.TryGetValue(protocol << 8 | address, out link))
             {
                 link = new SubLink(frame => Reply(0xA1, Concat(new byte[] { protocol, address, 0, 0 }, frame)));
-                Session s = protocol == 1 ? (Session)new CRPSession(Device, link) : new LRPSession(Device, link);
+                Session s = protocol == 1 ? (Session)new CRPSession(Device, link) : protocol == 3 ? new RRPSession(Device, link) : new LRPSession(Device, link);
                 modules[protocol << 8 | address] = link;
                 new System.Threading.Thread(s.Run) { IsBackground = true }.Start();
             }

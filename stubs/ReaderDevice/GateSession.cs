@@ -2,8 +2,9 @@
 // sum, the two's complement of the byte sum). It keeps what each config command sets and returns it
 // to the matching query, keeps a tag whitelist, drives its GPOs, confirms the link, and reports tags
 // while inventorying, people walking through (IR beams, in/out counts, buffered records) and GPI
-// changes. Its reader modules speak LRP, passed through in 0xA1 frames to an LRPSession as the GRP
-// reader does. new Device("Gate").
+// changes. Its reader modules are of the type it is set to (0xF9; LRP until then), and 0xA1 frames
+// are passed through to the CRPSession, LRPSession or RRPSession at their address as the GRP reader
+// does. new Device("Gate").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -108,8 +109,8 @@ namespace ReaderDevice
                         records.RemoveAll(r => r[0] == b[1] && r[1] == b[2]);
                         if (records.Count > 0) Reply(0x60, records[0]);
                         return null;
-                    case 0xA1:  // pass-through to the LRP module at address b[1]
-                        Module(b[0], b[1]).Feed(b.Skip(4).ToArray());
+                    case 0xA1:  // pass-through to the module of the type set at address b[1]
+                        Module(s["FA"][0], b[1]).Feed(b.Skip(4).ToArray());
                         return null;
                 }
                 if (Pairs.ContainsKey(type))

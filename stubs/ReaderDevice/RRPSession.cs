@@ -1,7 +1,7 @@
 // Stand-in for an RRP reader (frames A5 5A | length of the whole frame | type | body | XOR | 0D 0A;
 // a reply carries the request's type + 1): answers the firmware version query, keeps read and
-// write power per antenna and the antenna mask, and runs inventory, reporting the tags of the
-// device's list on the chosen antennas until stopped.
+// write power per antenna, the antenna mask and the EPC+TID mode, and runs inventory, reporting the
+// tags of the device's list on the chosen antennas once or until stopped.
 using System;
 using System.IO;
 
@@ -60,12 +60,19 @@ namespace ReaderDevice
                     antennas = (body[1] << 8) + body[2];
                     Reply(reply, new byte[] { 1 });
                     break;
+                case 0x2A: // antenna mask query
+                    Reply(reply, new[] { (byte)(antennas >> 8), (byte)antennas });
+                    break;
                 case 0x70: // EPC+TID inventory
                     withTid = body[1] == 1;
                     Reply(reply, new byte[] { 1 });
                     break;
+                case 0x72: // EPC+TID inventory query
+                    Reply(reply, new byte[] { 1, (byte)(withTid ? 1 : 0) });
+                    break;
+                case 0x80: // single inventory (timeout): one round
                 case 0x82: // inventory, count rounds (0: until stopped)
-                    int mine = ++round, rounds = (body[0] << 8) + body[1];
+                    int mine = ++round, rounds = type == 0x80 ? 1 : (body[0] << 8) + body[1];
                     Repeat(100, () =>
                     {
                         if (mine != round) return false;
