@@ -8,8 +8,8 @@
 // RF signal tests from the antenna powers; a clock set and read (0xF1/0xF2) that moves on with
 // time; default parameters (0xF8) putting back what it started with; an upgrade package
 // acknowledged (0xFB); a restart (0xF0) that drops the link, the next one being taken as before.
-// Pass-through frames (0xA1) go to a CRP, LRP or GXP sub-module, a CRPSession, LRPSession or
-// GXPSession on the same device, whose replies it wraps the same way. Unknown types stay unanswered.
+// Pass-through frames (0xA1) go to a GXP, CRP, LRP or RRP sub-module, a GXPSession, CRPSession,
+// LRPSession or RRPSession on the same device, whose replies it wraps the same way. Unknown types stay unanswered.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -198,7 +198,7 @@ namespace ReaderDevice
                     return new[] { Ok };
                 case 0xFB: // upgrade package: serial(4), data -> serial, accepted
                     return Cat(Ok, body.Take(4), Ok);
-                case 0xA1: // pass-through: protocol (00 GXP, 01 CRP, 02 LRP), module address, 00 00, frame
+                case 0xA1: // pass-through: protocol (00 GXP, 01 CRP, 02 LRP, 03 RRP), module address, 00 00, frame
                     Module(body[0], body[1]).Feed(Slice(body, 4, body.Length - 4));
                     return null;
             }
@@ -299,7 +299,7 @@ namespace ReaderDevice
         }
 
         /// <summary>
-        /// The link to the sub-module of that protocol (00 GXP, 01 CRP, 02 LRP) at that address.
+        /// The link to the sub-module of that protocol (00 GXP, 01 CRP, 02 LRP, 03 RRP) at that address.
         /// </summary>
         protected SubLink Module(byte protocol, byte address)
         {
@@ -308,7 +308,7 @@ namespace ReaderDevice
             if (!modules.TryGetValue(protocol << 8 | address, out link))
             {
                 link = new SubLink(frame => Reply(0xA1, Concat(new byte[] { protocol, address, 0, 0 }, frame)));
-                Session s = protocol == 0 ? new GXPSession(Device, link) : protocol == 1 ? (Session)new CRPSession(Device, link) : new LRPSession(Device, link);
+                Session s = protocol == 0 ? new GXPSession(Device, link) : protocol == 1 ? (Session)new CRPSession(Device, link) : protocol == 3 ? new RRPSession(Device, link) : new LRPSession(Device, link);
                 modules[protocol << 8 | address] = link;
                 new System.Threading.Thread(s.Run) { IsBackground = true }.Start();
             }

@@ -1,9 +1,10 @@
 // Stand-in for an RRP reader (frames A5 5A | length of the whole frame | type | body | XOR | 0D 0A;
 // a reply carries the request's type + 1): answers the firmware version query, keeps read and
-// write power per antenna and the antenna mask, keeps the configs it is sent (Device.Settings
-// "RRP " + config type) and answers their queries from them, runs inventory (single, or reporting
-// the tags of the device's list on the chosen antennas until stopped), reads, writes, locks and
-// kills the tags (GXPSession's memory banks), and drops the link after acknowledging a reset.
+// write power per antenna, the antenna mask and the EPC+TID mode, keeps the configs it is sent
+// (Device.Settings "RRP " + config type) and answers their queries from them, runs inventory
+// (single, or reporting the tags of the device's list on the chosen antennas until stopped), reads,
+// writes, locks and kills the tags (GXPSession's memory banks), and drops the link after
+// acknowledging a reset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,9 +83,15 @@ namespace ReaderDevice
                     antennas = (body[1] << 8) + body[2];
                     Reply(reply, new byte[] { 1 });
                     break;
+                case 0x2A: // antenna mask query
+                    Reply(reply, new[] { (byte)(antennas >> 8), (byte)antennas });
+                    break;
                 case 0x70: // EPC+TID inventory
                     withTid = body[1] == 1;
                     Reply(reply, new byte[] { 1 });
+                    break;
+                case 0x72: // EPC+TID inventory query
+                    Reply(reply, new byte[] { 1, (byte)(withTid ? 1 : 0) });
                     break;
                 case 0x82: // inventory, count rounds (0: until stopped)
                     int mine = ++round, rounds = (body[0] << 8) + body[1];
