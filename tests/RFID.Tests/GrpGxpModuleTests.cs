@@ -35,6 +35,7 @@ namespace RFID.Tests
                 Assert.True(reader.SetTagReportParamter(300, 40, out err), err);
                 TagReportParameter report = reader.GetTagReportParamter(out err);
                 Assert.Equal("300 40", report.repeatTime + " " + report.rssi);
+                Assert.True(reader.SetRFCarrier(1, 0, out err), err);
 
                 Tag held = device.Tags[1];
                 byte[] select = new byte[] { 1, 0, 0x20, 96 }.Concat(held.Epc).ToArray();

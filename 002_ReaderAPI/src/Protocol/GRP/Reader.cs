@@ -3225,8 +3225,6 @@ namespace ReaderAPI.Protocol.GRP
 
             bool result = false;
             errStr = "";
-            // The GXP branch never sets result to true, so the method returns false for it, with
-            // errStr holding the reply's error text.
             if (subprotocolver == ProtocolVersion.CRP)
             {
                 ReaderAPI.Protocol.CRP.MsgCarrierWave msg = new ReaderAPI.Protocol.CRP.MsgCarrierWave(ant, freq);
@@ -3249,9 +3247,9 @@ namespace ReaderAPI.Protocol.GRP
                 Gate_PassingMessages rf = new Gate_PassingMessages(ProtocolVersion.GXP, 1, msg);
                 if (Send(rf))
                 {
-                    if (rf.ReceivedMessage.SubMessage is ReaderAPI.Protocol.GXP.MsgFrequencyBandConfig)
+                    if (rf.ReceivedMessage.SubMessage is ReaderAPI.Protocol.GXP.MsgCarrierWave && ((ReaderAPI.Protocol.GXP.MsgCarrierWave)rf.ReceivedMessage.SubMessage).ReceivedMessage.Result == 0x00)
                     {
-                        errStr = rf.ReceivedMessage.SubMessage.ErrInfo;
+                        result = true;
                     }
                     else
                     {
