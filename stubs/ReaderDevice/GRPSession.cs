@@ -5,7 +5,7 @@
 // (0x40/0x41); manual inventory (0x57) reporting the device's tags as 0xA3 until stopped; write,
 // lock and kill (0x45-0x47) acting on the held tags as GXPSession does; GPO and GPI levels, and a
 // GPI trigger held for a port that starts and stops reading (Gpi, reported 0x67 and 0x6A); SWR and
-// RF signal tests from the antenna powers; a clock set and read (0xF1/0xF2) that moves on with
+// RF signal tests (a sweep reported as 0xA6) from the antenna powers; a clock set and read (0xF1/0xF2) that moves on with
 // time; default parameters (0xF8) putting back what it started with; an upgrade package
 // acknowledged (0xFB); a restart (0xF0) that drops the link, the next one being taken as before.
 // Pass-through frames (0xA1) go to a GXP, CRP, LRP or RRP sub-module, a GXPSession, CRPSession,
@@ -176,7 +176,17 @@ namespace ReaderDevice
                     return new byte[] { Ok, power[Math.Min(Antenna(body, 1), power.Length) - 1], 0, 1 };
                 case 0x12: // RF signal: antennas(4) channel -> frequency (kHz, channels 500 kHz apart from 902.75 MHz), its tags' signal (dBm)
                     return Cat(Ok, Be((uint)(902750 + 500 * body[4]), 4), (byte)Device.Signal("GRP power", Antenna(body, 0)));
-                case 0x13: // RF signal sweep started
+                case 0x13: // RF signal sweep: antennas(4) start(2) end(2) loop -> started, then reports 0xA6: 00 and per
+                           // channel 00 frequency (MHz, 2) the antenna's power; again every 100 ms while loop, until stopped
+                    int run = ++round;
+                    byte[] sweep = { 0 }, powers = Device.Power("GRP power");
+                    for (uint c = Be(body, 4, 2); c <= Be(body, 6, 2); c++)
+                        sweep = Cat(sweep, 0, Be((902750 + 500 * c) / 1000, 2), powers[Math.Min(Antenna(body, 0), powers.Length) - 1]);
+                    Repeat(100, () =>
+                    {
+                        if (run == round) Reply(0xA6, sweep);
+                        return body[8] == 1 && run == round;
+                    });
                     return new[] { Ok };
                 case 0x63: // GPO: port level
                     lock (s) s["gpo:" + body[0]] = new[] { body[1] };

@@ -138,6 +138,16 @@ namespace RFID.Tests
             Assert.False(reader.KillTag(new KillTagParameter { Antenna = 3, SelectTagParameter = Select(held.Epc) }, out err));
         }
 
+        [Fact]
+        public void RfSignalSweepIsReported()
+        {
+            var sweeps = new BlockingCollection<RxdRFSignalTest>();
+            reader.OnRFSignalAdjust += (name, sweep) => sweeps.Add(sweep);
+            Assert.True(reader.RFSignalAutoTest(1, 0, 2, false, out err), err);
+            Assert.True(sweeps.TryTake(out RxdRFSignalTest reported, 5000));
+            Assert.Equal("902:30 903:30 903:30", string.Join(" ", reported.RFSignalTestList.Select(t => t.freq + ":" + t.rssi)));
+        }
+
         /// <summary>
         /// A GPI trigger held for port 1 starts reading at level 1 and stops it at level 0.
         /// </summary>

@@ -32,9 +32,7 @@ namespace ReaderAPI.Protocol.GRP
             // and a lookup for it will not find a name.
             msgClass.Add("Gate_RxdTagData", 0xA3);
             msgClass.Add("Gate_RxdTagData_SmartContainer", 0xA4);
-            // This name differs from the class name MsgRxdRFSignalAjust, so any lookup that uses
-            // the class name will not find this entry.
-            msgClass.Add("Msg_Rxd_RFSignalAjust", 0xA6);
+            msgClass.Add("MsgRxdRFSignalAjust", 0xA6);
             msgClass.Add("Gate_TagAdd", 0xB0);//添加标签
             msgClass.Add("Gate_TagUpdate", 0xB1);
             msgClass.Add("Gate_TagDelete", 0xB2);
