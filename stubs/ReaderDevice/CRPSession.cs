@@ -110,7 +110,7 @@ namespace ReaderDevice
                 case 0x0211:
                 case 0x0212:
                 case 0x0213:
-                    lock (Device.Tags) Reply(type, new[] { TagCommand(type, body) });
+                    lock (Device.Tags) Reply(type, new[] { GXPSession.TagCommand(Device, type, new byte[3].Concat(body).ToArray()) });   // GXP's body with a 4-byte antenna mask
                     break;
                 case 0x0400: // firmware and baseband upgrade package: serial(4), data -> serial, result 0
                 case 0x0401:
@@ -158,7 +158,7 @@ namespace ReaderDevice
             bool loop = b[1] == 1;
             Repeat(100, () =>
             {
-                foreach (Tag t in InField(b[0], select))
+                foreach (Tag t in GXPSession.InField(Device, b[0], select))
                     if (mine == round) Reply(type == 0x0210 ? 0x1200 : 0x1220, type == 0x0210 ? Report(t, tid, userPtr, user) : Report6B(t));
                 return loop && mine == round;
             });
@@ -194,34 +194,6 @@ namespace ReaderDevice
             double x = Math.Pow(10, (Device.Signal("CRP power", t.Antenna) + 110) / 20.0);
             int e = (int)Math.Log(x, 2);
             return (byte)((e << 3) + (int)((x / (1 << e) - 1) * 8));
-        }
-
-        /// <summary>
-        /// Write 0x0211: antenna mask, bank, word ptr(2), len(2), data [01 select] [02 password] 03
-        /// block; lock 0x0212: antenna mask, memory, type [01 select] [02 password]; kill 0x0213:
-        /// antenna mask, password(4) [01 select]. Acts on the first live tag in the field that the
-        /// select matches; result 0, 1 no such tag, 2 memory locked, 3 bank not writable.
-        /// </summary>
-        private byte TagCommand(int type, byte[] b)
-        {
-            int fixedLen = type == 0x0211 ? 6 + (b[4] << 8 | b[5]) : type == 0x0212 ? 3 : 5;
-            Tag t = InField(b[0], GXPSession.Block(b, fixedLen)).FirstOrDefault();
-            if (t == null) return 1;
-            if (type == 0x0213) t.Killed = true;
-            else if (type == 0x0212 && b[1] >= 2) t.Locked = b[2] == 1 || b[2] == 3;   // EPC/TID/user: lock or permanent lock
-            else if (type == 0x0211) return GXPSession.WriteMemory(t, b[1], b[2] << 8 | b[3], b.Skip(6).Take(b[4] << 8 | b[5]).ToArray());
-            return 0;
-        }
-
-        /// <summary>
-        /// Live tags on the antennas of the mask (bit 0 = antenna 1) that the select (bank, bit
-        /// pointer(2), bit length, mask) matches.
-        /// </summary>
-        private List<Tag> InField(int ants, byte[] s)
-        {
-            lock (Device.Tags)
-                return Device.Tags.Where(t => !t.Killed && (ants >> (t.Antenna - 1) & 1) == 1 && (s == null ||
-                    GXPSession.Bank(t, s[0]).Skip((s[1] << 8 | s[2]) / 8).Take(s[3] / 8).SequenceEqual(s.Skip(4).Take(s[3] / 8)))).ToList();
         }
 
         private byte[] Get(string key)

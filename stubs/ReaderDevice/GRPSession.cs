@@ -170,7 +170,7 @@ namespace ReaderDevice
                 case 0x45: // write, lock, kill: 01, then the body of GXP's 0x0211-0x0213
                 case 0x46:
                 case 0x47:
-                    lock (Device.Tags) return new[] { TagCommand(type, Slice(body, 1, body.Length - 1)) };
+                    lock (Device.Tags) return new[] { GXPSession.TagCommand(Device, 0x0211 + type - 0x45, Slice(body, 1, body.Length - 1)) };
                 case 0x49: // SWR: 01 antennas(4) channel -> forward (the antenna's power), backward (none), calculation 1
                     byte[] power = Device.Power("GRP power");
                     return new byte[] { Ok, power[Math.Min(Antenna(body, 1), power.Length) - 1], 0, 1 };
@@ -238,24 +238,6 @@ namespace ReaderDevice
         private static byte Antenna(byte[] b, int at)
         {
             return (byte)Convert.ToString(GXPSession.Int(b, at), 2).Length;
-        }
-
-        /// <summary>
-        /// Write 0x45: ant(4) bank ptr(2) len(2) data [01 select] [02 password]; lock 0x46: ant(4)
-        /// memory type [01 select] [02 password]; kill 0x47: ant(4) password(4) [01 select]. As
-        /// GXPSession.TagCommand: acts on the first live tag on those antennas that the select
-        /// matches; result 0, 1 no such tag, 2 memory locked, 3 bank not writable.
-        /// </summary>
-        private byte TagCommand(byte type, byte[] b)
-        {
-            byte[] s = GXPSession.Block(b, type == 0x45 ? 9 + (b[7] << 8 | b[8]) : type == 0x46 ? 6 : 8);
-            Tag t = Device.Tags.FirstOrDefault(x => !x.Killed && (GXPSession.Int(b, 0) >> (x.Antenna - 1) & 1) == 1 && (s == null ||
-                GXPSession.Bank(x, s[0]).Skip((s[1] << 8 | s[2]) / 8).Take(s[3] / 8).SequenceEqual(s.Skip(4).Take(s[3] / 8))));
-            if (t == null) return 1;
-            if (type == 0x47) t.Killed = true;
-            else if (type == 0x46 && b[4] >= 2) t.Locked = b[5] == 1 || b[5] == 3;   // EPC/TID/user: lock or permanent lock
-            else if (type == 0x45) return GXPSession.WriteMemory(t, b[4], b[5] << 8 | b[6], b.Skip(9).Take(b[7] << 8 | b[8]).ToArray());
-            return 0;
         }
 
         /// <summary>
