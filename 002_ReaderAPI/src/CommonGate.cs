@@ -845,10 +845,12 @@ namespace ReaderAPI
                         }
                     }
                     //配置TID使能状态
+                    // A TID option opens fast TID on reader pr1 - 2 (1 or 2), where
+                    // Gate_GetTriggerFrame reads it.
                     if (param.ScanParam.TidParameter != null && param.ScanParam.TidParameter[1] > 0)
                     {
-                        FastTidSaveAndConfig msg = new FastTidSaveAndConfig(false);
-                        ret = gate.Gate_PassingMessages(ProtocolVersion.LRP, pr1, msg, out errStr);
+                        FastTidSaveAndConfig msg = new FastTidSaveAndConfig(true);
+                        ret = gate.Gate_PassingMessages(ProtocolVersion.LRP, (byte)(pr1 - 2), msg, out errStr);
                         if (!ret)
                         {
                             return false;

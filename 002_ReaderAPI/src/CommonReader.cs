@@ -693,6 +693,7 @@ namespace ReaderAPI
             if (reader.ProtocolVer == ProtocolVersion.LLRP)
             {
                 errStr = "";
+                triggerParam.ScanParam = new ReaderAPI.EntityClass.ScanTagParameter();
                 triggerParam.ScanParam.Antenna = (reader as ReaderAPI.Protocol.LLRP.Reader).antenna;
                 return triggerParam;
             }

@@ -2,8 +2,8 @@
 // making the byte sum 0): answers the baseband version query, keeps its antenna powers (per module address) and work
 // antenna, and answers each inventory command with one round over the device's tags followed by
 // the end-of-round frame. The host repeats inventory commands for as long as it scans.
-// Configs (IP, GPO wired back to the GPIs, group, baud, address, frequency, EPC match, protocol
-// type) are answered 0x10 and kept in Device.Settings under "LRP " + the code of the query that
+// Configs (IP, GPO wired back to the GPIs, group, baud, address, frequency, EPC match, fast TID,
+// protocol type) are answered 0x10 and kept in Device.Settings under "LRP " + the code of the query that
 // reads them back, or their own code when there is none; the SWR query gets the status only.
 // Read, write, lock and kill act on the first live tag on the work antenna (0xFF: any) that the
 // EPC match selects; a failure answers 0x31 no such tag, 0x32 memory locked, 0x33 bank not writable.
@@ -29,6 +29,8 @@ namespace ReaderDevice
             { 0x73, 0x73 }, // reader address
             { 0x78, 0x79 }, // frequency region, start index, end index
             { 0x85, 0x86 }, // EPC match: mode (0 on, 1 off), EPC length, EPC
+            { 0x8C, 0x8E }, // fast TID: 8D on, 00 off
+            { 0x8D, 0x8E }, // the same, kept over a power cycle
             { 0xF9, 0xFA }, // protocol type
         };
 
@@ -41,6 +43,7 @@ namespace ReaderDevice
             { 0x60, new byte[] { 0, 0, 0, 0 } },    // GPI levels, ports 1-4
             { 0x79, new byte[] { 1, 7, 59 } },      // FCC, channels 0-52
             { 0x86, new byte[] { 1, 0 } },          // no match
+            { 0x8E, new byte[] { 0 } },             // fast TID off
             { 0xFA, new byte[] { 2 } },             // LRP
         };
 

@@ -9,7 +9,7 @@ using Xunit;
 namespace RFID.Tests
 {
     /// <summary>
-    /// CommonGate driving the stand-in gate's CRP and RRP reader modules through 0xA1 pass-through.
+    /// CommonGate driving the stand-in gate's CRP, LRP and RRP reader modules through 0xA1 pass-through.
     /// </summary>
     [Collection("ConfigFile")]
     public class GateModuleTests : IDisposable
@@ -81,6 +81,7 @@ namespace RFID.Tests
         [Theory]
         [InlineData(ProtocolVersion.CRP, 2)]
         [InlineData(ProtocolVersion.RRP, 6)]
+        [InlineData(ProtocolVersion.LRP, 4)]
         public void TriggerFrameReadsBack(ProtocolVersion type, byte protocolNumber)
         {
             Modules(type);

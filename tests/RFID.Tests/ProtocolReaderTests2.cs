@@ -50,6 +50,8 @@ namespace RFID.Tests
                     case "LLRP": // the capability query: errStr stays empty only when it is answered
                         reader.ReaderInfoQuery(out err);
                         Assert.Equal("", err);
+                        Assert.True(reader.Gate_SetTriggerFrame(new TriggerFrameParameter { Protocol = ProtocolVersion.LLRP, ScanParam = new ScanTagParameter { Antenna = 5 } }, out err), err);
+                        Assert.Equal(5u, reader.Gate_GetTriggerFrame(0, out err).ScanParam.Antenna);
                         break;
                 }
                 // DRP reports tags unasked and answers inventory with its errStr.
