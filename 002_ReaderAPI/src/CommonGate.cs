@@ -516,6 +516,13 @@ namespace ReaderAPI
                     // The RRP result is ignored, so this case always returns true.
                     this.RrpTagInventory(param, readerAddress, out errStr);
                     break;
+                case ProtocolVersion.GXP:
+                    // GXP modules read as CRP modules do, with GXP's inventory frame.
+                    if (!gate.Gate_PassingMessages(ProtocolVersion.GXP, readerAddress, new Protocol.GXP.MsgTagInventory(param), out errStr))
+                    {
+                        return false;
+                    }
+                    break;
             }
             return ret;
         }
@@ -642,6 +649,17 @@ namespace ReaderAPI
                     {
                         Protocol.RRP.MsgStop stopMsg = new Protocol.RRP.MsgStop();
                         if (!gate.Gate_PassingMessages(ProtocolVersion.RRP, 2, stopMsg, out errStr))
+                        {
+                            return false;
+                        }
+                    }
+                    break;
+                case ProtocolVersion.GXP:
+                    // Each enabled GXP module is stopped as the CRP modules are.
+                    for (byte address = 1; address <= 2; address++)
+                    {
+                        if ((address == 1 ? gate.Reader1Enable : gate.Reader2Enable)
+                            && !gate.Gate_PassingMessages(ProtocolVersion.GXP, address, new Protocol.GXP.MsgStop(), out errStr))
                         {
                             return false;
                         }

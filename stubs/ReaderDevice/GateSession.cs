@@ -4,7 +4,7 @@
 // and GPI triggers); besides, it keeps a tag whitelist, confirms the link, and reports tags while
 // inventorying, and people walking through (IR beams, in/out counts, buffered records). Its reader
 // modules are of the type it is set to (0xF9; LRP until then), and 0xA1 frames are passed through
-// to the CRPSession, LRPSession or RRPSession at their address as the GRP reader does. LRP modules
+// to the GXPSession, CRPSession, LRPSession or RRPSession at their address as the GRP reader does. LRP modules
 // need no trigger frame: the query for 3 or 4 answers the gate's own inventory until one is set.
 // new Device("Gate").
 using System;
@@ -83,8 +83,8 @@ namespace ReaderDevice
                     case 0x69:  // trigger frame 3 or 4 of LRP modules, never set: the gate's own inventory, 0x57 start
                         if (b[0] >= 3 && b[0] <= 4 && s["FA"][0] == 2 && !s.ContainsKey("69:" + b[0])) return Cat(Ok, b[0], 0x57, 1);
                         break;
-                    case 0xA1:  // pass-through to the module of the type set at address b[1]
-                        Module(s["FA"][0], b[1]).Feed(b.Skip(4).ToArray());
+                    case 0xA1:  // pass-through to the module of the type set (GXP, set as 4, passes through as 00) at address b[1]
+                        Module(s["FA"][0] == 4 ? (byte)0 : s["FA"][0], b[1]).Feed(b.Skip(4).ToArray());
                         return null;
                 }
             }

@@ -110,6 +110,7 @@ namespace RFID.Tests
             Func<byte[], bool> write = s => reader.WriteTag(new WriteTagParameter { Antenna = 2, MemoryBank = MemoryBank.UserMemory, MemoryBankPtr = 1, WriteData = new byte[] { 0xAA, 0xBB }, SelectTagParameter = s }, out err);
             Assert.False(write(new byte[] { 1, 0, 0x20, 96 }.Concat(new byte[12]).ToArray()));
             Assert.True(write(select), err);
+            Assert.Equal(new byte[] { 0x11, 0x12, 0xAA, 0xBB }, reader.ReadTag(new ReadTagParameter { Antenna = 2, MemoryBank = MemoryBank.UserMemory, MemoryBankLen = 2 }, out err)?.UserData);
             Assert.Equal(new byte[] { 0x11, 0x12, 0xAA, 0xBB, 0x15, 0x16, 0x17, 0x18 }, UserMemory());
 
             Assert.True(reader.LockTag(new LockTagParameter { Antenna = 2, LockMemory = LockMemory.User, LockType = LockType.Lock, SelectTagParameter = select }, out err), err);

@@ -52,6 +52,7 @@ namespace RFID.Tests
         }
 
         [Theory]
+        [InlineData(ProtocolVersion.GXP)]
         [InlineData(ProtocolVersion.CRP)]
         [InlineData(ProtocolVersion.RRP)]
         public void InventoryReportsTagsUntilStopped(ProtocolVersion type)

@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using ReaderAPI;
@@ -22,8 +23,13 @@ namespace RFID.Tests
             try
             {
                 CommonReader reader = TestFolder.Reader("R1", "GRP", device.Listen(0), "GXP");
+                var reports = new BlockingCollection<RxdTagData>();
+                reader.OnTagDataReceived += (name, tag) => reports.Add(tag);
                 string err;
                 Assert.True(reader.Connect(out err), err);
+                Assert.True(reader.TagInventory(new ScanTagParameter { Antenna = 1, IsLoop = false }, out err), err);
+                Assert.True(reports.TryTake(out RxdTagData seen, 5000), "no tag report");
+                Assert.Equal(device.Tags[0].Epc, seen.EPC);
 
                 Assert.Equal(33, reader.GetRfidCapability(out err).MaxPower);
                 Assert.True(reader.SetPowerList(new Dictionary<byte, byte> { { 2, 21 } }, out err), err);
@@ -41,6 +47,7 @@ namespace RFID.Tests
                 byte[] select = new byte[] { 1, 0, 0x20, 96 }.Concat(held.Epc).ToArray();
                 Assert.True(reader.WriteTag(new WriteTagParameter { Antenna = 2, MemoryBank = MemoryBank.UserMemory, MemoryBankPtr = 1, WriteData = new byte[] { 0xAA, 0xBB }, SelectTagParameter = select }, out err), err);
                 Assert.Equal(new byte[] { 0x11, 0x12, 0xAA, 0xBB, 0x15, 0x16, 0x17, 0x18 }, held.User);
+                Assert.Equal(new byte[] { 0x11, 0x12, 0xAA, 0xBB }, reader.ReadTag(new ReadTagParameter { Antenna = 2, MemoryBank = MemoryBank.UserMemory, MemoryBankLen = 2 }, out err)?.UserData);
                 Assert.True(reader.LockTag(new LockTagParameter { Antenna = 2, LockMemory = LockMemory.User, LockType = LockType.Lock, SelectTagParameter = select }, out err), err);
                 Assert.True(held.Locked);
                 Assert.True(reader.KillTag(new KillTagParameter { Antenna = 2, SelectTagParameter = select }, out err), err);

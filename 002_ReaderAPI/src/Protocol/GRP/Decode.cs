@@ -139,14 +139,17 @@ namespace ReaderAPI.Protocol.GRP
         }
 
         /// <summary>
-        /// Decodes a frame taken out of a passthrough reply with the decoder for that protocol. Any
-        /// other version returns null.
+        /// Decodes a frame taken out of a passthrough reply with the decoder for that protocol (GXP,
+        /// CRP, LRP or RRP). Any other version returns null.
         /// </summary>
         public static IMessageNotification ParseSubMessageNotification(byte[] subMsg, ProtocolVersion pVer)
         {
             IMessageNotification message = null;
             switch (pVer)
             {
+                case ProtocolVersion.GXP:
+                    message = new ReaderAPI.Protocol.GXP.Decode().ParseMessageNotification(subMsg);
+                    break;
                 case ProtocolVersion.CRP:
                     ReaderAPI.Protocol.CRP.Decode dc_crp = new ReaderAPI.Protocol.CRP.Decode();
                     message = dc_crp.ParseMessageNotification(subMsg);

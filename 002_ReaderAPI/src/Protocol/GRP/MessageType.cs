@@ -17,6 +17,7 @@ namespace ReaderAPI.Protocol.GRP
         /// Message Type B0: Passthrough messages 
         /// </summary>
         /// <param name="mType">Type of passthrough message.
+        /// 0x00 - passthrough GXP message
         /// 0x01 - passthrough CRP message
         /// 0x02 - passthrough LRP message
         /// 0x03 - passthrough RRP message</param>
@@ -34,7 +35,8 @@ namespace ReaderAPI.Protocol.GRP
                 len += mMsgFrame.Length;
             }
             msgBody = new byte[len];
-            // A version other than CRP, LRP or RRP leaves byte 0 as 0.
+            // GXP, or any version other than CRP, LRP or RRP, leaves byte 0 as 0x00, which MType
+            // reads back as GXP.
             switch (mType)
             {
                 case ProtocolVersion.CRP:
@@ -54,6 +56,7 @@ namespace ReaderAPI.Protocol.GRP
             }
         }
         /// <param name="mType">Type of passthrough message.
+        /// 0x00 - passthrough GXP message
         /// 0x01 - passthrough CRP message
         /// 0x02 - passthrough LRP message
         /// 0x03 - passthrough RRP message</param>
@@ -210,6 +213,7 @@ namespace ReaderAPI.Protocol.GRP
 
             /// <summary>
             /// Type of passthrough message.
+            /// 0x00 - passthrough GXP message
             /// 0x01 - passthrough CRP message
             /// 0x02 - passthrough LRP message
             /// 0x03 - passthrough RRP message
@@ -223,6 +227,9 @@ namespace ReaderAPI.Protocol.GRP
                     {
                         switch (buff[0])
                         {
+                            case 0x00:
+                                type = ProtocolVersion.GXP;
+                                break;
                             case 0x01:
                                 type = ProtocolVersion.CRP;
                                 break;

@@ -32,6 +32,11 @@ namespace ReaderAPI.Protocol.GRP
         /// pass-through frame is decoded against the same memory bank.
         /// </summary>
         private MemoryBank memBank = MemoryBank.EPCMemory;
+        /// <summary>
+        /// Set by ReadTag through a CRP or GXP module while it waits; the pass-through handler
+        /// hands it the module's tag report instead of raising OnTagDataReceived.
+        /// </summary>
+        private ReaderAPI.Protocol.CRP.Reader.SingleTagInventoryInfo singleTagInventoryInfo;
 
         public Reader() { }
 
@@ -163,7 +168,7 @@ namespace ReaderAPI.Protocol.GRP
                 Gate_PassingMessages mm = msg as Gate_PassingMessages;
 
                 // The wrapped frame is parsed with the module type named in the envelope, so a
-                // single gate connection can carry CRP, LRP or RRP replies.
+                // single gate connection can carry GXP, CRP, LRP or RRP replies.
                 IMessageNotification message = Decode.ParseSubMessageNotification(mm.ReceivedMessage.MessageFrame, mm.ReceivedMessage.MType);
 
                 if (message is ReaderAPI.Protocol.CRP.MsgRxdTagData)
@@ -177,7 +182,15 @@ namespace ReaderAPI.Protocol.GRP
                     tagdata.RSSI = msg_tag.ReceivedMessage.RSSI;
                     tagdata.TID = msg_tag.ReceivedMessage.TID;
                     tagdata.UserData = msg_tag.ReceivedMessage.UserData;
-                    if (OnTagDataReceived != null)
+                    if (!TakeSingleTag(tagdata) && OnTagDataReceived != null)
+                        OnTagDataReceived(reader.ReaderName, tagdata);
+                }
+                else if (message is ReaderAPI.Protocol.GXP.MsgRxdTagData)
+                {
+                    ReaderAPI.Protocol.GXP.MsgRxdTagData msg_tag = (ReaderAPI.Protocol.GXP.MsgRxdTagData)message;
+                    RxdTagData tagdata = new RxdTagData { Antenna = msg_tag.ReceivedMessage.Antenna, EPC = msg_tag.ReceivedMessage.EPC,
+                        RSSI = msg_tag.ReceivedMessage.RSSI, TID = msg_tag.ReceivedMessage.TID, UserData = msg_tag.ReceivedMessage.UserData };
+                    if (!TakeSingleTag(tagdata) && OnTagDataReceived != null)
                         OnTagDataReceived(reader.ReaderName, tagdata);
                 }
                 else if (message is ReaderAPI.Protocol.CRP.MsgRxd6BTagData)
@@ -232,6 +245,23 @@ namespace ReaderAPI.Protocol.GRP
                     tagdata.TID = msg_tag.ReceivedMessage.TID;
                 }
             }
+        }
+
+        /// <summary>
+        /// A waiting ReadTag takes the tag; once it has one, later reports are dropped until it
+        /// returns. False when no ReadTag waits.
+        /// </summary>
+        private bool TakeSingleTag(RxdTagData tagdata)
+        {
+            ReaderAPI.Protocol.CRP.Reader.SingleTagInventoryInfo slot = singleTagInventoryInfo;
+            if (slot == null)
+                return false;
+            if (slot.ev != null)
+            {
+                slot.TagData = tagdata;
+                slot.ev.Set();
+            }
+            return true;
         }
 
         /// <summary>
@@ -2053,7 +2083,7 @@ namespace ReaderAPI.Protocol.GRP
                     }
                     ReaderAPI.Protocol.CRP.MsgTagInventory msg = new ReaderAPI.Protocol.CRP.MsgTagInventory(scanParam);
                     Gate_PassingMessages msgScan = new Gate_PassingMessages(ProtocolVersion.CRP, 1, msg);
-                    ReaderAPI.Protocol.CRP.Reader.SingleTagInventoryInfo singleTagInventoryInfo = new ReaderAPI.Protocol.CRP.Reader.SingleTagInventoryInfo();
+                    singleTagInventoryInfo = new ReaderAPI.Protocol.CRP.Reader.SingleTagInventoryInfo();
                     singleTagInventoryInfo.ev = new AutoResetEvent(false);
                     Send(msgScan);
                     // Waits at most 1000 ms for the event to be signalled with a tag. On timeout
@@ -2068,6 +2098,7 @@ namespace ReaderAPI.Protocol.GRP
                     }
                     else
                     {
+                        singleTagInventoryInfo = null;
                         try
                         {
                             if (msgScan.ReceivedMessage.SubMessage != null)
@@ -2100,7 +2131,7 @@ namespace ReaderAPI.Protocol.GRP
                     }
                     ReaderAPI.Protocol.GXP.MsgTagInventory msg = new ReaderAPI.Protocol.GXP.MsgTagInventory(scanParam);
                     Gate_PassingMessages msgScan = new Gate_PassingMessages(ProtocolVersion.GXP, 1, msg);
-                    ReaderAPI.Protocol.GXP.Reader.SingleTagInventoryInfo singleTagInventoryInfo = new ReaderAPI.Protocol.GXP.Reader.SingleTagInventoryInfo();
+                    singleTagInventoryInfo = new ReaderAPI.Protocol.CRP.Reader.SingleTagInventoryInfo();
                     singleTagInventoryInfo.ev = new AutoResetEvent(false);
                     Send(msgScan);
                     if (singleTagInventoryInfo.ev.WaitOne(1000, true))
@@ -2112,6 +2143,7 @@ namespace ReaderAPI.Protocol.GRP
                     }
                     else
                     {
+                        singleTagInventoryInfo = null;
                         try
                         {
                             if (msgScan.ReceivedMessage.SubMessage != null)
