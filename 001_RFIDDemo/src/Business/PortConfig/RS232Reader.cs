@@ -20,7 +20,7 @@ namespace RFIDDemo.Business.PortConfig
             // A port number of 3 becomes "COM3".
             string strPort = "COM" + port;
             // The port name is passed as bytes in the system default code page.
-            IntPtr portHandle = OpenSerial(Encoding.Default.GetBytes(strPort), baudRate);
+            IntPtr portHandle = OpenSerial(Encoding.Default.GetBytes(strPort + "\0"), baudRate);
 
             return portHandle;
         }
