@@ -287,6 +287,16 @@ namespace RFIDDemo
                         numAddress.Value = 0;
                     }
                     break;
+                case "USBClient":
+                    rbUSB.Checked = true;
+                    // USB ConnStr is "vid:pid" in decimal, as written by btnModify_Click.
+                    string[] vidPid = item.ConnStr.Split(':');
+                    if (vidPid.Length >= 2)
+                    {
+                        txtvid.Text = vidPid[0];
+                        txtpid.Text = vidPid[1];
+                    }
+                    break;
             }
 
             // The settings of a connected reader cannot be edited.

@@ -149,6 +149,20 @@ namespace RFID.Tests
         }
 
         [Fact]
+        public void ChosenUsbReaderIsShownAndSavedAsUsb()
+        {
+            ConfigFileItem usb = Common.DemoConfig.FindReaderItem("R2");
+            usb.PortType = "USBClient";
+            usb.ConnStr = "1003:9249";
+            Common.DemoConfig.ModifyReaderItem("R2", usb);
+            Demo.Get<ListBox>(form, "lstReaders").SelectedIndex = 1;
+            Assert.True(Demo.Get<RadioButton>(form, "rbUSB").Checked);
+            Assert.Equal("9249", Demo.Get<TextBox>(form, "txtpid").Text);
+            Demo.Call(form, "btnModify_Click");
+            Assert.Equal("USBClient", new ConfigFile().FindReaderItem("R2").PortType);
+        }
+
+        [Fact]
         public void ModeIsSaved()
         {
             Demo.Get<RadioButton>(form, "rbMulti").Checked = true;
