@@ -348,13 +348,13 @@ namespace RFIDDemo
                 double end = 928;
                 double increment = 0.5;
 
-                if (Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.JRRFID)
+                if (Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.JRRFID || Common.Reader.SubProtocol == ReaderAPI.ProtocolVersion.GXRFID)
                 {
                     start = 802.75;
                     end = 998.75;
                     increment = 1.0;
-                    // Only the two JRRFID models use 1 MHz steps from 802.75, 197 channels, which
-                    // is the 197 limit applied when loading stored channels.
+                    // Only the two JRRFID models and GXRFID use 1 MHz steps from 802.75, 197 channels,
+                    // which is the 197 limit applied when loading stored channels.
                     startfreq = start;
                     endfreq = end;
                     intervalfreq = increment;

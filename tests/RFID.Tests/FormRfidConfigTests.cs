@@ -48,6 +48,15 @@ namespace RFID.Tests
         }
 
         [Fact]
+        public void GxrfidCustomBandListsItsAdvertisedChannels()
+        {
+            Common.Reader.SubProtocol = ReaderAPI.ProtocolVersion.GXRFID;
+            Demo.Message(form, "FormRfidConfig_Load");
+            Demo.Get<ComboBox>(form, "cbFreq").SelectedIndex = 5;
+            Assert.Equal(197, Demo.Get<CheckedListBox>(form, "checkedListBox1").Items.Count);
+        }
+
+        [Fact]
         public void ConfigSendsTheChosenBandAndChannels()
         {
             Demo.Message(form, "FormRfidConfig_Load");
