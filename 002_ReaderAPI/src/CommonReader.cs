@@ -230,6 +230,11 @@ namespace ReaderAPI
                             {
                                 (reader as ReaderAPI.Protocol.GRP.Reader).SubProtocolVer = this.subprotocol;
                             }
+                            if (protocol == ProtocolVersion.LLRP)
+                            {
+                                (reader as ReaderAPI.Protocol.LLRP.Reader).antenna = antenna;
+                                (reader as ReaderAPI.Protocol.LLRP.Reader).ReaderInit();
+                            }
                             break;
                         }
                         else
