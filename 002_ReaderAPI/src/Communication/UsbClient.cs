@@ -41,6 +41,7 @@ namespace ReaderAPI.Communication
             }
             if (targetDevice != null && targetDevice.IsOpen)
             {
+                targetDevice.CloseDevice();
                 targetDevice = null;
             }
         }
