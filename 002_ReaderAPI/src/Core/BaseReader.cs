@@ -159,7 +159,7 @@ namespace ReaderAPI.Core
             }
             try
             {
-                if (iComm.Open(this.CommPort.ConnStr))
+                if (iComm.Open(this.connStr))
                 {
                     iComm.OnMsgReceived += new MsgReceivedHandle(iConn_OnMsgReceived);
                     iComm.OnBuffReceived += new BuffReceivedHandle(iConn_OnBuffReceived);
