@@ -46,8 +46,7 @@ namespace ReaderAPI.EntityClass
         internal byte[] getData()
         {
             byte[] data = new byte[14];
-            // If a part fails to parse, the bytes not yet written stay zero and the block is still
-            // returned.
+            // If a part fails to parse, the exception reaches the caller and no block is returned.
             try
             {
                 int index = 0;
@@ -77,6 +76,7 @@ namespace ReaderAPI.EntityClass
             }
             catch
             {
+                throw;
             }
             return data;
         }
