@@ -40,8 +40,8 @@ namespace ReaderAPI.EntityClass
         }
 
         /// <summary>
-        /// Reverse of setData. A null field or a bad octet stops the parse, so the remaining bytes
-        /// stay 0 and no exception escapes.
+        /// Reverse of setData. A null field or a bad octet stops the parse and throws a
+        /// FormatException.
         /// </summary>
         internal byte[] getData()
         {
@@ -65,7 +65,10 @@ namespace ReaderAPI.EntityClass
                     i++;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                throw new FormatException("Invalid IP parameter.", ex);
+            }
             return ret;
         }
     }
