@@ -30,12 +30,12 @@ namespace RFID.Tests
             Assert.Equal(open, new LockManager().getLockIsOpen(reply, 1));
         }
 
-        // getLockClosed also needs the board's door bit clear; doorStatus starts all set and
-        // nothing clears it, so a shut lock still does not count as closed.
+        // getLockClosed also needs the board's door bit clear; doorStatus starts clear, so a shut
+        // lock counts as closed.
         [Fact]
-        public void ShutLockIsNotClosedWhileTheDoorBitIsSet()
+        public void ShutLockIsClosedWhileTheDoorBitIsClear()
         {
-            Assert.False(new LockManager().getLockClosed(new byte[] { 0x80, 0x01, 0x00, 0x00, 0x02 }, 1));
+            Assert.True(new LockManager().getLockClosed(new byte[] { 0x80, 0x01, 0x00, 0x00, 0x02 }, 1));
         }
     }
 }

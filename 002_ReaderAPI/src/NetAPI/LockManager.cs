@@ -4,9 +4,9 @@ namespace ReaderAPI.NetAPI
     public sealed class LockManager
     {
         /// <summary>
-        /// All bits start set, so getLockClosed returns false until doorStatus is cleared.
+        /// All bits start clear, so getLockClosed follows the lock bit until a doorStatus bit is set.
         /// </summary>
-        volatile UInt32 doorStatus = 0xFFFFFFFF;
+        volatile UInt32 doorStatus = 0x00000000;
 
         public byte[] checkSingleLockState(int boardPosition, int lockPosition) {
             byte[] buf = new byte[] {	//格式：起始符+消息类型+板号+少+校验和,锁号从1-32
