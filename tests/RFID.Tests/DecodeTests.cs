@@ -30,6 +30,7 @@ namespace RFID.Tests
         [Theory]
         [InlineData("GXP", "5A 00 01 01 01 00 04 01 00 00 05 BB 86", 1)]       // 0x0101 base band version
         [InlineData("CRP", "AA 01 01 00 04 01 00 00 05 50 A5", 1)]             // 0x0101, CRC-16 XModem
+        [InlineData("CRP", "AA 21 01 01 00 04 01 00 00 05 1C 7A", 1)]          // the same over RS485, address 01
         [InlineData("LRP", "A0 05 01 72 01 0A DD", 1)]                         // 0x72 base band version
         [InlineData("GRP", "EA 00 08 FF FE 00 56 31 2E 30 2C", 1)]             // 0xFE version "V1.0"
         [InlineData("RRP", "A5 5A 00 0B 03 01 02 03 08 0D 0A", 3)]             // 0x03 firmware version, XOR before 0D 0A

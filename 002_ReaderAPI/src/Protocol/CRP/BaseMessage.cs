@@ -70,7 +70,7 @@ namespace ReaderAPI.Protocol.CRP
                 if (Common.Validate(value)) 
                 {
                     IsRS485 = Common.IsRS485(value);
-                    if (Common.GetMessageID(value) == this.msgType)
+                    if (Common.GetMessageID(value) >> (IsRS485 ? 8 : 0) == this.msgType)
                     {
                         // The 16-bit body length sits in the two bytes just before the body; an
                         // RS485 frame carries one extra address byte, which shifts the body start

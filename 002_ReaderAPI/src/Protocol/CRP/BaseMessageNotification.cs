@@ -36,7 +36,7 @@ namespace ReaderAPI.Protocol.CRP
                 if (Common.Validate(value))
                 {
                     IsRS485= Common.IsRS485(value);
-                    if (Common.GetMessageID(value) == this.msgType)
+                    if (Common.GetMessageID(value) >> (IsRS485 ? 8 : 0) == this.msgType)
                     {
                         // Body starts at 5, or 6 with the RS485 address byte; the two bytes before
                         // it are the big-endian body length.

@@ -50,12 +50,13 @@ namespace ReaderAPI.Protocol.CRP
 				}
 				if (this.buffList[0] == MessageFrame.MsgHeader)
 				{
-					int num2 = 3;
+					// An RS485 frame carries its address byte before the length.
+					int num2 = (this.buffList[1] & 32) > 0 ? 4 : 3;
 					if (0 > this.buffList.Count - (int)MessageFrame.MsgMinLen)
 					{
 						break;
 					}
-					if (MessageType.msgType.ContainsKey((ushort)this.GetMessageID(this.buffList.ToArray())))
+					if (MessageType.msgType.ContainsKey(this.GetMessageType(this.buffList.ToArray())))
 					{
 						num = (Convert.ToInt32(this.buffList[num2]) << 8) + Convert.ToInt32(this.buffList[num2 + 1]);
 						if (num > 250)
@@ -64,11 +65,11 @@ namespace ReaderAPI.Protocol.CRP
 						}
 						else
 						{
-							if (num + (int)MessageFrame.MsgMinLen > this.buffList.Count)
+							if (num + (int)MessageFrame.MsgMinLen + num2 - 3 > this.buffList.Count)
 							{
 								break;
 							}
-							byte[] array = new byte[num + (int)MessageFrame.MsgMinLen];
+							byte[] array = new byte[num + (int)MessageFrame.MsgMinLen + num2 - 3];
 							Array.Copy(this.buffList.ToArray(), 0, array, 0, array.Length);
 							if (Checksum.CheckCRC(array))
 							{
