@@ -624,7 +624,7 @@ namespace ReaderAPI.Protocol.CRP
     {
         /// <summary>
         /// Body order: GPI port, start condition, the embedded command's frame minus its first byte
-        /// and last two bytes, stop condition, then the low byte of StopTime. For a 10-byte
+        /// and last two bytes, stop condition, then StopTime as two big-endian bytes. For a 10-byte
         /// embedded frame, the 7 bytes at offsets 1 to 7 are copied, and the body is 5 + 10 - 3 =
         /// 12 bytes.
         /// </summary>
@@ -643,7 +643,8 @@ namespace ReaderAPI.Protocol.CRP
             Array.Copy(recvMsg, 1, msgBody, index, recvMsg.Length - 3);
             index += recvMsg.Length - 3;
             msgBody[index] = (byte)triggerParam.StopCondition; index++;
-            msgBody[index] = (byte)triggerParam.StopTime;
+            msgBody[index] = (byte)(triggerParam.StopTime >> 8); index++;
+            msgBody[index] = (byte)(triggerParam.StopTime & 0xFF);
         }
         public override MsgStatusCode StatusCode
         {
@@ -746,9 +747,9 @@ namespace ReaderAPI.Protocol.CRP
         }
         /// <summary>
         /// Needs at least 10 body bytes. Bytes 0-3 are big-endian whole seconds and bytes 4-7 are
-        /// big-endian microseconds. The result counts from DateTime's own zero point, not from
-        /// 1970. For example, seconds 1 and microseconds 500000 give 10,000,000 + 5,000,000 ticks,
-        /// which is 1.5 s after DateTime.MinValue.
+        /// big-endian microseconds. The result counts from 1970-01-01 UTC. For example, seconds 1
+        /// and microseconds 500000 give 10,000,000 + 5,000,000 ticks, which is 1.5 s after
+        /// 1970-01-01 UTC.
         /// </summary>
         public DateTime UTC
         {
@@ -757,14 +758,14 @@ namespace ReaderAPI.Protocol.CRP
                 DateTime r = DateTime.MinValue;
                 if (msgBody.Length >= 10)
                 {
-                    // int is signed, so a seconds field of 0x80000000 or above turns negative, and
-                    // the DateTime constructor then throws ArgumentOutOfRangeException.
+                    // int is signed, so a seconds field of 0x80000000 or above turns negative and
+                    // gives a date before 1970.
                     int seconds = msgBody[0] << 24 ^ msgBody[1] << 16 ^ msgBody[2] << 8 ^ msgBody[3];
                     int ticks = msgBody[4] << 24 ^ msgBody[5] << 16 ^ msgBody[6] << 8 ^ msgBody[7];
                     // One second is 10,000,000 DateTime ticks and one microsecond is 10, so the
                     // second field is scaled by 10.
                     long utcTicks = (long)seconds * 10000000 + (long)ticks * 10;
-                    r = new DateTime(utcTicks, DateTimeKind.Utc);
+                    r = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(utcTicks);
                 }
                 return r;
             }
@@ -814,7 +815,7 @@ namespace ReaderAPI.Protocol.CRP
         }
         /// <summary>
         /// Same layout as the start notification: big-endian seconds in bytes 0-3, microseconds in
-        /// 4-7, at least 10 bytes required, and a result counted from DateTime.MinValue.
+        /// 4-7, at least 10 bytes required, and a result counted from 1970-01-01 UTC.
         /// </summary>
         public DateTime UTC
         {
@@ -826,7 +827,7 @@ namespace ReaderAPI.Protocol.CRP
                     int seconds = msgBody[0] << 24 ^ msgBody[1] << 16 ^ msgBody[2] << 8 ^ msgBody[3];
                     int ticks = msgBody[4] << 24 ^ msgBody[5] << 16 ^ msgBody[6] << 8 ^ msgBody[7];
                     long utcTicks = (long)seconds * 10000000 + (long)ticks * 10;
-                    r = new DateTime(utcTicks, DateTimeKind.Utc);
+                    r = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(utcTicks);
                 }
                 return r;
             }
@@ -891,8 +892,7 @@ namespace ReaderAPI.Protocol.CRP
                     r.Msg = parseMessage(recvMsg);
 
                     r.StopCondition = (GpiTrigerParameter.TriggerStopCondition)buff[index]; index++;
-                    // StopTime is read as two bytes here, while MsgGpiTriggerConfig writes only
-                    // one byte for it.
+                    // StopTime is read as two big-endian bytes, as MsgGpiTriggerConfig writes it.
                     r.StopTime = (ushort)((buff[index] << 8) + buff[index + 1]);
 
                     return r;
