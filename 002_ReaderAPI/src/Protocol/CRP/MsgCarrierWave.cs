@@ -13,7 +13,7 @@ namespace ReaderAPI.Protocol.CRP
             int length = 2;
             // Antenna bits above the low byte switch to the five-byte form, which carries antenna
             // bytes 2 and 1 after a fixed marker byte of 1.
-            if ((ant & 0xff00) > 0)
+            if ((ant & 0xffff00) > 0)
             {
                 length += 3;
             }
