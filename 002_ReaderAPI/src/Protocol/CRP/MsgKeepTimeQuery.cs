@@ -30,15 +30,15 @@ namespace ReaderAPI.Protocol.CRP
                 int index = 0;
                 // Blocks of type 1 and 2 are five bytes each and are skipped in that order to
                 // reach the type-3 block.
-                if (buff[index] == 1)
+                if (index < buff.Length && buff[index] == 1)
                 {
                     index += 5;
                 }
-                if (buff[index] == 2)
+                if (index < buff.Length && buff[index] == 2)
                 {
                     index += 5;
                 }
-                if (buff[index] == 3)
+                if (index + 4 < buff.Length && buff[index] == 3)
                 {
                     // Bytes 3 and 4 of the type-3 block are the big-endian time, for example 00 64
                     // gives 100; with no type-3 block, KeepTime stays 0.
