@@ -286,7 +286,7 @@ namespace ReaderAPI.Protocol.CRP
             // The length is 3 plus 3 for user data, but 4 bytes are written for it. The length is
             // counted, and the type-10 block starts at cur.
             int length = 3;
-            int cur = 2;
+            int cur = 3;
 
             if (param.UserDataParameter != null)
             {
