@@ -111,6 +111,8 @@ namespace RFID.Tests
             Assert.False(write(new byte[] { 1, 0, 0x20, 96 }.Concat(new byte[12]).ToArray()));
             Assert.True(write(select), err);
             Assert.Equal(new byte[] { 0x11, 0x12, 0xAA, 0xBB }, reader.ReadTag(new ReadTagParameter { Antenna = 2, MemoryBank = MemoryBank.UserMemory, MemoryBankLen = 2 }, out err)?.UserData);
+            // A read that no tag answers times out, and later reports still come through.
+            Assert.Null(reader.ReadTag(new ReadTagParameter { Antenna = 2, MemoryBank = MemoryBank.UserMemory, MemoryBankLen = 2, SelectTagParameter = new byte[] { 1, 0, 0x20, 96 }.Concat(new byte[12]).ToArray() }, out err));
             Assert.Equal(new byte[] { 0x11, 0x12, 0xAA, 0xBB, 0x15, 0x16, 0x17, 0x18 }, UserMemory());
 
             Assert.True(reader.LockTag(new LockTagParameter { Antenna = 2, LockMemory = LockMemory.User, LockType = LockType.Lock, SelectTagParameter = select }, out err), err);

@@ -920,6 +920,7 @@ namespace ReaderAPI.Protocol.CRP
                         msg.getErrInfo(((int)msg.ReceivedMessage.ConfigResult).ToString("X2"));
                     }
                     errStr = msg.ErrInfo;
+                    stInventory = null;
                 }
             }
 
