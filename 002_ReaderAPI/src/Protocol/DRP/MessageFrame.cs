@@ -41,7 +41,7 @@ namespace ReaderAPI.Protocol.DRP
             num++;
             array[num] = (byte)(this.msgBody.Length + 1);
             num++;
-            array[num] = (byte)(this.msgType & 255 + (this.isRS485 ? 32 : 0));
+            array[num] = (byte)((this.msgType & 255) + (this.isRS485 ? 32 : 0));
             num++;
             Array.Copy(this.msgBody, 0, array, num, this.msgBody.Length);
             return array;
