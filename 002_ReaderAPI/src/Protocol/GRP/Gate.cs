@@ -1916,10 +1916,10 @@ namespace ReaderAPI.Protocol.GRP
                         {
                             // The power is scaled by 100 into RRP units and used for both values
                             // of the message. For example, 30 becomes 3000. The passing frame is
-                            // labelled CRP even though the inner message is RRP.
+                            // labelled RRP to match the inner message.
                             var msg = new RRP.MsgPowerConfig(true, true, cnt, (ushort)(powerList[rIndex][cnt] * 100),
                                                      (ushort)(powerList[rIndex][cnt] * 100));
-                            var passMsg = new Gate_PassingMessages(ProtocolVersion.CRP, rIndex, msg);
+                            var passMsg = new Gate_PassingMessages(ProtocolVersion.RRP, rIndex, msg);
                             if (this.Send(passMsg))
                             {
                                 if (passMsg.ReceivedMessage.SubMessage.StatusCode > 0)
@@ -3138,7 +3138,7 @@ namespace ReaderAPI.Protocol.GRP
                 }
                 else
                 {
-                    errStr = sendmsg.ReceivedMessage.SubMessage.ErrInfo;
+                    errStr = sendmsg.ErrInfo;
                     ret = false;
                 }
             }
@@ -3169,13 +3169,13 @@ namespace ReaderAPI.Protocol.GRP
                             }
                             else
                             {
-                                errStr = passmsg.ReceivedMessage.SubMessage.ErrInfo;
+                                errStr = passmsg.ErrInfo;
                             }
                         }
                     }
                     else
                     {
-                        errStr = passmsg1.ReceivedMessage.SubMessage.ErrInfo;
+                        errStr = passmsg1.ErrInfo;
                     }
                 }
             }
@@ -3198,12 +3198,12 @@ namespace ReaderAPI.Protocol.GRP
                         }
                         else
                         {
-                            errStr = passmsg.ReceivedMessage.SubMessage.ErrInfo;
+                            errStr = passmsg.ErrInfo;
                         }
                     }
                     else
                     {
-                        errStr = passmsg1.ReceivedMessage.SubMessage.ErrInfo;
+                        errStr = passmsg1.ErrInfo;
                     }
                 }
             }

@@ -2452,9 +2452,7 @@ namespace ReaderAPI.Protocol.GRP
                 }
                 else
                 {
-                    // Reads the sub-message after a failed send, which throws if no reply was
-                    // decoded.
-                    errStr = freq.ReceivedMessage.SubMessage.ErrInfo;
+                    errStr = freq.ErrInfo;
                     returnValue = false;
                 }
             }
@@ -2476,12 +2474,12 @@ namespace ReaderAPI.Protocol.GRP
                         }
                         else
                         {
-                            errStr = freq.ReceivedMessage.SubMessage.ErrInfo;
+                            errStr = freq.ErrInfo;
                         }
                     }
                     else
                     {
-                        errStr = freqMsg.ReceivedMessage.SubMessage.ErrInfo;
+                        errStr = freqMsg.ErrInfo;
                     }
                 }
             }
@@ -2501,12 +2499,12 @@ namespace ReaderAPI.Protocol.GRP
                         }
                         else
                         {
-                            errStr = freq.ReceivedMessage.SubMessage.ErrInfo;
+                            errStr = freq.ErrInfo;
                         }
                     }
                     else
                     {
-                        errStr = freqMsg.ReceivedMessage.SubMessage.ErrInfo;
+                        errStr = freqMsg.ErrInfo;
                     }
                 }
             }
@@ -2626,7 +2624,7 @@ namespace ReaderAPI.Protocol.GRP
                 }
                 else
                 {
-                    errStr = freq.ReceivedMessage.SubMessage.ErrInfo;
+                    errStr = freq.ErrInfo;
                     returnValue = false;
                 }
             }
@@ -2646,12 +2644,12 @@ namespace ReaderAPI.Protocol.GRP
                         }
                         else
                         {
-                            errStr = freq.ReceivedMessage.SubMessage.ErrInfo;
+                            errStr = freq.ErrInfo;
                         }
                     }
                     else
                     {
-                        errStr = freqMsg.ReceivedMessage.SubMessage.ErrInfo;
+                        errStr = freqMsg.ErrInfo;
                     }
                 }
             }
@@ -2671,12 +2669,12 @@ namespace ReaderAPI.Protocol.GRP
                         }
                         else
                         {
-                            errStr = freq.ReceivedMessage.SubMessage.ErrInfo;
+                            errStr = freq.ErrInfo;
                         }
                     }
                     else
                     {
-                        errStr = freqMsg.ReceivedMessage.SubMessage.ErrInfo;
+                        errStr = freqMsg.ErrInfo;
                     }
                 }
             }
