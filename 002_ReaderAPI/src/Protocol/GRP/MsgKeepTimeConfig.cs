@@ -77,8 +77,8 @@ namespace ReaderAPI.Protocol.GRP
             }
         }
         /// <summary>
-        /// The layout is the same as the other overloads, except that the frequency block is also
-        /// tagged with selector 0x01.
+        /// The layout is the same as the other overloads, with the frequency block tagged with
+        /// selector 0x02.
         /// </summary>
         public MsgKeepTimeConfig(byte address, UInt16 antkeeptime, UInt16 freqkeeptime, bool autoQ )
         {
@@ -101,7 +101,7 @@ namespace ReaderAPI.Protocol.GRP
             }
             if (freqkeeptime > 0)
             {
-                msgBody[i++] = 0x01;//内置跳频板
+                msgBody[i++] = 0x02;//内置跳频板
                 msgBody[i++] = (byte)(freqkeeptime >> 8);//时间高8位
                 msgBody[i++] = (byte)freqkeeptime;//时间低8位
             }
