@@ -131,6 +131,9 @@ namespace RFID.Tests
             var write = new WriteTagParameter { Antenna = 3, MemoryBank = MemoryBank.UserMemory, MemoryBankPtr = 1, WriteData = new byte[] { 0xAA, 0xBB }, SelectTagParameter = Select(held.Epc) };
             Assert.True(reader.WriteTag(write, out err), err);
             Assert.Equal(Device.Hex("1112AABB15161718"), held.User);
+            byte[] data = Enumerable.Range(0, 256).Select(i => (byte)i).ToArray();
+            Assert.True(reader.WriteTag(new WriteTagParameter { Antenna = 3, MemoryBank = MemoryBank.UserMemory, WriteData = data, SelectTagParameter = Select(held.Epc) }, out err), err);
+            Assert.Equal(data, held.User);
             Assert.True(reader.LockTag(new LockTagParameter { Antenna = 3, LockMemory = LockMemory.User, LockType = LockType.Lock, SelectTagParameter = Select(held.Epc) }, out err), err);
             Assert.False(reader.WriteTag(write, out err));
             Assert.NotEqual("", err);

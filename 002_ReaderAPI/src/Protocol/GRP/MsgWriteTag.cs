@@ -60,9 +60,8 @@ namespace ReaderAPI.Protocol.GRP
                     msgBody[index++] = (byte)(temp >> 8);
                     msgBody[index++] = (byte)(temp & 0xFF);
                     data_length += 2;
-                    // Shifting left by 8 and then casting to byte always gives 0, so this high
-                    // byte is written as zero.
-                    msgBody[index++] = (byte)(data_length << 8);
+                    // High byte of the length, then the low byte.
+                    msgBody[index++] = (byte)(data_length >> 8);
                     msgBody[index++] = (byte)(data_length & 0xFF);
                     msgBody[index++] = (byte)(param.WriteData.Length / 2 << 3);
                     // Skips the second of the two extra EPC bytes. It stays zero.
@@ -70,7 +69,7 @@ namespace ReaderAPI.Protocol.GRP
                 }
                 else
                 {
-                    msgBody[index++] = (byte)(param.WriteData.Length << 8);
+                    msgBody[index++] = (byte)(param.WriteData.Length >> 8);
                     msgBody[index++] = (byte)(param.WriteData.Length & 0xFF);
                 }
                 // The write starts after the header, at index 8, or index 12 for the EPC bank.
@@ -146,8 +145,8 @@ namespace ReaderAPI.Protocol.GRP
                     index += 2;
                     data_length += 2;
                 }
-                // The cast to byte truncates this to 0, the same as in the first constructor.
-                msgBody[4] = (byte)(data_length << 8);
+                // High byte of the length, the same as in the first constructor.
+                msgBody[4] = (byte)(data_length >> 8);
                 index++;
                 msgBody[5] = (byte)(data_length & 0xFF);
                 index++;
