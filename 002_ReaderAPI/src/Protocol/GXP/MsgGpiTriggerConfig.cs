@@ -63,7 +63,9 @@ namespace ReaderAPI.Protocol.GXP
             index += msgData.Length - 3;
             msgBody[index] = (byte)triggerParam.StopCondition;
             index++;
-            // Only the low 8 bits of StopTime are sent, so 300 goes out as 44.
+            // StopTime is sent as two bytes, high byte first.
+            msgBody[index] = (byte)(triggerParam.StopTime >> 8);
+            index++;
             msgBody[index] = (byte)triggerParam.StopTime;
 
         }
