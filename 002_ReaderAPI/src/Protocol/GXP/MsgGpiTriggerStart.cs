@@ -53,12 +53,11 @@ namespace ReaderAPI.Protocol.GXP
               {
                  // Bytes 0-3 hold seconds and bytes 4-7 a sub-second count, both big-endian.
                  // Multiplying the sub-second count by 10 gives .NET ticks, so its unit is
-                 // microseconds. The result counts from DateTime's year-1 origin, not the Unix
-                 // epoch.
+                 // microseconds. The result counts from the Unix epoch.
                  int second = (msgBody[0] << 24) + (msgBody[1] << 16) + (msgBody[2] << 8) + msgBody[3];
                  int sTick = (msgBody[4] << 24) + (msgBody[5] << 16) + (msgBody[6] << 8) + msgBody[7];
-                 long Tick = second * 10000000 + sTick * 10;
-                 time = new DateTime(Tick, DateTimeKind.Utc);
+                 long Tick = (long)second * 10000000 + (long)sTick * 10;
+                 time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(Tick);
               }
               return time;
            }
