@@ -52,11 +52,11 @@ namespace ReaderAPI.Protocol.GXP
                if (msgBody.Length >= 10)
                 {
                    // Big-endian seconds in bytes 0-3 and microseconds in bytes 4-7, counted from
-                   // DateTime's year-1 origin. The value is MinValue below 10 bytes.
+                   // the Unix epoch. The value is MinValue below 10 bytes.
                    int second = (msgBody[0] << 24) + (msgBody[1] << 16) + (msgBody[2] << 8) + msgBody[3];
                    int sTick = (msgBody[4] << 24) + (msgBody[5] << 16) + (msgBody[6] << 8) + msgBody[7];
-                   long Tick = second * 10000000 + sTick * 10;
-                   time = new DateTime(Tick, DateTimeKind.Utc);
+                   long Tick = (long)second * 10000000 + (long)sTick * 10;
+                   time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(Tick);
                 }
                 return time;
             }
