@@ -24,8 +24,8 @@ namespace ReaderAPI.Protocol.GXP
             }
 
             msgBody = new byte[count];
-            // Leading byte is always 1 in this overload; the other overload takes an address but
-            // writes no leading byte.
+            // Leading byte is always 1 in this overload; the other overload takes an address and
+            // writes it as the leading byte.
             msgBody[0] = 1;
             if (antkeeptime >= 0)
             {
@@ -42,12 +42,12 @@ namespace ReaderAPI.Protocol.GXP
         }
 
         /// <summary>
-        /// The address argument is not written into the body.
+        /// The address argument is written as the leading byte of the body.
         /// </summary>
         public MsgKeepTimeConfig(byte address, ushort antkeeptime, ushort freqkeeptime)
         {
-            byte step = 0;
-            byte count = 0;
+            byte step = 1;
+            byte count = 1;
             if (antkeeptime >= 0)
             {
                 count += 3;
@@ -58,6 +58,7 @@ namespace ReaderAPI.Protocol.GXP
             }
 
             msgBody = new byte[count];
+            msgBody[0] = address;
 
             if (antkeeptime >= 0)
             {
