@@ -177,6 +177,16 @@ namespace RFID.Tests
             Assert.Equal(new byte[] { 0x11, 0x12, 0xAA, 0xBB, 0x15, 0x16 }, user.UserData);
         }
 
+        // With 16 antennas WriteTag sends the form with the 4-byte antenna mask.
+        [Fact]
+        public void SixteenPortReaderWritesUserMemory()
+        {
+            lock (device.Settings) device.Settings["0202"] = Enumerable.Range(1, 16).SelectMany(a => new[] { (byte)a, (byte)30 }).ToArray();
+            Assert.Equal(16, reader.GetPowerList(out err).Count);
+            Assert.True(reader.WriteTag(new WriteTagParameter { Antenna = 3, MemoryBank = MemoryBank.UserMemory, MemoryBankPtr = 1, WriteData = new byte[] { 0xAA, 0xBB }, SelectTagParameter = Select(device.Tags[1].Epc) }, out err), err);
+            Assert.Equal(Device.Hex("1112AABB15161718"), device.Tags[1].User);
+        }
+
         [Fact]
         public void LockedTagRefusesWrites()
         {

@@ -131,15 +131,15 @@ namespace ReaderAPI.Protocol.GXP
               if (param.MemoryBank == MemoryBank.EPCMemory)
               {
                  int writeDataPt = param.MemoryBankPtr + 1;
-                  msgBody[2] = (byte)(writeDataPt >> 8);
-                  msgBody[3] = (byte)(writeDataPt & 0xff);
-                  msgBody[6] = (byte)((param.WriteData.Length / 2) << 3);
+                  msgBody[5] = (byte)(writeDataPt >> 8);
+                  msgBody[6] = (byte)(writeDataPt & 0xff);
+                  msgBody[9] = (byte)((param.WriteData.Length / 2) << 3);
                   index+=2;
                   writeDataLen+=2;
               } 
-              msgBody[4] = (byte)(writeDataLen << 8);
+              msgBody[7] = (byte)(writeDataLen >> 8);
                index++;
-              msgBody[index] = (byte)(writeDataLen & 0xff);
+              msgBody[8] = (byte)(writeDataLen & 0xff);
               index++;
               Array.Copy(param.WriteData, 0, msgBody, index, param.WriteData.Length);
               index += param.WriteData.Length;
