@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using ReaderAPI;
@@ -40,6 +41,18 @@ namespace RFID.Tests
         private static byte[] Select(byte[] epc)
         {
             return new byte[] { 1, 0, 0x20, 96 }.Concat(epc).ToArray();
+        }
+
+        [Fact]
+        public void OneShotInventoryOutsideFastModeReportsTags()
+        {
+            CommonReader reader = Connect("LRP", out Device device);
+            var tags = new BlockingCollection<RxdTagData>();
+            reader.OnTagDataReceived += (name, tag) => tags.Add(tag);
+            reader.inventoryParam = new InventoryParam { inventoryMode = 0 };
+            Assert.True(reader.TagInventory(new ScanTagParameter { Antenna = 2, IsLoop = false }, out err), err);
+            Assert.True(tags.TryTake(out RxdTagData tag, 5000));
+            Assert.Equal(device.Tags[1].Epc, tag.EPC);
         }
 
         [Theory]

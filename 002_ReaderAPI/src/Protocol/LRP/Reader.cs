@@ -173,20 +173,21 @@ namespace ReaderAPI.Protocol.LRP
 
         private void Reader_OnMessageNotificationReceived(BaseReader reader, IMessageNotification msg)
         {
-            // On an Rs485Port only the address check runs. Because the rest is an else-if chain,
-            // tag messages arriving over RS485 never reach the tag branches below.
+            // On an Rs485Port the address check runs first; frames that pass it go on to the tag
+            // branches below.
             if (reader.CommPort is Rs485Port)
             {
                 if (msg is MessageFrame)
                 {
                     var srcAddr = (reader.CommPort as Rs485Port).Address;
-                    var dstAddr = (msg as MessageFrame).address;
-                    // Frames whose address byte is anything other than 0xff end handling here.
-                    if ((byte)dstAddr != 0xff)
+                    // The reader answers with the address it was sent, which Send raises from 0 to 1.
+                    var dstAddr = msg.ReceivedData[2];
+                    // Frames carrying another reader's address end handling here.
+                    if (dstAddr != 0xff && dstAddr != (srcAddr < 1 ? 1 : srcAddr))
                         return;
                 }
             }
-            else if (msg is FastInventory)
+            if (msg is FastInventory)
             {
                 var fst = msg as FastInventory;
                 var tag = new RxdTagData();
@@ -239,7 +240,8 @@ namespace ReaderAPI.Protocol.LRP
             {
                 // ReadTag replies are handled only while Send is waiting on a pending read. When
                 // info is null the reply is discarded.
-                if (info == null)
+                var pending = info;
+                if (pending == null)
                     return;
                 if (msg.ReceivedData[1] < 0x0a)
                 {
@@ -253,14 +255,14 @@ namespace ReaderAPI.Protocol.LRP
                 var rtg = msg as ReadTag;
                 // The reply takes the read parameters of the pending request, so listeners see
                 // what was asked for.
-                rtg.readParam = info.msg.readParam;
+                rtg.readParam = pending.msg.readParam;
                 // The antenna is shifted in place with the same +1+group*8 rule as the inventory
                 // branches, so it reads as 1-based across both groups.
                 rtg.ReceivedMessage.TagData.Antenna += (byte)(1 + group * 8);  //强制改变为基于0天线
                 // IsReturn chooses the destination. True collects the tag into the waiting
                 // request; false raises OnTagDataReceived straight away.
-                if (info.msg.IsReturn)
-                    info.msg.ReceivedMessage.SetTagData(rtg.ReceivedMessage.TagData);
+                if (pending.msg.IsReturn)
+                    pending.msg.ReceivedMessage.SetTagData(rtg.ReceivedMessage.TagData);
                 else
                 {
                     if (this.OnTagDataReceived != null)
@@ -270,9 +272,9 @@ namespace ReaderAPI.Protocol.LRP
                 }
                 // Each reply is counted. When the count reaches the TagCount carried in the reply,
                 // the event is set and the waiting Send returns before its timeout.
-                info.readCount++;
-                if (info.readCount == rtg.ReceivedMessage.TagCount)
-                    info.ev.Set();
+                pending.readCount++;
+                if (pending.readCount == rtg.ReceivedMessage.TagCount)
+                    pending.ev.Set();
             }
             else if (msg is RxdRealTimeInventory)
             {
@@ -335,31 +337,32 @@ namespace ReaderAPI.Protocol.LRP
             if (msg is ReadTag)
             {
                 var readTag = msg as ReadTag;
-                // The ReadTag frame goes out first. The wait state is created only after base.Send
-                // reports success.
-                var ret = base.Send(msg);
-                if (ret)
+                // The wait state is created before the ReadTag frame goes out, so early replies
+                // find it.
+                bool ret;
+                // lockEvent lets only one ReadTag be outstanding at a time. lockinfo guards the
+                // swap of info against the receive handler.
+                lock (lockEvent)
                 {
-                    // lockEvent lets only one ReadTag wait at a time. lockinfo guards the swap of
-                    // info against the receive handler.
-                    lock (lockEvent)
+                    lock (lockinfo)
                     {
-                        lock (lockinfo)
-                        {
-                            info = new Reader.messageInfo();
-                            info.msg = readTag;
-                            info.ev = new AutoResetEvent(false);
-                        }
+                        info = new Reader.messageInfo();
+                        info.msg = readTag;
+                        info.ev = new AutoResetEvent(false);
+                    }
+                    ret = base.Send(msg);
+                    if (ret)
+                    {
                         // The wait ends when enough replies are counted or after msg.Timeout,
                         // whichever comes first. The return value still reflects only whether
                         // sending succeeded.
                         info.ev.WaitOne(msg.Timeout, true);
-                        lock (lockinfo)
-                        {
-                            // Clearing info makes later ReadTag replies for this request fall
-                            // through the null check in the handler.
-                            info = null;
-                        }
+                    }
+                    lock (lockinfo)
+                    {
+                        // Clearing info makes later ReadTag replies for this request fall
+                        // through the null check in the handler.
+                        info = null;
                     }
                 }
                 return ret;
@@ -570,8 +573,6 @@ namespace ReaderAPI.Protocol.LRP
                 byte cAnt = antValidList[i];
                 do
                 {
-                    if (isStop)
-                        break;
                     // The group is switched only when the next antenna lies in the other group, so
                     // consecutive antennas in one group send no group command.
                     if (cAnt >= 8 && useExtAnt)
@@ -672,8 +673,6 @@ namespace ReaderAPI.Protocol.LRP
             byte cAnt = antValidList[i];
             do
             {
-                if (isStop)
-                    break;
                 if (cAnt >= 8 && useExtAnt)
                 {
                     if (this.group != 1)
@@ -763,8 +762,6 @@ namespace ReaderAPI.Protocol.LRP
             byte cAnt = antValidList[i];
             do
             {
-                if (isStop)
-                    break;
                 if (cAnt >= 8 && useExtAnt)
                 {
                     if (this.group != 1)
@@ -1001,8 +998,8 @@ namespace ReaderAPI.Protocol.LRP
                             Send(fi);
                             inventoryEnd = false;
                             // Waits for the 0x0a end marker for up to 50 polls of 10 ms, about 500
-                            // ms. count is not reset before the group 1 wait, so both groups share
-                            // that budget within one pass.
+                            // ms. count is reset before the group 1 wait, so each group gets its
+                            // own budget within one pass.
                             while (!inventoryEnd && count++ < 50)
                             {
                                 if (isStop)
@@ -1024,6 +1021,7 @@ namespace ReaderAPI.Protocol.LRP
                                 fi = new FastInventory((byte)((param.Antenna >> 8)), set);
                                 Send(fi);
                                 inventoryEnd = false;
+                                count = 0;
                                 while (!inventoryEnd && count++ < 50)
                                 {
                                     if (isStop)
@@ -1050,7 +1048,7 @@ namespace ReaderAPI.Protocol.LRP
                 }
                 else
                 {
-                    if (isStop)
+                    if (isStop && param.IsLoop)
                         break;
                     // Cleared before switching so that an end marker from an earlier round cannot
                     // end this wait.
