@@ -1466,7 +1466,7 @@ namespace ReaderAPI.Protocol.LRP
                 {
                     ushort rate = 0;
                     //正确返回
-                    if (buff.Length == 3)
+                    if (buff.Length == 7)
                     {
                         rate = (ushort)(buff[1] << 8);
                         rate += buff[2];
@@ -1484,15 +1484,14 @@ namespace ReaderAPI.Protocol.LRP
             {
                 get
                 {
-                    // Bytes 3 to 5 are each shifted by 8 and summed into a 16-bit value, so this
-                    // is not a 32-bit big-endian decode, and the sum can wrap.
-                    ushort total = 0;
+                    // Bytes 3 to 6 form a 32-bit big-endian value.
+                    uint total = 0;
                     //正确返回
                     if (buff.Length == 7)
                     {
-                        total = (ushort)(buff[3] << 8);
-                        total += (ushort)(buff[4] << 8);
-                        total += (ushort)(buff[5] << 8);
+                        total = (uint)buff[3] << 24;
+                        total += (uint)buff[4] << 16;
+                        total += (uint)buff[5] << 8;
                         total += buff[6];
 
                     }
@@ -1662,7 +1661,7 @@ namespace ReaderAPI.Protocol.LRP
                     //正确返回
                     if (buff.Length == 7)
                     {
-                        total = (ushort)((buff[3] << 8) + (buff[4] << 8) + (buff[5] << 8) + buff[6]);
+                        total = (buff[3] << 24) + (buff[4] << 16) + (buff[5] << 8) + buff[6];
 
                     }
 
@@ -1863,13 +1862,13 @@ namespace ReaderAPI.Protocol.LRP
             {
                 get
                 {
-                    ushort total = 0;
+                    uint total = 0;
 
                     if (buff.Length >= 7)
                     {
-                        total = (ushort)(buff[3] << 8);
-                        total += (ushort)(buff[4] << 8);
-                        total += (ushort)(buff[5] << 8);
+                        total = (uint)buff[3] << 24;
+                        total += (uint)buff[4] << 16;
+                        total += (uint)buff[5] << 8;
                         total += buff[6];
                     }
 
