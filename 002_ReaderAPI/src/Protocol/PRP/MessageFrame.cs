@@ -53,12 +53,16 @@ namespace ReaderAPI.Protocol.PRP
             i++;
             msgBytes[i] = 0x00;
             i++;
-            // In C# + binds tighter than &, so the mask here is msgType & (0xFF + 0x20 when
-            // RS485).
-            msgBytes[i] = (byte)(msgType & 0x00FF + (isRS485 ? 0x20 : 0x00));
+            // The low byte of the type, with 0x20 added when RS485.
+            msgBytes[i] = (byte)((msgType & 0x00FF) + (isRS485 ? 0x20 : 0x00));
             i++;
             msgBytes[i] = (byte)((msgType & 0xFF00) >> 8);
             i++;
+            if (isRS485)
+            {
+                msgBytes[i] = address;
+                i++;
+            }
             System.Array.Copy(msgBody, 0, msgBytes, i, msgBody.Length);
             i += msgBody.Length;
             // The CRC spans bytes from offset 2 up to the end of the body, which is total length
