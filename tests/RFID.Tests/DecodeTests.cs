@@ -59,6 +59,11 @@ namespace RFID.Tests
             int half = frame.Length / 2;
             Assert.Empty(Parse(d, frame.Take(half).ToArray()));
             Assert.Equal(new[] { frame }, Parse(d, frame.Skip(half).ToArray()));
+
+            // A chunk that ends with the first byte of the next frame.
+            IProcess e = decode();
+            Assert.Equal(new[] { frame }, Parse(e, frame.Concat(frame.Take(1)).ToArray()));
+            Assert.Equal(new[] { frame }, Parse(e, frame.Skip(1).ToArray()));
         }
     }
 }

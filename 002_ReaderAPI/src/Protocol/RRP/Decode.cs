@@ -69,10 +69,10 @@ namespace ReaderAPI.Protocol.RRP
             int msgBeginOffset = 0;
 
 
-            // Stops one byte short of the end because each header check reads two bytes.
-            while (offset < revbuffer.Length - 1)
+            // Runs to the last byte; a header check reads two bytes only when both are present.
+            while (offset < revbuffer.Length)
             {
-                if (revbuffer[offset] == 0xa5 && revbuffer[offset + 1] == 0x5a)
+                if (offset < revbuffer.Length - 1 && revbuffer[offset] == 0xa5 && revbuffer[offset + 1] == 0x5a)
                 {
                     // A length is read only when more than 8 bytes remain from this header;
                     // otherwise the rest is carried over as a possible partial frame.
@@ -124,7 +124,7 @@ namespace ReaderAPI.Protocol.RRP
                             // A failed frame may hide a real header inside it; scanning resumes
                             // there instead of dropping the whole declared length.
                             bool isTempMsg = false;
-                            for (int j = offset + 1; j < msglen + offset; j++)
+                            for (int j = offset + 1; j < msglen + offset && j + 1 < revbuffer.Length; j++)
                             {
                                 if (revbuffer[j] == 0xa5 && revbuffer[j + 1] == 0x5a)
                                 {
@@ -214,6 +214,10 @@ namespace ReaderAPI.Protocol.RRP
                         byte[] val = new byte[revbuffer.Length - msgBeginOffset];
                         Array.Copy(revbuffer, msgBeginOffset, val, 0, val.Length);
                         Log.Debug("丢失的数据1：" + val.ConvertByteArrayToHexString());
+                        if (revbuffer[offset] == 0xa5)
+                        {
+                            recvbuff = new byte[] { 0xa5 };
+                        }
                     }
                     offset++;
                     continue;
