@@ -53,9 +53,9 @@ namespace ReaderAPI.Protocol.RRP
             msgClass.Add("MsgKillTag", new MsgInfo("MsgKillTag", 0x8A, 0x8B));
             #endregion
 
-            // This entry is keyed RXDErrMsg, but its Name is MsgKillTag, so a lookup by byte 0xFE
+            // This entry is keyed RXDErrMsg, and its Name is RXDErrMsg, so a lookup by byte 0xFE
             // or 0xFF yields that Name.
-            msgClass.Add("RXDErrMsg", new MsgInfo("MsgKillTag", 0xFE, 0xFF));
+            msgClass.Add("RXDErrMsg", new MsgInfo("RXDErrMsg", 0xFE, 0xFF));
 
 
             msgType = new Dictionary<byte, MsgInfo>();
