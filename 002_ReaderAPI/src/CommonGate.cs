@@ -583,7 +583,7 @@ namespace ReaderAPI
                     // OnTagDataReceived here instead of through the gate event.
                     MsgTagInventory_Single msgInventory_Single = new MsgTagInventory_Single();
                     ret = gate.Gate_PassingMessages(ProtocolVersion.RRP, readerAddress, msgInventory_Single, out errStr);
-                    if (OnTagDataReceived != null)
+                    if (ret && OnTagDataReceived != null)
                     {
                         RxdTagData tagData = new RxdTagData();
                         tagData.Antenna = msgInventory_Single.ReceivedMessage.Antenna;

@@ -102,6 +102,9 @@ namespace RFID.Tests
             using (Device device = new Device("RRP"))
             {
                 CommonReader reader = Open(device);
+                byte[] second = new byte[] { 1, 0, 0x20, 96 }.Concat(device.Tags[1].Epc).ToArray();
+                Assert.True(reader.WriteTag(new WriteTagParameter { Antenna = 3, MemoryBank = MemoryBank.UserMemory, WriteData = new byte[] { 0xCC, 0xDD }, AccessPassword = new byte[4], SelectTagParameter = second }, out err), err);
+                Assert.Equal(Device.Hex("CCDD131415161718"), device.Tags[1].User);
                 byte[] select = new byte[] { 1, 0, 0x20, 96 }.Concat(device.Tags[0].Epc).ToArray();
                 var write = new WriteTagParameter { Antenna = 1, MemoryBank = MemoryBank.UserMemory, MemoryBankPtr = 1, WriteData = new byte[] { 0xAA, 0xBB }, AccessPassword = new byte[4], SelectTagParameter = select };
                 Assert.True(reader.WriteTag(write, out err), err);

@@ -3,13 +3,17 @@ using ReaderAPI.EntityClass;
 namespace ReaderAPI.Protocol.RRP
 {
     /// <summary>
-    /// Builds the lock command. Password, 5 zero select bytes, then a 3-byte mask and action word.
+    /// Builds the lock command. Password, the select (5 bytes plus the mask), then a 3-byte mask and
+    /// action word.
     /// </summary>
     class MsgLockTag : BaseMessage
     {
         public MsgLockTag(LockTagParameter param)
         {
             int len = 12;
+            byte[] select = param.SelectTagParameter;
+            if (select != null)
+                len += select.Length - 4;
 
             int k = 0;
 
@@ -18,7 +22,27 @@ namespace ReaderAPI.Protocol.RRP
             System.Array.Copy(param.AccessPassword, 0, msgBody, k, param.AccessPassword.Length);
             k += param.AccessPassword.Length;
 
-            k += 5;
+            // The select goes out as in MsgReadTag: bank, 2-byte pointer, a zero byte, bit length,
+            // then the mask. Without one, these 5 bytes stay zero.
+            if (select != null)
+            {
+                msgBody[k] = select[0];
+                k++;
+                msgBody[k] = select[1];
+                k++;
+                msgBody[k] = select[2];
+                k++;
+                msgBody[k] = 0x00;
+                k++;
+                msgBody[k] = select[3];
+                k++;
+                System.Array.Copy(select, 4, msgBody, k, select.Length - 4);
+                k += select.Length - 4;
+            }
+            else
+            {
+                k += 5;
+            }
 
             int arg = 0x0;
             byte type = 0x0;

@@ -4,14 +4,17 @@ using ReaderAPI.EntityClass;
 namespace ReaderAPI.Protocol.RRP
 {
     /// <summary>
-    /// Body: access password, 5 zero select bytes, bank, 2-byte pointer, word count, then data. The
-    /// 14 bytes assume a 4-byte password.
+    /// Body: access password, the select (5 bytes plus the mask), bank, 2-byte pointer, word count,
+    /// then data. The 14 bytes assume a 4-byte password.
     /// </summary>
     class MsgWriteTag : BaseMessage
     {
         public MsgWriteTag(WriteTagParameter param)
         {
             int len = 14;
+            byte[] select = param.SelectTagParameter;
+            if (select != null)
+                len += select.Length - 4;
 
             if (param.WriteData != null)
                 len += param.WriteData.Length;
@@ -23,8 +26,27 @@ namespace ReaderAPI.Protocol.RRP
             Array.Copy(param.AccessPassword, 0, msgBody, k, param.AccessPassword.Length);
             k += param.AccessPassword.Length;
 
-            // No select is sent for writes, so these 5 bytes always stay zero.
-            k += 5;
+            // The select goes out as in MsgReadTag: bank, 2-byte pointer, a zero byte, bit length,
+            // then the mask. Without one, these 5 bytes stay zero.
+            if (select != null)
+            {
+                msgBody[k] = select[0];
+                k++;
+                msgBody[k] = select[1];
+                k++;
+                msgBody[k] = select[2];
+                k++;
+                msgBody[k] = 0x00;
+                k++;
+                msgBody[k] = select[3];
+                k++;
+                Array.Copy(select, 4, msgBody, k, select.Length - 4);
+                k += select.Length - 4;
+            }
+            else
+            {
+                k += 5;
+            }
 
             msgBody[k] = (byte)param.MemoryBank;
             k++;

@@ -403,7 +403,7 @@ namespace ReaderAPI.Protocol.RRP
                 filterParam.FilterData = new byte[param.SelectTagParameter.Length - 4];
                 Array.Copy(param.SelectTagParameter, 4, filterParam.FilterData, 0, filterParam.FilterData.Length);
                
-                MsgLockTag LockTagMsg = new MsgLockTag(new ReaderAPI.EntityClass.LockTagParameter { AccessPassword = param.AccessPassword, LockMemory = param.LockMemory, LockType = param.LockType});
+                MsgLockTag LockTagMsg = new MsgLockTag(new ReaderAPI.EntityClass.LockTagParameter { AccessPassword = param.AccessPassword, LockMemory = param.LockMemory, LockType = param.LockType, SelectTagParameter = param.SelectTagParameter });
                 ret = Send(LockTagMsg);
                 if (!ret)
                 {
@@ -459,7 +459,7 @@ namespace ReaderAPI.Protocol.RRP
                     }
                   
 
-                    if (OnTagDataReceived != null)
+                    if (ret && OnTagDataReceived != null)
                     {
                         RxdTagData param = new RxdTagData();
 
@@ -515,7 +515,7 @@ namespace ReaderAPI.Protocol.RRP
                         errStr = scanMsg.ErrInfo;
                     }
 
-                    if (OnTagDataReceived != null)
+                    if (ret && OnTagDataReceived != null)
                     {
                         RxdTagData param = new RxdTagData();
 
@@ -526,7 +526,7 @@ namespace ReaderAPI.Protocol.RRP
                         // two-byte units. For example, maxLength 6 keeps the first 12 bytes.
                         // Shorter TIDs are left as they are. This only applies to single scans.
                         // Continuous results pass through the notification handler untouched.
-                        if (param.TID.Length > maxLength * 2)
+                        if (param.TID != null && param.TID.Length > maxLength * 2)
                         {
                             byte[] tid = new byte[maxLength * 2];
                             Array.Copy(param.TID, 0, tid, 0, tid.Length);
@@ -702,7 +702,7 @@ namespace ReaderAPI.Protocol.RRP
                     }
 
 
-                    if (OnTagDataReceived != null)
+                    if (ret && OnTagDataReceived != null)
                     {
                         RxdTagData rxdParam = new RxdTagData();
 
@@ -774,6 +774,7 @@ namespace ReaderAPI.Protocol.RRP
 
                 WriteTagParameter wParam = new WriteTagParameter();
                 wParam.AccessPassword = param.AccessPassword;
+                wParam.SelectTagParameter = param.SelectTagParameter;
                 wParam.MemoryBank = param.MemoryBank;
                 wParam.MemoryBankPtr = param.MemoryBankPtr;
                 // For the EPC bank, the caller's pointer is moved forward by 2 before sending, so
