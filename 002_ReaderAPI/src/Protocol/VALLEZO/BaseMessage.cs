@@ -151,10 +151,14 @@ namespace ReaderAPI.Protocol.VALLEZO
             get
             {
                 // A reply counts as success only when it is longer than eight bytes and the byte
-                // after the message type is zero; the cached status is never reset to Failed here.
+                // after the message type is zero; a non-zero byte there marks the reply Failed.
                 if (rxData != null && rxData.Length > 8 && rxData[7] == 0)
                 {
                     statusCode = MsgStatusCode.Success;
+                }
+                else if (rxData != null && rxData.Length > 8)
+                {
+                    statusCode = MsgStatusCode.Failed;
                 }
 
                 return statusCode;
