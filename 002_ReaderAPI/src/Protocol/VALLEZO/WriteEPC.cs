@@ -53,12 +53,12 @@ namespace ReaderAPI.Protocol.VALLEZO
             {
                 get
                 {
-                    UInt16 v = 0x00;
+                    uint v = 0x00;
                     if (buff.Length >= 7)
                     {
-                        v = (UInt16)((buff[3] << 8) +
-                        (buff[4] << 8) +
-                        (buff[5] << 8) +
+                        v = (uint)(((uint)buff[3] << 24) +
+                        ((uint)buff[4] << 16) +
+                        ((uint)buff[5] << 8) +
                         buff[6]);
                     }
 
