@@ -14,9 +14,9 @@ namespace RFID.Tests
     /// ReaderConfigFile.xml against the stand-in reader.
     /// </summary>
     [Collection("ConfigFile")]
-    public class ProtocolReaderTests2 : IDisposable
+    public class OtherProtocolReaderTests : IDisposable
     {
-        public ProtocolReaderTests2() { TestFolder.Create(); }
+        public OtherProtocolReaderTests() { TestFolder.Create(); }
 
         public void Dispose() { TestFolder.Restore(); }
 
