@@ -37,7 +37,7 @@ namespace ReaderAPI.Protocol.CRP
 			{
 				return;
 			}
-			int num = 0;
+			int bodyLength = 0;
 			while (this.buffList.Count > 0)
 			{
 				while (this.buffList.Count > 0 && this.buffList[0] != MessageFrame.MsgHeader)
@@ -51,30 +51,30 @@ namespace ReaderAPI.Protocol.CRP
 				if (this.buffList[0] == MessageFrame.MsgHeader)
 				{
 					// An RS485 frame carries its address byte before the length.
-					int num2 = (this.buffList[1] & 32) > 0 ? 4 : 3;
+					int lengthIndex = (this.buffList[1] & 32) > 0 ? 4 : 3;
 					if (0 > this.buffList.Count - (int)MessageFrame.MsgMinLen)
 					{
 						break;
 					}
 					if (MessageType.msgType.ContainsKey(this.GetMessageType(this.buffList.ToArray())))
 					{
-						num = (Convert.ToInt32(this.buffList[num2]) << 8) + Convert.ToInt32(this.buffList[num2 + 1]);
-						if (num > 250)
+						bodyLength = (Convert.ToInt32(this.buffList[lengthIndex]) << 8) + Convert.ToInt32(this.buffList[lengthIndex + 1]);
+						if (bodyLength > 250)
 						{
 							this.buffList.RemoveRange(0, 3);
 						}
 						else
 						{
-							if (num + (int)MessageFrame.MsgMinLen + num2 - 3 > this.buffList.Count)
+							if (bodyLength + (int)MessageFrame.MsgMinLen + lengthIndex - 3 > this.buffList.Count)
 							{
 								break;
 							}
-							byte[] array = new byte[num + (int)MessageFrame.MsgMinLen + num2 - 3];
-							Array.Copy(this.buffList.ToArray(), 0, array, 0, array.Length);
-							if (Checksum.CheckCRC(array))
+							byte[] frame = new byte[bodyLength + (int)MessageFrame.MsgMinLen + lengthIndex - 3];
+							Array.Copy(this.buffList.ToArray(), 0, frame, 0, frame.Length);
+							if (Checksum.CheckCRC(frame))
 							{
-								msgAry.Add(array);
-								this.buffList.RemoveRange(0, array.Length);
+								msgAry.Add(frame);
+								this.buffList.RemoveRange(0, frame.Length);
 							}
 							else
 							{

@@ -69,34 +69,34 @@ namespace ReaderAPI.Protocol.CRP
 		}
 		public byte[] GetMsgBuff()
 		{
-			int i = 7 + this.msgBody.Length;
+			int frameLength = 7 + this.msgBody.Length;
 			if (this.IsRS485)
 			{
-				i++;
+				frameLength++;
 			}
-			byte[] array = new byte[i];
-			int num = 0;
-			array[num] = MessageFrame.msgHeader;
-			num++;
-			array[num] = (byte)((((int)this.msgType & 65280) >> 8) + (this.IsRS485 ? 32 : 0));
-			num++;
-			array[num] = (byte)((int)this.msgType & 255);
-			num++;
+			byte[] frame = new byte[frameLength];
+			int index = 0;
+			frame[index] = MessageFrame.msgHeader;
+			index++;
+			frame[index] = (byte)((((int)this.msgType & 65280) >> 8) + (this.IsRS485 ? 32 : 0));
+			index++;
+			frame[index] = (byte)((int)this.msgType & 255);
+			index++;
 			if (this.IsRS485)
 			{
-				array[num] = this.address;
-				num++;
+				frame[index] = this.address;
+				index++;
 			}
-			array[num] = (byte)((this.msgBody.Length & 65280) >> 8);
-			num++;
-			array[num] = (byte)((int)this.msgBody.Length & 255);
-			num++;
-			Array.Copy(this.msgBody, 0, array, num, this.msgBody.Length);
-			num += this.msgBody.Length;
-			byte[] array2 = new byte[i - 3];
-			Array.Copy(array, 1, array2, 0, array2.Length);
-			Array.Copy(Checksum.ComputeCRC(array2, array2.Length), 0, array, num, 2);
-			return array;
+			frame[index] = (byte)((this.msgBody.Length & 65280) >> 8);
+			index++;
+			frame[index] = (byte)((int)this.msgBody.Length & 255);
+			index++;
+			Array.Copy(this.msgBody, 0, frame, index, this.msgBody.Length);
+			index += this.msgBody.Length;
+			byte[] crcData = new byte[frameLength - 3];
+			Array.Copy(frame, 1, crcData, 0, crcData.Length);
+			Array.Copy(Checksum.ComputeCRC(crcData, crcData.Length), 0, frame, index, 2);
+			return frame;
 		}
 	}
 }
