@@ -55,34 +55,34 @@ namespace ReaderAPI.Protocol.DRP
 					{
 						break;
 					}
-					int num = (int)this.buffList[startIndex + 1];
-					byte b2 = this.buffList[startIndex + 2];
-					bool isKnownFrame = b2 == 1 || b2 == 225 || b2 == 144 || b2 == 234 || (b2 == 145 && num > 0 && num <= 100);
+					int length = this.buffList[startIndex + 1];
+					byte type = this.buffList[startIndex + 2];
+					bool isKnownFrame = type == 1 || type == 225 || type == 144 || type == 234 || (type == 145 && length > 0 && length <= 100);
 					if (!isKnownFrame)
 					{
 						continue;
 					}
-					if (this.buffList.Count - startIndex < num + 2)
+					if (this.buffList.Count - startIndex < length + 2)
 					{
 						break;
 					}
-					byte[] array = new byte[num + 2];
-					for (int k = startIndex; k < startIndex + array.Length; k++)
+					byte[] frame = new byte[length + 2];
+					for (int k = startIndex; k < startIndex + frame.Length; k++)
 					{
-						int num2 = k - startIndex;
-						array[num2] = this.buffList[k];
+						int offset = k - startIndex;
+						frame[offset] = this.buffList[k];
 					}
-					msgAry.Add(array);
-					j = startIndex + array.Length - 1;
+					msgAry.Add(frame);
+					j = startIndex + frame.Length - 1;
 				}
 			}
-			List<byte> list2 = new List<byte>();
+			List<byte> rest = new List<byte>();
 			while (j < this.buffList.Count)
 			{
-				list2.Add(this.buffList[j]);
+				rest.Add(this.buffList[j]);
 				j++;
 			}
-			this.buffList = list2;
+			this.buffList = rest;
 		}
 		public IMessageNotification ParseMessageNotification(byte[] recvMsg)
 		{

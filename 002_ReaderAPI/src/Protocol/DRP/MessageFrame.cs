@@ -30,21 +30,21 @@ namespace ReaderAPI.Protocol.DRP
         }
         public byte[] getMsgBuff()
         {
-            int i = 3 + this.msgBody.Length;
+            int frameLength = 3 + this.msgBody.Length;
             if (this.isRS485)
             {
-                i++;
+                frameLength++;
             }
-            byte[] array = new byte[i];
-            int num = 0;
-            array[num] = this.msgHeader[0];
-            num++;
-            array[num] = (byte)(this.msgBody.Length + 1);
-            num++;
-            array[num] = (byte)((this.msgType & 255) + (this.isRS485 ? 32 : 0));
-            num++;
-            Array.Copy(this.msgBody, 0, array, num, this.msgBody.Length);
-            return array;
+            byte[] frame = new byte[frameLength];
+            int index = 0;
+            frame[index] = this.msgHeader[0];
+            index++;
+            frame[index] = (byte)(this.msgBody.Length + 1);
+            index++;
+            frame[index] = (byte)((this.msgType & 255) + (this.isRS485 ? 32 : 0));
+            index++;
+            Array.Copy(this.msgBody, 0, frame, index, this.msgBody.Length);
+            return frame;
         }
 	}
 }
