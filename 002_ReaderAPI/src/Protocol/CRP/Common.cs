@@ -21,24 +21,24 @@ namespace ReaderAPI.Protocol.CRP
 		}
 		internal static bool Validate(byte[] msgbuff)
 		{
-			int num = 0;
+			int index = 0;
 			if (msgbuff.Length >= 1)
 			{
-				if (170 != (int)msgbuff[num])
+				if (170 != msgbuff[index])
 				{
 					return false;
 				}
-				num++;
+				index++;
 			}
 			if (msgbuff.Length >= 3)
 			{
-				if ((msgbuff[num] & 32) > 0)
+				if ((msgbuff[index] & 32) > 0)
 				{
-					num++;
+					index++;
 				}
-				num += 2;
+				index += 2;
 			}
-			if (msgbuff.Length >= num + 2 && ((int)msgbuff[num] << 8) + (int)msgbuff[num + 1] + num + 4 != msgbuff.Length)
+			if (msgbuff.Length >= index + 2 && (msgbuff[index] << 8) + msgbuff[index + 1] + index + 4 != msgbuff.Length)
 			{
 				return false;
 			}

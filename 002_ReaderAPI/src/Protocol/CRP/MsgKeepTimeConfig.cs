@@ -11,23 +11,23 @@ namespace ReaderAPI.Protocol.CRP
         /// </summary>
         public MsgKeepTimeConfig(ushort antkeeptime, ushort freqkeeptime)
         {
-            int num = 0;
+            int index = 0;
             msgBody = new byte[10];
-            msgBody[num++] = 2;
-            msgBody[num++] = 15;
-            msgBody[num++] = 0;
-            msgBody[num++] = 4;
-            msgBody[num++] = 0;
+            msgBody[index++] = 2;
+            msgBody[index++] = 15;
+            msgBody[index++] = 0;
+            msgBody[index++] = 4;
+            msgBody[index++] = 0;
             // A ushort is always at least zero, so the antenna block is always written and fills
             // all ten bytes.
             if (antkeeptime >= 0)
             {
-                msgBody[num++] = 3;
-                msgBody[num++] = 0;
-                msgBody[num++] = 1;
+                msgBody[index++] = 3;
+                msgBody[index++] = 0;
+                msgBody[index++] = 1;
                 // Big-endian, for example 500 gives 01 F4.
-                msgBody[num++] = (byte) (antkeeptime >> 8);
-                msgBody[num++] = (byte) antkeeptime;
+                msgBody[index++] = (byte) (antkeeptime >> 8);
+                msgBody[index++] = (byte) antkeeptime;
             }
         }
 

@@ -44,12 +44,12 @@ namespace ReaderAPI.Protocol.CRP
         public MsgWGParamConfig(WGParameter wgParam)
         {
             msgBody = new byte[3];
-            int num = 0;
-            msgBody[num] = (byte) wgParam.isenable;
-            num++;
-            msgBody[num] = (byte) wgParam.format;
-            num++;
-            msgBody[num] = (byte) wgParam.transcontent;
+            int index = 0;
+            msgBody[index] = (byte) wgParam.isenable;
+            index++;
+            msgBody[index] = (byte) wgParam.format;
+            index++;
+            msgBody[index] = (byte) wgParam.transcontent;
         }
 
         public override MsgStatusCode StatusCode

@@ -71,12 +71,12 @@ namespace ReaderAPI.Protocol.DRP
 		{
 			get
 			{
-				int num = this.msgType;
+				int id = this.msgType;
 				if (base.isRS485)
 				{
-					num = (this.msgType << 8) + (int)this.address;
+					id = (this.msgType << 8) + this.address;
 				}
-				return (uint)num;
+				return (uint)id;
 			}
 		}
 		public MsgStatusCode StatusCode

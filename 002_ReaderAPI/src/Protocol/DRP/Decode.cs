@@ -48,7 +48,7 @@ namespace ReaderAPI.Protocol.DRP
 			for (; j < this.buffList.Count - 1; j++)
 			{
 				byte b = this.buffList[j];
-				if (170 == (int)b)
+				if (170 == b)
 				{
 					startIndex = j;
 					if (startIndex >= this.buffList.Count - 2)

@@ -7,9 +7,9 @@ namespace ReaderAPI.Protocol.DRP
 		{
 			get
 			{
-				byte[] array = new byte[16];
-				Array.Copy(this.rxData, 4, array, 0, 16);
-				return array;
+				byte[] data = new byte[16];
+				Array.Copy(this.rxData, 4, data, 0, 16);
+				return data;
 			}
 		}
         public ReadTag()

@@ -11,19 +11,19 @@ namespace ReaderAPI.Protocol.DRP
 				{
 					return null;
 				}
-				byte[] array = new byte[8];
+				byte[] tid = new byte[8];
 				if (this.rxData.Length < 2)
 				{
-					return array;
+					return tid;
 				}
-				int num = (int)(this.rxData[1] - 2);
-				num = Math.Min(num, array.Length);
-				num = Math.Min(num, this.rxData.Length - 4);
-				if (num > 0)
+				int length = this.rxData[1] - 2;
+				length = Math.Min(length, tid.Length);
+				length = Math.Min(length, this.rxData.Length - 4);
+				if (length > 0)
 				{
-					Array.Copy(this.rxData, 4, array, 0, num);
+					Array.Copy(this.rxData, 4, tid, 0, length);
 				}
-				return array;
+				return tid;
 			}
 		}
         public TagMsg()
