@@ -55,6 +55,15 @@ namespace RFID.Tests
             Assert.Equal(device.Tags[1].Epc, tag.EPC);
         }
 
+        [Fact]
+        public void GrpFrequencyConfigThatGetsNoAnswerFails()
+        {
+            CommonReader reader = Connect("GRP", out Device device);
+            device.Silent = true;
+            Assert.False(reader.SetFrequency(new FrequencyParameter { FrequencyBand = FrequencyArea.CN1, FrequencyList = new byte[] { 4, 2, 3 } }, out err));
+            Assert.NotEqual("", err);
+        }
+
         [Theory]
         [InlineData("LRP", "Frequency", "CN1 2,3,4")]
         [InlineData("GRP", "Frequency", "CN1 2,3,4")]
