@@ -30,9 +30,9 @@ namespace RFID.Tests
             TestFolder.Restore();
         }
 
-        private static void AddReader(string name, string type, string connStr, string rs485Address = null)
+        private static void AddReader(string name, string type, string connStr, string rs485Address = null, string protocol = "GXP")
         {
-            ConfigFileItem item = new ConfigFileItem(name, "G", type, "GXP", "GXP", 4, connStr);
+            ConfigFileItem item = new ConfigFileItem(name, "G", type, protocol, protocol, 4, connStr);
             new ConfigFile().AddReaderItem(item);
             if (rs485Address == null) return;
             item.IsRs485 = true;
@@ -44,13 +44,13 @@ namespace RFID.Tests
         /// Starts socat with a pty pair, serves the stand-in on one end and connects a reader
         /// configured with the other end as its port.
         /// </summary>
-        private CommonReader SerialReader(Device device, string rs485Address)
+        private CommonReader SerialReader(Device device, string rs485Address, string protocol = "GXP")
         {
             string a = Path.Combine(dir, "a"), b = Path.Combine(dir, "b");
             socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + a + " pty,raw,echo=0,link=" + b) { UseShellExecute = false });
             for (int i = 0; i < 50 && !(File.Exists(a) && File.Exists(b)); i++) Thread.Sleep(100);
             device.Serve(new FileStream(b, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1));
-            AddReader("Serial1", "RS232", a + ",115200", rs485Address);
+            AddReader("Serial1", "RS232", a + ",115200", rs485Address, protocol);
             serial = new CommonReader("Serial1");
             Assert.True(serial.Connect(out string errStr), errStr);
             return serial;
@@ -133,6 +133,21 @@ namespace RFID.Tests
             using (Device device = new Device("GXP"))
             {
                 QueryAndTags(SerialReader(device, rs485Address));
+            }
+        }
+
+        [Fact]
+        public void LrpRs485ReaderReportsTags()
+        {
+            using (Device device = new Device("LRP"))
+            {
+                CommonReader reader = SerialReader(device, "1", "LRP");
+                BlockingCollection<RxdTagData> tags = new BlockingCollection<RxdTagData>();
+                reader.OnTagDataReceived += (name, tag) => tags.Add(tag);
+                Assert.True(reader.TagInventory(new ScanTagParameter { Antenna = 1, IsLoop = true }, out string errStr), errStr);
+                Assert.True(tags.TryTake(out RxdTagData tag, 5000));
+                Assert.Equal(device.Tags[0].Epc, tag.EPC);
+                reader.Stop(out errStr);
             }
         }
 
