@@ -68,14 +68,19 @@ namespace RFID.Tests
             }
         }
 
-        [Fact]
-        public void ProbeFindsTheProtocolTheReaderSpeaks()
+        // An LLRP reader found by the probe gets its ROSpec, as when LLRP is configured.
+        [Theory]
+        [InlineData("PRP")]
+        [InlineData("LLRP")]
+        public void ProbeFindsTheProtocolTheReaderSpeaks(string protocol)
         {
-            using (Device device = new Device("PRP"))
+            using (Device device = new Device(protocol))
             {
                 CommonReader reader = TestFolder.Reader("R", "NULL", device.Listen(0));
                 Assert.True(reader.Connect(out string err), err);
-                Assert.Equal(ProtocolVersion.PRP, reader.Protocol);
+                Assert.Equal(protocol, reader.Protocol.ToString());
+                if (protocol == "LLRP")
+                    lock (device.Settings) Assert.True(device.Settings.ContainsKey("antennas"));
                 reader.Disconnect(out err);
             }
         }
