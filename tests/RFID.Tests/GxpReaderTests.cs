@@ -106,6 +106,9 @@ namespace RFID.Tests
             Assert.True(reader.SetIpParameter(new IpParameter { IP = "10.1.2.3", Subnet = "255.255.0.0", Gateway = "10.1.0.1" }, out err), err);
             IpParameter ip = reader.GetIpParameter(out err);
             Assert.Equal("10.1.2.3 255.255.0.0 10.1.0.1", ip.IP + " " + ip.Subnet + " " + ip.Gateway);
+            // A bad octet is refused, and nothing is sent.
+            Assert.Throws<FormatException>(() => reader.SetIpParameter(new IpParameter { IP = "10.1.2.300", Subnet = "255.255.0.0", Gateway = "10.1.0.1" }, out err));
+            Assert.Equal("10.1.2.3", reader.GetIpParameter(out err).IP);
             Assert.True(reader.SetComParameter(BaudRate.R9600, out err), err);
             Assert.Equal(BaudRate.R9600, reader.GetComParameter(out err));
             Assert.True(reader.SetRS485Parameter(new RS485Parameter { Address = 7, BaudRate = BaudRate.R19200 }, out err), err);
