@@ -4,7 +4,7 @@ namespace ReaderAPI.Protocol.CRP
 	{
 		internal static uint GetMessageID(byte[] recvMsg)
 		{
-			uint result = 4294967295u;
+			uint result = uint.MaxValue;
 			if (recvMsg.Length >= 3)
 			{
 				result = ((uint)((uint)(recvMsg[1] & 31) << 8) + (uint)recvMsg[2]);

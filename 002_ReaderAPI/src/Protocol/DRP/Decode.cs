@@ -25,7 +25,7 @@ namespace ReaderAPI.Protocol.DRP
 		}
 		public uint GetMessageID(byte[] msg)
 		{
-			uint result = 4294967295u;
+			uint result = uint.MaxValue;
 			if (msg.Length >= 3)
 			{
 				result = (uint)(msg[2] & 255);
@@ -39,7 +39,7 @@ namespace ReaderAPI.Protocol.DRP
 			{
 				this.buffList.Add(recvbuff[i]);
 			}
-			if (this.buffList.Count((byte aboutType) => true) < 3)
+			if (this.buffList.Count < 3)
 			{
 				return;
 			}
