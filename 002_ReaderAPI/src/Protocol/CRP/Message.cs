@@ -761,10 +761,10 @@ namespace ReaderAPI.Protocol.CRP
                     // int is signed, so a seconds field of 0x80000000 or above turns negative and
                     // gives a date before 1970.
                     int seconds = msgBody[0] << 24 ^ msgBody[1] << 16 ^ msgBody[2] << 8 ^ msgBody[3];
-                    int ticks = msgBody[4] << 24 ^ msgBody[5] << 16 ^ msgBody[6] << 8 ^ msgBody[7];
+                    int micros = msgBody[4] << 24 ^ msgBody[5] << 16 ^ msgBody[6] << 8 ^ msgBody[7];
                     // One second is 10,000,000 DateTime ticks and one microsecond is 10, so the
                     // second field is scaled by 10.
-                    long utcTicks = (long)seconds * 10000000 + (long)ticks * 10;
+                    long utcTicks = (long)seconds * 10000000 + (long)micros * 10;
                     r = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(utcTicks);
                 }
                 return r;
@@ -825,8 +825,8 @@ namespace ReaderAPI.Protocol.CRP
                 if (msgBody.Length >= 10)
                 {
                     int seconds = msgBody[0] << 24 ^ msgBody[1] << 16 ^ msgBody[2] << 8 ^ msgBody[3];
-                    int ticks = msgBody[4] << 24 ^ msgBody[5] << 16 ^ msgBody[6] << 8 ^ msgBody[7];
-                    long utcTicks = (long)seconds * 10000000 + (long)ticks * 10;
+                    int micros = msgBody[4] << 24 ^ msgBody[5] << 16 ^ msgBody[6] << 8 ^ msgBody[7];
+                    long utcTicks = (long)seconds * 10000000 + (long)micros * 10;
                     r = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(utcTicks);
                 }
                 return r;

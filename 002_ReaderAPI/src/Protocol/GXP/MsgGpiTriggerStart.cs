@@ -54,10 +54,10 @@ namespace ReaderAPI.Protocol.GXP
                  // Bytes 0-3 hold seconds and bytes 4-7 a sub-second count, both big-endian.
                  // Multiplying the sub-second count by 10 gives .NET ticks, so its unit is
                  // microseconds. The result counts from the Unix epoch.
-                 int second = (msgBody[0] << 24) + (msgBody[1] << 16) + (msgBody[2] << 8) + msgBody[3];
-                 int sTick = (msgBody[4] << 24) + (msgBody[5] << 16) + (msgBody[6] << 8) + msgBody[7];
-                 long Tick = (long)second * 10000000 + (long)sTick * 10;
-                 time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(Tick);
+                 int seconds = (msgBody[0] << 24) + (msgBody[1] << 16) + (msgBody[2] << 8) + msgBody[3];
+                 int micros = (msgBody[4] << 24) + (msgBody[5] << 16) + (msgBody[6] << 8) + msgBody[7];
+                 long utcTicks = (long)seconds * 10000000 + (long)micros * 10;
+                 time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(utcTicks);
               }
               return time;
            }

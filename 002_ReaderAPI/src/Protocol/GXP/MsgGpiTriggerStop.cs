@@ -53,10 +53,10 @@ namespace ReaderAPI.Protocol.GXP
                 {
                    // Big-endian seconds in bytes 0-3 and microseconds in bytes 4-7, counted from
                    // the Unix epoch. The value is MinValue below 10 bytes.
-                   int second = (msgBody[0] << 24) + (msgBody[1] << 16) + (msgBody[2] << 8) + msgBody[3];
-                   int sTick = (msgBody[4] << 24) + (msgBody[5] << 16) + (msgBody[6] << 8) + msgBody[7];
-                   long Tick = (long)second * 10000000 + (long)sTick * 10;
-                   time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(Tick);
+                   int seconds = (msgBody[0] << 24) + (msgBody[1] << 16) + (msgBody[2] << 8) + msgBody[3];
+                   int micros = (msgBody[4] << 24) + (msgBody[5] << 16) + (msgBody[6] << 8) + msgBody[7];
+                   long utcTicks = (long)seconds * 10000000 + (long)micros * 10;
+                   time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(utcTicks);
                 }
                 return time;
             }

@@ -87,8 +87,8 @@ namespace ReaderAPI.Protocol.LLRP
             MsgDeleteAccessSpec msg2 = new MsgDeleteAccessSpec();
             this.Send(msg2);
 
-            byte[] recv = { 0X00, 0X00, 0X65, 0X1A, 0X15, 0X00, 0X00, 0X00, 0X00 };
-            MsgCustomMessage msg3 = new MsgCustomMessage( recv );
+            byte[] body = { 0X00, 0X00, 0X65, 0X1A, 0X15, 0X00, 0X00, 0X00, 0X00 };
+            MsgCustomMessage msg3 = new MsgCustomMessage( body );
             this.Send(msg3);
 
             byte number = 0;//天线数
@@ -128,7 +128,7 @@ namespace ReaderAPI.Protocol.LLRP
             // per-antenna block. E.g. 2 antennas gives 259. With no antenna bits set, only the 63
             // fixed bytes are sent.
             int length = 63 + 98 * number;
-            recv = new byte[length];
+            body = new byte[length];
             //ROSpec
             byte[] cRoSpec = new byte[] {(byte)0X00, (byte)0XB1, (byte)(length>>8), (byte)(length), 
                 (byte)0X00, (byte)0X00, (byte)0X04, (byte)0XD2, (byte)0X00, (byte)0X00, (byte)0X00, 
@@ -137,33 +137,33 @@ namespace ReaderAPI.Protocol.LLRP
             // The declared length is written big-endian into bytes 2–3 of the ROSpec header.
             cRoSpec[2] = (byte)(length >> 8);
             cRoSpec[3] = (byte)(length);
-            Array.Copy(cRoSpec, 0, recv, ptr, cRoSpec.Length);
+            Array.Copy(cRoSpec, 0, body, ptr, cRoSpec.Length);
             
             
             // The field at offset 30 carries the message length minus the first 41 bytes, so it
             // must be recomputed whenever length changes.
-            recv[30] =(byte)((length-41)>> 8);
-            recv[31] = (byte)((length - 41) );
-            recv[32] = (byte)0X00;
-            recv[33] = (byte)number;
+            body[30] =(byte)((length-41)>> 8);
+            body[31] = (byte)((length - 41) );
+            body[32] = (byte)0X00;
+            body[33] = (byte)number;
             ptr = 34;
             // Each selected antenna is written as a 2-byte big-endian id.
             for (int i = 0; i < number; i++)
             {
-                recv[ptr++] = (byte)0X00;
-                recv[ptr++] = (byte)AntennaArray[i];
+                body[ptr++] = (byte)0X00;
+                body[ptr++] = (byte)AntennaArray[i];
             }
             //AISpec
             byte[] CAISpec = new byte[] { (byte)0X00, (byte)0XB8, (byte)0X00, (byte)0X09, (byte)0X00, (byte)0X00, (byte)0X00, (byte)0X00, (byte)0X00, (byte)0X00, (byte)0XBA };
-            Array.Copy(CAISpec, 0, recv, ptr, CAISpec.Length);
+            Array.Copy(CAISpec, 0, body, ptr, CAISpec.Length);
             ptr += 11;
             // The AISpec length excludes the 41 leading bytes, the 15 AISpec header bytes and the
             // 2-byte id of each antenna.
-            recv[ptr++] = (byte)((length - 41 - 15 - 2 * number) >> 8);
-            recv[ptr++] = (byte)(length - 41 - 15 - 2 * number);
-            recv[ptr++] = (byte)(0X04);
-            recv[ptr++] = (byte)(0XD2);
-            recv[ptr++] = (byte)(0X01);
+            body[ptr++] = (byte)((length - 41 - 15 - 2 * number) >> 8);
+            body[ptr++] = (byte)(length - 41 - 15 - 2 * number);
+            body[ptr++] = (byte)(0X04);
+            body[ptr++] = (byte)(0XD2);
+            body[ptr++] = (byte)(0X01);
             // One block per antenna; ptr advances by 96, which must match the size of C or the
             // later sections land at the wrong offset.
             for (int i = 0; i < number; i++)
@@ -181,20 +181,20 @@ namespace ReaderAPI.Protocol.LLRP
                 (byte)0X03, (byte)0XFF, (byte)0X00, (byte)0X12, (byte)0X00, (byte)0X00, (byte)0X65, (byte)0X1A, (byte)0X00, (byte)0X00, (byte)0X00, (byte)0X1C, (byte)0X00, 
                 (byte)0X00, (byte)0X00, (byte)0X00, (byte)0X00, (byte)0X00
             };
-                Array.Copy(C, 0, recv, ptr, C.Length);
+                Array.Copy(C, 0, body, ptr, C.Length);
                 ptr += 96;
             }
             byte[] CROReport = new byte[] { (byte)0X00, (byte)0XED, (byte)0X00, (byte)0X0D, (byte)0X02, (byte)0X00, (byte)0X01, (byte)0X00, (byte)0XEE, (byte)0X00, (byte)0X06, (byte)0X16, (byte)0X40 };
             // The report section closes the buffer; after it ptr equals length.
-            Array.Copy(CROReport, 0, recv, ptr, CROReport.Length);
+            Array.Copy(CROReport, 0, body, ptr, CROReport.Length);
             ptr += 13;
 
-            MsgAddROSpec msg4 = new MsgAddROSpec(recv);
+            MsgAddROSpec msg4 = new MsgAddROSpec(body);
             this.Send(msg4);
 
-            recv = new byte[] { 0X00, 0X00, 0XDB, 0X00, 0X07, 0X00, 0X01, 0X80, 0X00, 0XDB, 0X00, 0X07, 0X00, 0X02,
+            body = new byte[] { 0X00, 0X00, 0XDB, 0X00, 0X07, 0X00, 0X01, 0X80, 0X00, 0XDB, 0X00, 0X07, 0X00, 0X02,
             0X00, 0X00, 0XDB, 0X00, 0X07, 0X00, 0X03, 0X80, 0X00, 0XDB, 0X00, 0X07, 0X00, 0X04, 0X00 };
-            MsgSetReaderConfig msg5 = new MsgSetReaderConfig(recv);
+            MsgSetReaderConfig msg5 = new MsgSetReaderConfig(body);
             this.Send(msg5);
         }
 

@@ -288,10 +288,10 @@ namespace ReaderAPI.Protocol.LRP
                     return;
                 }
                 var tag = new RxdTagData();
-                var css = msg as RxdRealTimeInventory;
-                tag.Antenna = (byte)(css.ReceivedMessage.Antenna + 1 + group * 8);  //强制改变为基于0天线
-                tag.EPC = css.ReceivedMessage.EPC;
-                tag.RSSI = css.ReceivedMessage.RSSI;
+                var rxdInventory = msg as RxdRealTimeInventory;
+                tag.Antenna = (byte)(rxdInventory.ReceivedMessage.Antenna + 1 + group * 8);  //强制改变为基于0天线
+                tag.EPC = rxdInventory.ReceivedMessage.EPC;
+                tag.RSSI = rxdInventory.ReceivedMessage.RSSI;
                 if (this.OnTagDataReceived != null)
                 {
                     this.OnTagDataReceived(reader.ReaderName, tag);
@@ -309,10 +309,10 @@ namespace ReaderAPI.Protocol.LRP
                     return;
                 }
                 var tag = new RxdTagData();
-                var css = msg as RealTimeInventory;
-                tag.Antenna = (byte)(css.ReceivedMessage.Antenna + 1 + group * 8);  //强制改变为基于0天线
-                tag.EPC = css.ReceivedMessage.EPC;
-                tag.RSSI = css.ReceivedMessage.RSSI;
+                var realTimeInventory = msg as RealTimeInventory;
+                tag.Antenna = (byte)(realTimeInventory.ReceivedMessage.Antenna + 1 + group * 8);  //强制改变为基于0天线
+                tag.EPC = realTimeInventory.ReceivedMessage.EPC;
+                tag.RSSI = realTimeInventory.ReceivedMessage.RSSI;
                 if (this.OnTagDataReceived != null)
                 {
                     this.OnTagDataReceived(reader.ReaderName, tag);
@@ -1539,10 +1539,10 @@ namespace ReaderAPI.Protocol.LRP
         {
             bool ret = true;
             errStr = string.Empty;
-            ReaderAddressConfig bd = new ReaderAddressConfig(param.Address);
-            if (!Send(bd))
+            ReaderAddressConfig addressConfig = new ReaderAddressConfig(param.Address);
+            if (!Send(addressConfig))
             {
-                errStr = bd.ErrInfo;
+                errStr = addressConfig.ErrInfo;
                 ret = false;
             }
 

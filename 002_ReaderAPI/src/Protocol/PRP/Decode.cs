@@ -14,7 +14,6 @@ namespace ReaderAPI.Protocol.PRP
         private bool start = false;
         public void Parse(byte[] buff, out List<byte[]>msgs)
         {
-            string tx = Util.ConvertByteArrayToHexString(buff);
             List<byte[]> msgList = new List<byte[]>();
             for (int i = 0; i < buff.Length; i++)
             {
@@ -25,18 +24,18 @@ namespace ReaderAPI.Protocol.PRP
             if (this.buffList.Count > 11)
             {
                 int i = 0;
-                int flag = 0;
+                int frameStart = 0;
                 for (i = 0; i < this.buffList.Count - 2; i++)
                 {
-                    byte a5h = this.buffList[i];
-                    byte aah = this.buffList[i + 1];
-                    if (0x7e == a5h && 0x55 == aah)
+                    byte head0 = this.buffList[i];
+                    byte head1 = this.buffList[i + 1];
+                    if (0x7e == head0 && 0x55 == head1)
                     {
-                        flag = i;
+                        frameStart = i;
                         // If the header is too close to the end, the scan stops and the rest is
                         // kept until more bytes arrive.
-                        if (flag == this.buffList.Count - 1
-                            || this.buffList.Count <= flag + 11)  //消息头{0x7E,0x55}
+                        if (frameStart == this.buffList.Count - 1
+                            || this.buffList.Count <= frameStart + 11)  //消息头{0x7E,0x55}
                         {
                             break;
                         }
@@ -44,25 +43,25 @@ namespace ReaderAPI.Protocol.PRP
                         // write-user-data (0x41) replies carry a 16-bit little-endian body length
                         // at bytes 10–11 instead; for example bytes 10–11 of 05 01 give 261 + 11 =
                         // 272, a 275-byte frame.
-                        int len = this.buffList[flag + 2];
-                        if (this.buffList[flag + 8] == 0x3F || this.buffList[flag + 8] == 0x41)
+                        int len = this.buffList[frameStart + 2];
+                        if (this.buffList[frameStart + 8] == 0x3F || this.buffList[frameStart + 8] == 0x41)
                         {
-                            int len1 = this.buffList[flag + 10] & 0xFF;
-                            int len2 = (this.buffList[flag + 11] & 0xFF) << 8;
+                            int len1 = this.buffList[frameStart + 10] & 0xFF;
+                            int len2 = (this.buffList[frameStart + 11] & 0xFF) << 8;
                             len = len1 + len2 + 11;
                         }
                         if (len > 0)
                         {
                             // An incomplete frame ends the scan so it can be finished on a later
                             // call.
-                            if (this.buffList.Count - flag < (len + 3))
+                            if (this.buffList.Count - frameStart < (len + 3))
                             {
                                 break;
                             }
                             byte[] msg = new byte[len + 3];
-                            for (int k = flag; k < flag + msg.Length; k++)
+                            for (int k = frameStart; k < frameStart + msg.Length; k++)
                             {
-                                int j = k - flag;
+                                int j = k - frameStart;
                                 msg[j] = this.buffList[k];
                             }
                             bool isOK = false;
@@ -80,7 +79,7 @@ namespace ReaderAPI.Protocol.PRP
                             if (isOK)
                             {
                                 msgList.Add(msg);
-                                i = flag + msg.Length - 1;
+                                i = frameStart + msg.Length - 1;
                             }
                         }
                     }

@@ -69,7 +69,6 @@ namespace ReaderAPI.Protocol.PRP
             List<RxdTagData> tagDatas = new List<RxdTagData>();
             if (rxData != null && rxData.Length >= 12)
             {
-                string s = Util.ConvertByteArrayToHexString(rxData);
                 // The body length is little-endian at bytes 10–11, and the body itself starts at
                 // byte 12.
                 int len1 = rxData[10] & 0xFF;
