@@ -127,10 +127,10 @@ namespace RFIDDemo
                         }
                     }
 
-                    // Band value 255 is the one handled as a free start/spacing/count/dwell setup
+                    // Band TEST (255) is the one handled as a free start/spacing/count/dwell setup
                     // instead of a channel list; it returns early, so setCkbAllState is skipped on
                     // this path.
-                    if ((int)freq == 255)
+                    if (freq == FrequencyArea.TEST)
                     {
                         panelFreqTest.Visible = true;
                         checkedListBox1.Visible = false;
@@ -417,7 +417,7 @@ namespace RFIDDemo
                 freParam.FrequencyBand = freq;
                 freParam.IsAutoSet = this.cbFreqChannel.SelectedIndex == 1;
                 freParam.FreqType = 1;
-                if ((int)freq == 255)
+                if (freq == FrequencyArea.TEST)
                 {
                     // Start frequency is read as an integer in kHz, matching the kHz label;
                     // non-numeric text throws and is swallowed by the outer catch.

@@ -16,13 +16,12 @@ namespace ReaderAPI.Communication
         public Server(Socket socket)
         {
             this.socket = socket;
-            uint dummy = 0;
             // Three uint slots of 4 bytes each, 12 bytes in all: the keep-alive on flag, idle time
             // in ms before probing, and probe interval in ms.
-            inOptionValues = new byte[System.Runtime.InteropServices.Marshal.SizeOf(dummy) * 3];
+            inOptionValues = new byte[sizeof(uint) * 3];
             BitConverter.GetBytes(((uint)1)).CopyTo(inOptionValues, 0);//是否启用Keep-Alive
-            BitConverter.GetBytes(((uint)5000)).CopyTo(inOptionValues, System.Runtime.InteropServices.Marshal.SizeOf(dummy));//多长时间没数据
-            BitConverter.GetBytes(((uint)1000)).CopyTo(inOptionValues, System.Runtime.InteropServices.Marshal.SizeOf(dummy) * 2);//每隔1 秒探测一次
+            BitConverter.GetBytes(((uint)5000)).CopyTo(inOptionValues, sizeof(uint));//多长时间没数据
+            BitConverter.GetBytes(((uint)1000)).CopyTo(inOptionValues, sizeof(uint) * 2);//每隔1 秒探测一次
         }
         /// <summary>
         /// Sends the connect message every 3 s. RunClient resets TestCount whenever data arrives,

@@ -154,7 +154,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -233,7 +233,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -314,7 +314,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0x10;
                     if (this.buff.Length > 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -393,7 +393,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -437,7 +437,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -500,7 +500,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -563,7 +563,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -607,7 +607,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -684,7 +684,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -763,7 +763,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -847,7 +847,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -923,7 +923,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -1001,7 +1001,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
@@ -1090,7 +1090,7 @@ namespace ReaderAPI.Protocol.VALLEZO
                     byte val = 0;
                     if (this.buff.Length >= 1)
                     {
-                        val = (byte)this.buff[0];
+                        val = this.buff[0];
                     }
                     return val;
                 }
