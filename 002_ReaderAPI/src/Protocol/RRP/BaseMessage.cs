@@ -36,6 +36,23 @@ namespace ReaderAPI.Protocol.RRP
             if (MessageType.msgClass.ContainsKey(msgClass))
                 this.msgType = MessageType.msgClass[msgClass].RequestID;
         }
+
+        /// <summary>
+        /// Writes the select at k as MsgReadTag does: bank, 2-byte pointer, a zero byte, bit
+        /// length, then the mask. Without one, the 5 bytes stay zero. Returns the index after it.
+        /// </summary>
+        protected int PutSelect(byte[] select, int k)
+        {
+            if (select == null)
+                return k + 5;
+            msgBody[k++] = select[0];
+            msgBody[k++] = select[1];
+            msgBody[k++] = select[2];
+            msgBody[k++] = 0x00;
+            msgBody[k++] = select[3];
+            System.Array.Copy(select, 4, msgBody, k, select.Length - 4);
+            return k + select.Length - 4;
+        }
         /// <summary>
         /// 是否接收返回帧
         /// </summary>                                

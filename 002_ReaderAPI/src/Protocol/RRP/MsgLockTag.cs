@@ -22,27 +22,7 @@ namespace ReaderAPI.Protocol.RRP
             System.Array.Copy(param.AccessPassword, 0, msgBody, k, param.AccessPassword.Length);
             k += param.AccessPassword.Length;
 
-            // The select goes out as in MsgReadTag: bank, 2-byte pointer, a zero byte, bit length,
-            // then the mask. Without one, these 5 bytes stay zero.
-            if (select != null)
-            {
-                msgBody[k] = select[0];
-                k++;
-                msgBody[k] = select[1];
-                k++;
-                msgBody[k] = select[2];
-                k++;
-                msgBody[k] = 0x00;
-                k++;
-                msgBody[k] = select[3];
-                k++;
-                System.Array.Copy(select, 4, msgBody, k, select.Length - 4);
-                k += select.Length - 4;
-            }
-            else
-            {
-                k += 5;
-            }
+            k = PutSelect(select, k);
 
             int arg = 0x0;
             byte type = 0x0;
