@@ -513,8 +513,10 @@ namespace ReaderAPI
                     }
                     break;
                 case ProtocolVersion.RRP:
-                    // The RRP result is ignored, so this case always returns true.
-                    this.RrpTagInventory(param, readerAddress, out errStr);
+                    if (!this.RrpTagInventory(param, readerAddress, out errStr))
+                    {
+                        return false;
+                    }
                     break;
                 case ProtocolVersion.GXP:
                     // GXP modules read as CRP modules do, with GXP's inventory frame.

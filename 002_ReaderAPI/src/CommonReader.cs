@@ -206,9 +206,6 @@ namespace ReaderAPI
             }
             else
             {
-                // Probing path: only tag and broken-connection events are wired here, so
-                // IR-trigger, trigger-data and RF-adjust events are never raised for a reader
-                // found this way.
                 foreach (ProtocolVersion pv in Enum.GetValues(typeof(ProtocolVersion)))
                 {
                     // Names without a Reader class (Unknown, YRP, End, …) are skipped.
@@ -225,6 +222,9 @@ namespace ReaderAPI
                             // Gate_GetTriggerFrame branch correctly.
                             protocol = pv;
                             reader.OnTagDataReceived += new ReaderAPI.TagDataReceivedHandle(Reader_OnMsgTagDataReceived);
+                            reader.OnRxdIrTriggerState += new RxdIrTriggerStateHandle(Reader_OnRxdIrTriggerState);
+                            reader.OnTriggerRxdDataState += new TriggerRxdDataStateHandle(Reader_OnTriggerRxdDataState);
+                            reader.OnRFSignalAdjust += new RxdRFSignalTestHandle(Reader_OnRFSignalAdjust);
                             reader.OnBrokenConnect += new ReaderAPI.Core.BrokenConnetHandle(Reader_OnBrokenConnect);
                             if (protocol == ProtocolVersion.GRP)
                             {
@@ -646,8 +646,7 @@ namespace ReaderAPI
             switch (param.Protocol)
             {
                 case ProtocolVersion.GRP:
-                    // Address 2 selects frame protocol number 12, any other address 11;
-                    // Gate_GetTriggerFrame decodes only 11.
+                    // Address 2 selects frame protocol number 12, any other address 11.
                     byte grpNum = (byte)11;
                     if (param.Address == 2)
                     {
@@ -705,13 +704,13 @@ namespace ReaderAPI
 
             Gate_TriggerFrameParameter gateParam = reader.Gate_GetTriggerFrame(protocolNum, out errStr);
 
-            // Only frame protocol 11 is decoded; any other result, or null, returns a default
-            // TriggerFrameParameter.
-            if (gateParam != null && gateParam.Protocol == 11)
+            // Only frame protocols 11 and 12 (address 2) are decoded; any other result, or null,
+            // returns a default TriggerFrameParameter.
+            if (gateParam != null && (gateParam.Protocol == 11 || gateParam.Protocol == 12))
             {
 
                 triggerParam.Protocol = ProtocolVersion.GRP;
-                triggerParam.Address = 1;
+                triggerParam.Address = (byte)(gateParam.Protocol == 12 ? 2 : 1);
                 triggerParam.ScanParam = new ReaderAPI.EntityClass.ScanTagParameter();
 
                 if (gateParam.ConfigData == null)
@@ -1145,10 +1144,9 @@ namespace ReaderAPI
                 this.isConnected = true; 
                 this.isConnected = true;
                 reader.OnTagDataReceived += new ReaderAPI.TagDataReceivedHandle(Reader_OnMsgTagDataReceived);
-                // RF-adjust events are not wired on this path, so OnRFSignalAdjust never fires for
-                // server connections.
                 reader.OnRxdIrTriggerState += new RxdIrTriggerStateHandle(Reader_OnRxdIrTriggerState);
                 reader.OnTriggerRxdDataState += new TriggerRxdDataStateHandle(Reader_OnTriggerRxdDataState);
+                reader.OnRFSignalAdjust += new RxdRFSignalTestHandle(Reader_OnRFSignalAdjust);
                 reader.OnBrokenConnect += new ReaderAPI.Core.BrokenConnetHandle(Reader_OnBrokenConnect);               
             }
         }

@@ -38,7 +38,7 @@ namespace ReaderAPI
             IReader reader = null;
             try
             {
-                // Only these four names are handled; any other protocol returns null and the
+                // Only these five names are handled; any other protocol returns null and the
                 // caller's next member access throws.
                 switch (protocol)
                 {
@@ -54,6 +54,9 @@ namespace ReaderAPI
                     case "GXP":
                         reader = new ReaderAPI.Protocol.GXP.Reader(readerName) { connStr = connStr};
                      break;
+                    case "RRP":
+                        reader = new ReaderAPI.Protocol.RRP.Reader(readerName) { connStr = connStr };
+                        break;
                 }
             }
             catch (Exception e)

@@ -30,10 +30,10 @@ namespace RFID.Tests
             TestFolder.Restore();
         }
 
-        private void Open(string protocol)
+        private void Open(string protocol, string module = "CRP")
         {
             device = new Device(protocol);
-            reader = TestFolder.Reader("R", protocol, device.Listen(0), "CRP");
+            reader = TestFolder.Reader("R", protocol, device.Listen(0), module);
             reader.OnTagDataReceived += (name, tag) => tags.Add(tag);
             Assert.True(reader.Connect(out err), err);
         }
@@ -88,6 +88,25 @@ namespace RFID.Tests
             Open(protocol);
             Assert.True(Pairs[pair].Item1(reader));
             Assert.Equal(Pairs[pair].Item3, Pairs[pair].Item2(reader));
+        }
+
+        /// <summary>
+        /// A CRP IP query, and a power change through a GRP reader's CRP or GXP module, that get no
+        /// answer give the timeout text.
+        /// </summary>
+        [Theory]
+        [InlineData("CRP", "CRP")]
+        [InlineData("GRP", "CRP")]
+        [InlineData("GRP", "GXP")]
+        public void ACallThatGetsNoAnswerGivesItsErrorText(string protocol, string module)
+        {
+            Open(protocol, module);
+            device.Silent = true;
+            if (protocol == "CRP")
+                reader.GetIpParameter(out err);
+            else
+                Assert.False(reader.SetPowerList(new Dictionary<byte, byte> { { 2, 25 } }, out err));
+            Assert.NotEqual("", err);
         }
 
         /// <summary>

@@ -69,6 +69,15 @@ namespace RFID.Tests
         }
 
         [Fact]
+        public void RrpInventoryThatGetsNoAnswerFails()
+        {
+            Modules(ProtocolVersion.RRP);
+            device.Silent = true;
+            Assert.False(gate.Gate_Inventory(new ScanTagParameter { Antenna = 2, IsLoop = true }, 1, out err));
+            Assert.NotEqual("", err);
+        }
+
+        [Fact]
         public void RrpSingleInventoryReportsTheTag()
         {
             Modules(ProtocolVersion.RRP);

@@ -53,10 +53,12 @@ namespace RFID.Tests
         [InlineData("PowerAdjust", "5")]
         [InlineData("RssiAdjust", "40")]
         [InlineData("Frequency", "CN2 1,2,3")]
+        [InlineData("CustomBand", "CUSTOM 915000 5 3")]
         [InlineData("InventoryMode", "1 2 1 3 6 1")]
         [InlineData("EpcFilter", "300 40")]
         [InlineData("GpiTrigger", "2 1 0 500 3000 1")]
-        [InlineData("TriggerFrame", "GRP 3 True")]
+        [InlineData("TriggerFrame", "GRP 1 3 True")]
+        [InlineData("TriggerFrame12", "GRP 2 3 True")]
         public void WhatIsSetIsReadBack(string config, string expected)
         {
             bool set;
@@ -103,6 +105,10 @@ namespace RFID.Tests
                     set = reader.SetFrequency(new FrequencyParameter { FreqType = 1, FrequencyBand = FrequencyArea.CN2, FrequencyList = new byte[] { 1, 2, 3 } }, out err);
                     get = () => { var p = reader.GetFrequency(out err); return p.FrequencyBand + " " + string.Join(",", p.FrequencyList); };
                     break;
+                case "CustomBand":
+                    set = reader.SetFrequencyBand(new FrequencyParameter { FreqType = 3, StartFreq = 915000, FreqSpace = 5, FreqCount = 3, FrequencyList = new byte[0] }, out err);
+                    get = () => { var p = reader.GetFrequency(out err); return p.FrequencyBand + " " + p.StartFreq + " " + p.FreqSpace + " " + p.FreqCount; };
+                    break;
                 case "InventoryMode":
                     set = reader.SetInventoryMode(new GateInventoryModeParameter { Address = 1, Mode = 2, Session = 1, Target = 3, Repeat = 6, Q = 1 }, out err);
                     get = () => { var p = reader.GetInventoryMode(out err); return string.Join(" ", p.Address, p.Mode, p.Session, p.Target, p.Repeat, p.Q); };
@@ -116,8 +122,9 @@ namespace RFID.Tests
                     get = () => { var p = reader.GpiTriggerQuery(2, out err); return string.Join(" ", p.Port, p.Start, p.Stop, p.Delay, p.KeepTime, p.AutoStop); };
                     break;
                 default:
-                    set = reader.Gate_SetTriggerFrame(new TriggerFrameParameter { Protocol = ProtocolVersion.GRP, Address = 1, ScanParam = new ScanTagParameter { Antenna = 3, IsLoop = true } }, out err);
-                    get = () => { var p = reader.Gate_GetTriggerFrame(11, out err); return p.Protocol + " " + p.ScanParam.Antenna + " " + p.ScanParam.IsLoop; };
+                    byte address = (byte)(config == "TriggerFrame12" ? 2 : 1);
+                    set = reader.Gate_SetTriggerFrame(new TriggerFrameParameter { Protocol = ProtocolVersion.GRP, Address = address, ScanParam = new ScanTagParameter { Antenna = 3, IsLoop = true } }, out err);
+                    get = () => { var p = reader.Gate_GetTriggerFrame((byte)(10 + address), out err); return p.Protocol + " " + p.Address + " " + p.ScanParam.Antenna + " " + p.ScanParam.IsLoop; };
                     break;
             }
             Assert.True(set, err);

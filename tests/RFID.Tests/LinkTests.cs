@@ -104,6 +104,30 @@ namespace RFID.Tests
         }
 
         [Fact]
+        public void DialInRrpReaderIsConnectedAndAnswers()
+        {
+            AddReader("Dial1", "TcpServer", "127.0.0.1", null, "RRP");
+            BlockingCollection<CommonReader> readers = new BlockingCollection<CommonReader>();
+            Action<CommonReader> connected = r => readers.Add(r);
+            ServerReaderManager.Instance.OnReaderConnected += connected;
+            try
+            {
+                using (Device device = new Device("RRP"))
+                {
+                    device.DialIn("127.0.0.1", ServerReaderManager.Instance.Start(0));
+                    Assert.True(readers.TryTake(out CommonReader reader, 5000));
+                    Assert.Equal("Dial1", reader.ReaderName);
+                    Assert.Equal(30, reader.GetPowerList(out string errStr)[1]);
+                    Assert.Equal("", errStr);
+                }
+            }
+            finally
+            {
+                ServerReaderManager.Instance.OnReaderConnected -= connected;
+            }
+        }
+
+        [Fact]
         public void DialInReaderWithoutSettingsEntryIsRefused()
         {
             AddReader("Client9", "TcpClient", "127.0.0.1:9");
@@ -136,12 +160,14 @@ namespace RFID.Tests
             }
         }
 
-        [Fact]
-        public void LrpRs485ReaderReportsTags()
+        [Theory]
+        [InlineData("LRP")]
+        [InlineData("VALLEZO")]
+        public void Rs485ReaderOfEachProtocolReportsTags(string protocol)
         {
-            using (Device device = new Device("LRP"))
+            using (Device device = new Device(protocol))
             {
-                CommonReader reader = SerialReader(device, "1", "LRP");
+                CommonReader reader = SerialReader(device, "1", protocol);
                 BlockingCollection<RxdTagData> tags = new BlockingCollection<RxdTagData>();
                 reader.OnTagDataReceived += (name, tag) => tags.Add(tag);
                 Assert.True(reader.TagInventory(new ScanTagParameter { Antenna = 1, IsLoop = true }, out string errStr), errStr);

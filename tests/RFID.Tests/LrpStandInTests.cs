@@ -55,6 +55,23 @@ namespace RFID.Tests
             Assert.Equal(device.Tags[1].Epc, tag.EPC);
         }
 
+        /// <summary>
+        /// An LRP ScanEPC reports whole EPCs, and a GRP ScanTID through its LRP module reports TIDs.
+        /// </summary>
+        [Theory]
+        [InlineData("LRP")]
+        [InlineData("GRP")]
+        public void ScanReportsTheWholeTagData(string protocol)
+        {
+            CommonReader reader = Connect(protocol, out Device device);
+            var tags = new BlockingCollection<RxdTagData>();
+            reader.OnTagDataReceived += (name, tag) => tags.Add(tag);
+            Assert.True(protocol == "LRP" ? reader.ScanEPC(1, true, out err) : reader.ScanTID(1, true, 6, out err), err);
+            Assert.True(tags.TryTake(out RxdTagData tag, 5000), "no tag report");
+            reader.Stop(out err);
+            Assert.Equal(protocol == "LRP" ? device.Tags[0].Epc : device.Tags[0].Tid, protocol == "LRP" ? tag.EPC : tag.TID);
+        }
+
         [Fact]
         public void GrpFrequencyConfigThatGetsNoAnswerFails()
         {

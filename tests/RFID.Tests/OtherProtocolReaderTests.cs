@@ -68,10 +68,12 @@ namespace RFID.Tests
             }
         }
 
-        // An LLRP reader found by the probe gets its ROSpec, as when LLRP is configured.
+        // An LLRP reader found by the probe gets its ROSpec, as when LLRP is configured, and a GRP
+        // reader's RF sweep is reported.
         [Theory]
         [InlineData("PRP")]
         [InlineData("LLRP")]
+        [InlineData("GRP")]
         public void ProbeFindsTheProtocolTheReaderSpeaks(string protocol)
         {
             using (Device device = new Device(protocol))
@@ -81,6 +83,13 @@ namespace RFID.Tests
                 Assert.Equal(protocol, reader.Protocol.ToString());
                 if (protocol == "LLRP")
                     lock (device.Settings) Assert.True(device.Settings.ContainsKey("antennas"));
+                if (protocol == "GRP")
+                {
+                    var sweeps = new BlockingCollection<RxdRFSignalTest>();
+                    reader.OnRFSignalAdjust += (name, sweep) => sweeps.Add(sweep);
+                    Assert.True(reader.RFSignalAutoTest(1, 0, 2, false, out err), err);
+                    Assert.True(sweeps.TryTake(out _, 5000));
+                }
                 reader.Disconnect(out err);
             }
         }

@@ -724,6 +724,10 @@ namespace ReaderAPI.Protocol.CRP
                 ip_param.Subnet = param.Subnet;
                 ip_param.Gateway = param.Gateway;
             }
+            else
+            {
+                errStr = msg.ErrInfo;
+            }
             return ip_param;
         }
 

@@ -1071,9 +1071,9 @@ namespace ReaderAPI.Protocol.GRP
         }
 
         /// <summary>
-        /// Background loop for LRP TID scanning. It keeps selecting an antenna and issuing a TID
-        /// read until scanTag is cleared. Replies arrive through the pass-through handler, which
-        /// uses memBank to decode them.
+        /// Background loop for LRP TID scanning. It keeps selecting the next antenna in turn and
+        /// issuing a TID read, raising OnTagDataReceived for each reply, until scanTag is cleared.
+        /// memBank tells the pass-through handler to decode the replies as TID data.
         /// </summary>
         private void scanTid(object obj)
         {
@@ -1114,8 +1114,22 @@ namespace ReaderAPI.Protocol.GRP
                     readtagparam.MemoryBankLen = 6;
                     ReaderAPI.Protocol.LRP.ReadTag ReadTag = new ReaderAPI.Protocol.LRP.ReadTag(readtagparam);
                     Gate_PassingMessages ReadTID = new Gate_PassingMessages(ProtocolVersion.LRP, 1, ReadTag);
-                    Send(ReadTID);
+                    if (Send(ReadTID) && ReadTID.ReceivedMessage.SubMessage is ReaderAPI.Protocol.LRP.ReadTag)
+                    {
+                        try
+                        {
+                            if (scanTag && OnTagDataReceived != null)
+                                OnTagDataReceived(ReaderName, ((ReaderAPI.Protocol.LRP.ReadTag)ReadTID.ReceivedMessage.SubMessage).ReceivedMessage.TagData);
+                        }
+                        catch
+                        {
+                            ;
+                        }
+                    }
                 }
+                num++;
+                num %= ants.Count;
+                ant = ants[num];
             } while (scanTag);
         }
 
@@ -1310,9 +1324,7 @@ namespace ReaderAPI.Protocol.GRP
                 }
                 else
                 {
-                    // Reads the sub-message's error text, so a failed send with no decoded reply
-                    // throws here instead of returning false.
-                    errStr = powerChanger.ReceivedMessage.SubMessage.ErrInfo;
+                    errStr = powerChanger.ErrInfo;
                 }
             }
             else if (SubProtocolVer == ProtocolVersion.GXP)
@@ -1325,7 +1337,7 @@ namespace ReaderAPI.Protocol.GRP
                 }
                 else
                 {
-                    errStr = powerChanger.ReceivedMessage.SubMessage.ErrInfo;
+                    errStr = powerChanger.ErrInfo;
                 }
             }
             else if (SubProtocolVer == ProtocolVersion.GRP)
@@ -2542,8 +2554,7 @@ namespace ReaderAPI.Protocol.GRP
                         }
                         break;
                     case (byte)FrequencyConfigType.FreqCustom:
-                        // The start frequency is cut to its low byte before being widened again.
-                        Gate_FrequencyConfig gate_freqCustomer = new Gate_FrequencyConfig((int)(byte)freqParam.StartFreq, (byte)freqParam.FreqSpace, freqParam.FreqCount);
+                        Gate_FrequencyConfig gate_freqCustomer = new Gate_FrequencyConfig(freqParam.StartFreq, (byte)freqParam.FreqSpace, freqParam.FreqCount);
                         if (Send(gate_freqCustomer))
                         {
                             if (gate_freqCustomer.ReceivedMessage.ConfigResult == (byte)MsgStatusCode.Success)

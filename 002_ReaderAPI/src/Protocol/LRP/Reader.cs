@@ -595,9 +595,9 @@ namespace ReaderAPI.Protocol.LRP
                     var ant = new WorkAntennaConfig(cAnt);
                     if (Send(ant))
                     {
-                        // Reads 4 words of the EPC bank starting at word 2. The Antenna field
+                        // Reads 6 words of the EPC bank starting at word 2. The Antenna field
                         // receives only the low 8 bits of the mask.
-                        ReadTag tag = new ReadTag(new ReadTagParameter() { MemoryBank = MemoryBank.EPCMemory, MemoryBankPtr = 2, MemoryBankLen = 4, Antenna = (byte)antenna });
+                        ReadTag tag = new ReadTag(new ReadTagParameter() { MemoryBank = MemoryBank.EPCMemory, MemoryBankPtr = 2, MemoryBankLen = 6, Antenna = (byte)antenna });
                         // IsReturn false makes each reply go to OnTagDataReceived instead of being
                         // collected.
                         tag.IsReturn = false;

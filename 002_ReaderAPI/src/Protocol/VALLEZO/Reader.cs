@@ -101,11 +101,13 @@ namespace ReaderAPI.Protocol.VALLEZO
         /// </summary>
         private void Reader_OnMessageNotificationReceived(BaseReader reader, IMessageNotification msg)
         {
-            // Frames that arrive over an RS-485 port are dropped here before any tag is raised.
+            // On an RS-485 bus frames carrying another reader's address (frame byte 3, the
+            // address field) are dropped here before any tag is raised.
             if (reader.CommPort is Rs485Port && msg is MessageFrame)
             {
                 byte address = ((Rs485Port)reader.CommPort).Address;
-                return;
+                if (msg.ReceivedData[3] != address)
+                    return;
             }
             if (msg is GeneralRead)
             {
