@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -117,8 +118,10 @@ namespace RFID.Tests
                     device.DialIn("127.0.0.1", ServerReaderManager.Instance.Start(0));
                     Assert.True(readers.TryTake(out CommonReader reader, 5000));
                     Assert.Equal("Dial1", reader.ReaderName);
-                    Assert.Equal(30, reader.GetPowerList(out string errStr)[1]);
+                    Thread.Sleep(500); // the answer to the first heartbeat comes in first
+                    Dictionary<byte, byte> power = reader.GetPowerList(out string errStr);
                     Assert.Equal("", errStr);
+                    Assert.Equal(30, power[1]);
                 }
             }
             finally
