@@ -73,30 +73,22 @@ namespace RFID.Tests
             reader.Stop(out errStr);
         }
 
-        [Fact]
-        public void DialInReaderIsConnectedAnswersReportsTagsAndItsDropIsReported()
+        /// <summary>
+        /// Adds the TcpServer entry Dial1 for 127.0.0.1 in the stand-in's protocol, has the stand-in
+        /// dial in and returns the reader reported as connected.
+        /// </summary>
+        private static CommonReader DialIn(Device device)
         {
-            AddReader("Dial1", "TcpServer", "127.0.0.1");
+            AddReader("Dial1", "TcpServer", "127.0.0.1", null, device.Protocol);
             BlockingCollection<CommonReader> readers = new BlockingCollection<CommonReader>();
             Action<CommonReader> connected = r => readers.Add(r);
             ServerReaderManager.Instance.OnReaderConnected += connected;
             try
             {
-                using (Device device = new Device("GXP"))
-                {
-                    device.DialIn("127.0.0.1", ServerReaderManager.Instance.Start(0));
-                    Assert.True(readers.TryTake(out CommonReader reader, 5000));
-                    Assert.Equal("Dial1", reader.ReaderName);
-                    // The heartbeat's first frame makes the stand-in send its keep-alive, which the
-                    // reader echoes.
-                    for (int i = 0; i < 50 && !device.Settings.ContainsKey("1112"); i++) Thread.Sleep(100);
-                    Assert.True(device.Settings.ContainsKey("1112"));
-                    QueryAndTags(reader);
-                    ManualResetEvent broken = new ManualResetEvent(false);
-                    reader.OnBrokenNetwork += (name, err) => broken.Set();
-                    device.Drop();
-                    Assert.True(broken.WaitOne(5000));
-                }
+                device.DialIn("127.0.0.1", ServerReaderManager.Instance.Start(0));
+                Assert.True(readers.TryTake(out CommonReader reader, 5000));
+                Assert.Equal("Dial1", reader.ReaderName);
+                return reader;
             }
             finally
             {
@@ -105,28 +97,33 @@ namespace RFID.Tests
         }
 
         [Fact]
+        public void DialInReaderIsConnectedAnswersReportsTagsAndItsDropIsReported()
+        {
+            using (Device device = new Device("GXP"))
+            {
+                CommonReader reader = DialIn(device);
+                // The heartbeat's first frame makes the stand-in send its keep-alive, which the
+                // reader echoes.
+                for (int i = 0; i < 50 && !device.Settings.ContainsKey("1112"); i++) Thread.Sleep(100);
+                Assert.True(device.Settings.ContainsKey("1112"));
+                QueryAndTags(reader);
+                ManualResetEvent broken = new ManualResetEvent(false);
+                reader.OnBrokenNetwork += (name, err) => broken.Set();
+                device.Drop();
+                Assert.True(broken.WaitOne(5000));
+            }
+        }
+
+        [Fact]
         public void DialInRrpReaderIsConnectedAndAnswers()
         {
-            AddReader("Dial1", "TcpServer", "127.0.0.1", null, "RRP");
-            BlockingCollection<CommonReader> readers = new BlockingCollection<CommonReader>();
-            Action<CommonReader> connected = r => readers.Add(r);
-            ServerReaderManager.Instance.OnReaderConnected += connected;
-            try
+            using (Device device = new Device("RRP"))
             {
-                using (Device device = new Device("RRP"))
-                {
-                    device.DialIn("127.0.0.1", ServerReaderManager.Instance.Start(0));
-                    Assert.True(readers.TryTake(out CommonReader reader, 5000));
-                    Assert.Equal("Dial1", reader.ReaderName);
-                    Thread.Sleep(500); // the answer to the first heartbeat comes in first
-                    Dictionary<byte, byte> power = reader.GetPowerList(out string errStr);
-                    Assert.Equal("", errStr);
-                    Assert.Equal(30, power[1]);
-                }
-            }
-            finally
-            {
-                ServerReaderManager.Instance.OnReaderConnected -= connected;
+                CommonReader reader = DialIn(device);
+                Thread.Sleep(500); // the answer to the first heartbeat comes in first
+                Dictionary<byte, byte> power = reader.GetPowerList(out string errStr);
+                Assert.Equal("", errStr);
+                Assert.Equal(30, power[1]);
             }
         }
 
