@@ -847,10 +847,9 @@ namespace ReaderAPI.Protocol.CRP
             msgBody = new byte[1] { (byte)port };
         }
         /// <summary>
-        /// This returns MsgGpiQuery.ReceivedInfo, which reads the reply as port/level pairs. The
-        /// nested ReceivedInfo with GpiTriggerParam below is not what this property gives back.
+        /// The reply is read as trigger parameters, through the nested ReceivedInfo below.
         /// </summary>
-        public MsgGpiQuery.ReceivedInfo ReceivedMessage
+        public ReceivedInfo ReceivedMessage
         {
             get
             {
@@ -858,7 +857,7 @@ namespace ReaderAPI.Protocol.CRP
                 {
                     return null;
                 }
-                return new MsgGpiQuery.ReceivedInfo(msgBody);
+                return new ReceivedInfo(msgBody);
             }
         }
 

@@ -122,7 +122,7 @@ namespace ReaderAPI.Protocol.GRP
         public Gate()
             : base()
         {
-            
+            this.OnMessageNotificationReceived += this.Reader_OnMessageNotificationReceived;
         }
 
         public Gate(string readerName)
@@ -278,8 +278,7 @@ namespace ReaderAPI.Protocol.GRP
         #region Attach unsubscriber
 
         /// <summary>
-        /// The finalizer unsubscribes the handler that the named constructors attach. The
-        /// parameterless constructor never attaches it.
+        /// The finalizer unsubscribes the handler that each constructor attaches.
         /// </summary>
         ~Gate()
         {

@@ -12,9 +12,9 @@ namespace ReaderAPI.Protocol.GXP
           msgBody = new byte[1] { (byte)port };
       }
       /// <summary>
-      /// Returns MsgGpiQuery.ReceivedInfo, not the nested type below.
+      /// Returns the nested type below, which reads the trigger parameters.
       /// </summary>
-      public MsgGpiQuery.ReceivedInfo ReceivedMessage
+      public ReceivedInfo ReceivedMessage
       {
          get
          {
@@ -22,7 +22,7 @@ namespace ReaderAPI.Protocol.GXP
             {
                return null;
             }
-            return new MsgGpiQuery.ReceivedInfo(msgBody);
+            return new ReceivedInfo(msgBody);
          }
       }
       public class ReceivedInfo : Core.ReceivedInfo

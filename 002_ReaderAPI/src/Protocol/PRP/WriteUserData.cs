@@ -81,12 +81,17 @@ namespace ReaderAPI.Protocol.PRP
 
             txBuff[dataCount] = 0x00;
             dataCount += 1;
-            // Over RS485 the low type byte carries an extra 0x20 flag, plus the extra length byte
-            // counted above.
+            // Over RS485 the low type byte carries an extra 0x20 flag, and the address byte counted
+            // above follows the type.
             txBuff[dataCount] = (byte)(((msgType & 0xFF) + (isRS485 ? 0x20 : 0x00)));
             dataCount += 1;
             txBuff[dataCount] = (byte)((msgType & 0xFF00) >> 8);
             dataCount += 1;
+            if (isRS485)
+            {
+                txBuff[dataCount] = address;
+                dataCount += 1;
+            }
 
             //数据内容
             System.Array.Copy(msgBody, 0, txBuff, dataCount, msgBody.Length);
